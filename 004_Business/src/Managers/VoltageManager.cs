@@ -1,0 +1,115 @@
+using System;
+using System.Reflection;
+using Business.Constants;
+using Business.Exceptions;
+using ComDLL.Device.DeviceParameters;
+using log4net;
+
+namespace Business.Managers
+{
+    public static class VoltageManager
+    {
+        private static double maxPhaseToNeutralVoltagePeak;
+        private static Boolean maxPeakVoltagesInitialized = false;
+
+        /// <summary>
+        /// Throws until ReadMaxPeakVoltagesFromInverter has stored a value read from the device.
+        /// </summary>
+        public static Double MaxPhaseToNeutralVoltagePeak
+        {
+            get
+            {
+                if (!maxPeakVoltagesInitialized)
+                {
+                    throw new BusinessException("Max. peak voltages not initialized!");
+                }
+
+                return maxPhaseToNeutralVoltagePeak;
+            }
+
+            private set { maxPhaseToNeutralVoltagePeak = value; }
+        }
+
+        //Value is phase to neutral
+
+        public static double ConvertPeakToEffective(double value, int decimalPlaces)
+        {
+            // Decimal counts are passed through Math.Abs so negative factor levels work; a peak of
+            // 325 at 1 place becomes 229.8.
+            double result = Math.Round(value/GlobalConfig.Sqrt2, Math.Abs(decimalPlaces));
+            return result;
+        }
+
+        //Value is phase to neutral
+
+        public static double ConvertPhaseToNeutralPeakToPhaseToPhaseEffective(double phaseNeutralPeakValue, int decimals)
+        {
+            double result = Math.Round((phaseNeutralPeakValue/GlobalConfig.Sqrt2)*GlobalConfig.Sqrt3, Math.Abs(decimals));
+            return result;
+        }
+
+        //Value is phase to neutral
+
+        public static double ConvertPhaseToNeutralPeakToPhaseToPhasePeak(double value, ushort decimalPlaces)
+        {
+            // Peak-to-peak-line scaling by sqrt 3 only; 325 becomes 562.9 at 1 place.
+            double result = Math.Round(value*GlobalConfig.Sqrt3, Math.Abs(decimalPlaces));
+            return result;
+        }
+
+        public static double ConvertPhaseToNeutralToPhaseToPhase(double phaseToNeutralEffectiveValue, int decimalPlaces)
+        {
+            double result = Math.Round(phaseToNeutralEffectiveValue*GlobalConfig.Sqrt3, Math.Abs(decimalPlaces));
+            return result;
+        }
+
+        public static double ConvertPhaseToPhaseEffectiveToPhaseToNeutralPeak(double phaseToPhaseEffectiveValue,
+                                                                              ParameterValue parameter)
+        {
+            // Rounded to the parameter's decimal level; 400 V line RMS becomes about 326.6 V phase
+            // peak.
+            double result = Math.Round(((phaseToPhaseEffectiveValue*GlobalConfig.Sqrt2)/GlobalConfig.Sqrt3),
+                                       Math.Abs(parameter.Parameter.DecimalFactorLevel));
+            return result;
+        }
+
+        public static double ConvertPhaseToPhaseEffectiveToPhaseToPhasePeak(double phaseToPhaseEffectiveValue,
+                                                                            ParameterValue parameter)
+        {
+            double result = Math.Round(phaseToPhaseEffectiveValue*GlobalConfig.Sqrt2,
+                                       Math.Abs(parameter.Parameter.DecimalFactorLevel));
+            return result;
+        }
+
+        public static double ConvertPhaseToPhasePeakToPhaseToPhaseEffective(double phaseToPhasePeakValue,
+                                                                            ParameterValue parameter)
+        {
+            double result = Math.Round(phaseToPhasePeakValue/GlobalConfig.Sqrt2,
+                                       Math.Abs(parameter.Parameter.DecimalFactorLevel));
+            return result;
+        }
+
+        public static void ReadMaxPeakVoltagesFromInverter(Connection connection)
+        {
+            // The value is stored before the flag is set, so the getter never returns an unset
+            // value as valid.
+            MaxPhaseToNeutralVoltagePeak = ReadMaxPhaseToNeutralPeakVoltageFromInverter(connection);
+            maxPeakVoltagesInitialized = true;
+        }
+
+        private static double ReadMaxPhaseToNeutralPeakVoltageFromInverter(Connection connection)
+        {
+            // Reads parameter 1450 at index 1.
+            double maxVoltage =
+                ParameterManager.ReadInverterParameter(connection,
+                                                       1450, 0x0001);
+            return maxVoltage;
+        }
+        /// <summary>
+        /// Reflection.MethodBase.GetCurrentMethod().DeclaringType is used to get the Type object. This ensures that the logger is always named correctly, 
+        /// even if the code is refactored. In C#, you can use StackTrace frames and reflection to get the declaring typeof the calling frame. 
+        /// This does not depend on the frame index and yields the correct type info. 
+        /// To get the declaring type of a function, you can do something as follows: 
+        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+    }
+}

@@ -1,0 +1,17 @@
+namespace InverterConfig.Helpers
+{
+    using CommandLine;
+
+    public class CommandLineOptions
+    {
+        /// <summary>
+        /// The switch name "alternative" differs from the property name UseRtpDirect. Both options
+        /// stay false when not given.
+        /// </summary>
+        [Option("alternative", null)]
+        public bool UseRtpDirect { get; set; }
+
+        [Option("master", null)]
+        public bool MasterMode { get; set; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Forms;
+using System.Windows.Input;
+using GalaSoft.MvvmLight.Messaging;
+using InverterConfig.Platform;
+
+namespace InverterConfig.UI.EthernetConfig
+{ 
+    public partial class EthernetConfigurationWindow : WindowBase
+    {
+        public EthernetConfigurationWindow()
+        {
+            InitializeComponent();
+        }
+
+        private void ipSettingsWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            EthernetConfigurationViewModel vm = DataContext as EthernetConfigurationViewModel;
+
+            Task.Factory.StartNew(() =>
+            {
+                Dispatcher.Invoke(
+                    new Action(() => { Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait; }));
+                // Runs on a pool thread so the window stays responsive; the cursor changes must be
+                // marshalled back to the UI thread. If ReadParameters throws, the wait cursor is
+                // never reset, and vm is null when DataContext is not this view model type.
+                vm.ReadParameters();
+                Dispatcher.Invoke(
+                    new Action(() => { Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow; }));
+            });
+        }
+    }
+}

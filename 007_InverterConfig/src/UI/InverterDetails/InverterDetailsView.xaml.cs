@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls;
+using InverterConfig.Helpers;
+using InverterConfig.ViewModel;
+
+namespace InverterConfig.UI.InverterDetails
+{
+	public partial class InverterDetailsView : ViewControlBase
+	{
+		public InverterDetailsView()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using InverterConfig.Helpers;
+
+using InverterConfig.ViewModel;
+
+namespace InverterConfig.UI.Language
+{
+    public partial class LanguageWindowView : ViewControlBase
+    {
+        public LanguageWindowView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Controls;
+
+namespace InverterConfig.Views {
+    
+    public partial class ExternalSensor : UserControl {
+        public ExternalSensor() {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using InverterConfig.ViewModels;
+using Business;
+
+namespace InverterConfig.Views
+{
+    /// <summary>
+    /// Interaction logic for ManualResetWindow.xaml
+    /// </summary>
+    public partial class ManualResetWindow : WindowBase
+    {
+        /// <summary>
+        /// Unlike most windows here, the read is left until Loaded so the window appears before the
+        /// device is queried.
+        /// </summary>
+        public ManualResetWindow(Connection connection)
+            : base(connection)
+        {
+            this.InitializeComponent();
+            ManualResetViewModel viewModel = new ManualResetViewModel(Connection);
+            // Create the DataContext  
+            DataContext = viewModel;
+
+        }
+        /// <summary>
+        /// Reads the parameters from the device when loaded 
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void manualResetWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Cast the DataContext
+            ManualResetViewModel viewModel = this.DataContext as ManualResetViewModel;
+            // The DataContext is checked by type, so nothing is read if it has been replaced.
+            if (viewModel != null)
+            {
+                viewModel.ReadParameters();
+            }
+
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using AE.Constants;
+using Business.ComponentsAdapters.Common;
+using Commons;
+using InverterConfig.ViewModels;
+
+namespace InverterConfig.Views
+{
+    /// <summary>
+    /// Interaction logic for ManualResetWindowControl.xaml
+    /// </summary>
+    public partial class ManualResetWindowControl : ViewControlBase
+    {
+        public ManualResetWindowControl()
+        {
+            // Builds the element tree from the XAML; named elements are null until this runs.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,29 @@
+namespace InverterConfig.Views
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using ALTEVEL.Constants.Terminology.Online;
+    using Resources;
+    using Business.Online;
+    using ViewModels;
+    using ALTEVEL.ImportExport;
+    using Business;
+    using Helpers;
+    using InverterCertification.Common;
+    using log4net;
+
+    /// <summary>
+    /// Interaction logic for ParticipantScanWindowControl.xaml
+    /// </summary>
+    public partial class ParticipantScanWindowControl
+    {
+        /// <summary>
+        /// Scanning the bus is driven by the bound view model; this class only loads the XAML
+        /// layout.
+        /// </summary>
+        public ParticipantScanWindowControl()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

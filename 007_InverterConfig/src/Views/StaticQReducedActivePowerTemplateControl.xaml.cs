@@ -1,0 +1,17 @@
+#region
+using System.Windows;
+using System.Windows.Controls;
+using InverterConfig.ViewModels;
+#endregion
+
+namespace InverterConfig.Views
+{
+    public partial class StaticQReducedActivePowerTemplateControl : UserControl
+    {
+        public StaticQReducedActivePowerTemplateControl()
+        {
+            // Creates timeConstant from the XAML; the field is null until this runs.
+            InitializeComponent();
+        }
+    }
+}
