@@ -9,7 +9,6 @@ namespace InverterConfig.Views
     using ALTEVEL.ImportExport;
     using Business;
     using Helpers;
-    using InverterCertification.Common;
     using log4net;
 
     /// <summary>

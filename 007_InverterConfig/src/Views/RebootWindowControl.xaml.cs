@@ -6,7 +6,6 @@ namespace InverterConfig.Views
     using Business.Online;
     using Helpers;
     using Business;
-    using InverterCertification.Common;
 
     /// <summary>
     /// Interaction logic for RebootWindowControl.xaml.
