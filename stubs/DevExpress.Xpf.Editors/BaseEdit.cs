@@ -1,0 +1,44 @@
+// Stand-in for the outside library DevExpress.Xpf.Editors.
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+
+namespace DevExpress.Xpf.Editors
+{
+    /// <summary>
+    /// Base of the editors: an editable combo box whose edited value is EditValue, kept in step with the typed text.
+    /// </summary>
+    public class BaseEdit : ComboBox
+    {
+        /// <summary>
+        /// The edited value.
+        /// </summary>
+        public static readonly DependencyProperty EditValueProperty =
+            DependencyProperty.Register("EditValue", typeof(object), typeof(BaseEdit),
+                new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        /// <summary>
+        /// Makes the editor editable and ties its text to EditValue.
+        /// </summary>
+        public BaseEdit()
+        {
+            IsEditable = true;
+            SetBinding(TextProperty, new Binding
+            {
+                Path = new PropertyPath(EditValueProperty),
+                Source = this,
+                Mode = BindingMode.TwoWay,
+                UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
+            });
+        }
+
+        /// <summary>
+        /// Gets or sets the edited value.
+        /// </summary>
+        public object EditValue
+        {
+            get { return GetValue(EditValueProperty); }
+            set { SetValue(EditValueProperty, value); }
+        }
+    }
+}

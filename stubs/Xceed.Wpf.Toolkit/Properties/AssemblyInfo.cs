@@ -1,0 +1,4 @@
+// Stand-in for the outside library Xceed.Wpf.Toolkit.
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.xceed.com/wpf/xaml/toolkit", "Xceed.Wpf.Toolkit")]
