@@ -1,0 +1,39 @@
+// Stand-in for the inverter: console entry point.
+using System;
+using System.Globalization;
+using System.Threading;
+
+namespace InverterSimulator
+{
+    /// <summary>
+    /// Starts the simulated inverter: InverterSimulator &lt;port&gt; [data file].
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// Listens on 127.0.0.1 on the given port until Ctrl+C.
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            if (args.Length < 1 || !int.TryParse(args[0], NumberStyles.None, CultureInfo.InvariantCulture, out int port))
+            {
+                Console.Error.WriteLine("usage: InverterSimulator <port> [data file]");
+                return 2;
+            }
+
+            using (var simulator = new Simulator(port, args.Length > 1 ? args[1] : null).Start())
+            {
+                var stop = new ManualResetEvent(false);
+                Console.CancelKeyPress += (s, e) =>
+                {
+                    e.Cancel = true;
+                    stop.Set();
+                };
+                Console.WriteLine("Simulated inverter listening on 127.0.0.1:" + simulator.Port);
+                stop.WaitOne();
+            }
+
+            return 0;
+        }
+    }
+}
