@@ -67,10 +67,7 @@ namespace InverterSimulator
             return this;
         }
 
-        /// <summary>
-        /// Answers one request line as a connection would (used by the server loop).
-        /// </summary>
-        public string Answer(Session session, string line)
+        private string Answer(Session session, string line)
         {
             if (line.StartsWith("@", StringComparison.Ordinal))
             {

@@ -3,7 +3,8 @@ namespace ComDLL.Device.DeviceParameters
 {
     /// <summary>
     /// The password level that protects a parameter. User .. SpCountryCode keep the names and values of
-    /// Business.Enums.PasswordLevels; the other names are what other callers call the same levels.
+    /// Business.Enums.PasswordLevels; CountrySettingsPassword and CountryPassword are other callers' names
+    /// for two of them, declared last so that ToString gives the first name on .NET Framework and .NET.
     /// </summary>
     public enum PasswordLevel
     {
@@ -40,11 +41,11 @@ namespace ComDLL.Device.DeviceParameters
         /// <summary>INEP.</summary>
         Inep = 9,
 
-        /// <summary>Same as <see cref="User"/>.</summary>
-        NORMAL_USER = User,
+        /// <summary>Normal user (design-time mock).</summary>
+        NORMAL_USER = 10,
 
-        /// <summary>Same as <see cref="Development"/>.</summary>
-        TEST_LAB = Development,
+        /// <summary>Test laboratory (design-time mock).</summary>
+        TEST_LAB = 11,
 
         /// <summary>Same as <see cref="SpCountrySettings"/>.</summary>
         CountrySettingsPassword = SpCountrySettings,
