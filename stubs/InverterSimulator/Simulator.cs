@@ -21,6 +21,7 @@ namespace InverterSimulator
         private readonly Dictionary<string, Func<Session, Arguments, string>> handlers = new Dictionary<string, Func<Session, Arguments, string>>(StringComparer.Ordinal);
         private readonly object sync = new object();
         private readonly TcpListener listener;
+        private readonly List<TcpClient> clients = new List<TcpClient>();
 
         /// <summary>
         /// Initializes a simulator for 127.0.0.1:port (0 = any free port) with the data file (null = the
@@ -105,11 +106,15 @@ namespace InverterSimulator
         }
 
         /// <summary>
-        /// Stops listening.
+        /// Stops listening and drops the open connections.
         /// </summary>
         public void Dispose()
         {
             listener.Stop();
+            lock (clients)
+            {
+                clients.ForEach(c => c.Dispose());
+            }
         }
 
         private async Task AcceptLoop()
@@ -124,6 +129,11 @@ namespace InverterSimulator
                 catch (Exception ex) when (ex is ObjectDisposedException || ex is SocketException || ex is InvalidOperationException)
                 {
                     return;
+                }
+
+                lock (clients)
+                {
+                    clients.Add(client);
                 }
 
                 _ = Task.Run(() => Serve(client));
@@ -146,9 +156,14 @@ namespace InverterSimulator
                         writer.WriteLine(Answer(session, line));
                     }
                 }
-                catch (IOException)
+                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
                 {
                 }
+            }
+
+            lock (clients)
+            {
+                clients.Remove(client);
             }
         }
     }
