@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using ALTEVEL.Data;
-using ALTEVEL.Resources;
-using ALTEVEL.XmlFileHandle.ParametersXml;
 using PdfSharp;
 using PdfSharp.Pdf;
 

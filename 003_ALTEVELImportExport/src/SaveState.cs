@@ -13,7 +13,18 @@ namespace ALTEVEL.ImportExport
         DoneUnsuccesfulyNotActivated = 6,
         DoneUnsuccesfulyFailToWriteParameter =7,
         DoneUnsuccesfulyConnectionLost = 8,
-        DoneUnsuccesfulyWrongPassword = 9
+        DoneUnsuccesfulyWrongPassword = 9,
+        // The names MultiMelriTro (008) uses, on the values of the same states.
+        Waiting = SavingNotStarted,
+        TO_BE_SAVED = 10,
+        SAVING = Saving,
+        SAVED = DoneSuccesfuly,
+        SAVE_CANCELLED = DoneUnsuccesfulyCancelation,
+        NOT_SAVED_NO_CONN = DoneUnsuccesfulyNotConnected,
+        NOT_SAVED_NOT_ACTIVATED = DoneUnsuccesfulyNotActivated,
+        NOT_SAVED_ERROR = DoneUnsuccesfulyFailToWriteParameter,
+        NOT_SAVED_WRITE_ACCESS_ERROR = DoneUnsuccesfulyConnectionLost,
+        NOT_SAVED_PASSWORD_ERROR = DoneUnsuccesfulyWrongPassword
     }
     /// <summary>
     /// This starts at zero, unlike SaveState, so its values do not line up with SaveState numbers.
@@ -22,7 +33,10 @@ namespace ALTEVEL.ImportExport
     {
         ConnectionLost = 0, 
         ParameterFailed = 1,
-        SettingsPasswordFailed = 2
-
+        SettingsPasswordFailed = 2,
+        // The names MultiMelriTro (008) uses.
+        WriteAccessError = ConnectionLost,
+        ParameterError = ParameterFailed,
+        PasswordFailed = SettingsPasswordFailed
     }
 }
