@@ -1,0 +1,12 @@
+namespace Business.Exceptions
+{
+    /// <summary>
+    /// A business rule was broken; carries only a message.
+    /// </summary>
+    public class BusinessException : BusinessExceptionBase
+    {
+        public BusinessException(string message) : base(message)
+        {
+        }
+    }
+}
