@@ -1,5 +1,4 @@
 using Business.Managers;
-using Cureos.Measures;
 using Cureos.Measures.Quantities;
 
 namespace Business.Entities
@@ -9,19 +8,9 @@ namespace Business.Entities
     /// </summary>
     public class ImperialUnitSystem : MeasurementUnitSystem
     {
-        public override IUnit<Temperature> TemperatureUnit
+        public ImperialUnitSystem()
+            : base(Temperature.Fahrenheit, MeasurementUnitsManager.WattPerSquareFoot, MeasurementUnitsManager.KiloWattHourPerSquareFoot)
         {
-            get { return Temperature.Fahrenheit; }
-        }
-
-        public override IUnit<HeatFluxDensity> RadiationUnit
-        {
-            get { return MeasurementUnitsManager.WattPerSquareFoot; }
-        }
-
-        public override IUnit<HeatFluxDensity> DailySunEnergyUnit
-        {
-            get { return MeasurementUnitsManager.KiloWattHourPerSquareFoot; }
         }
     }
 }

@@ -8,13 +8,20 @@ namespace Business.Entities
     /// </summary>
     public abstract class MeasurementUnitSystem
     {
+        protected MeasurementUnitSystem(IUnit<Temperature> temperatureUnit, IUnit<HeatFluxDensity> radiationUnit, IUnit<HeatFluxDensity> dailySunEnergyUnit)
+        {
+            TemperatureUnit = temperatureUnit;
+            RadiationUnit = radiationUnit;
+            DailySunEnergyUnit = dailySunEnergyUnit;
+        }
+
         /// <summary>Unit of temperatures.</summary>
-        public abstract IUnit<Temperature> TemperatureUnit { get; }
+        public IUnit<Temperature> TemperatureUnit { get; private set; }
 
         /// <summary>Unit of irradiance.</summary>
-        public abstract IUnit<HeatFluxDensity> RadiationUnit { get; }
+        public IUnit<HeatFluxDensity> RadiationUnit { get; private set; }
 
         /// <summary>Unit of daily irradiation.</summary>
-        public abstract IUnit<HeatFluxDensity> DailySunEnergyUnit { get; }
+        public IUnit<HeatFluxDensity> DailySunEnergyUnit { get; private set; }
     }
 }

@@ -1,5 +1,4 @@
 using Business.Managers;
-using Cureos.Measures;
 using Cureos.Measures.Quantities;
 
 namespace Business.Entities
@@ -9,19 +8,9 @@ namespace Business.Entities
     /// </summary>
     public class MetricUnitSystem : MeasurementUnitSystem
     {
-        public override IUnit<Temperature> TemperatureUnit
+        public MetricUnitSystem()
+            : base(Temperature.Celsius, MeasurementUnitsManager.WattPerSquareMeter, MeasurementUnitsManager.KiloWattHourPerSquareMeter)
         {
-            get { return Temperature.Celsius; }
-        }
-
-        public override IUnit<HeatFluxDensity> RadiationUnit
-        {
-            get { return MeasurementUnitsManager.WattPerSquareMeter; }
-        }
-
-        public override IUnit<HeatFluxDensity> DailySunEnergyUnit
-        {
-            get { return MeasurementUnitsManager.KiloWattHourPerSquareMeter; }
         }
     }
 }
