@@ -1,5 +1,4 @@
 using Business.ParameterAdapters;
-using Business.ParameterAdapters.Actual;
 using ComDLL.Device.DeviceParameters;
 using System;
 using System.Collections.Generic;

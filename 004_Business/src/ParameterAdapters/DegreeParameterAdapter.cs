@@ -30,8 +30,8 @@ namespace Business.ParameterAdapters
 			{
 				// The cast to short needs the boundary to be boxed as a short; any other boxed
 				// type throws InvalidCastException.
-				MinLimit = (short)Parameter.Parameter.Boundaries.LowerLimit * Business.Parameter.Parameter.DecimalFactor;
-				MaxLimit = (short)Parameter.Parameter.Boundaries.UpperLimit * Business.Parameter.Parameter.DecimalFactor;
+				MinLimit = (short)Parameter.Parameter.Boundaries.LowerLimit * Parameter.Parameter.DecimalFactor;
+				MaxLimit = (short)Parameter.Parameter.Boundaries.UpperLimit * Parameter.Parameter.DecimalFactor;
 			}
 			else
 			{

@@ -29,12 +29,12 @@ namespace Business.ParameterAdapters
 				// is negative or not numeric.
 				MinLimit =
 					(uint) ((string.IsNullOrWhiteSpace(lowerLimitString) ? uint.MinValue : uint.Parse(lowerLimitString)) *
-					        Business.Parameter.Parameter.DecimalFactor);
+					        Parameter.Parameter.DecimalFactor);
 				// Casting the product back to uint drops any fraction that the decimal factor
 				// produces.
 				MaxLimit =
 					(uint) ((string.IsNullOrWhiteSpace(upperLimitString) ? uint.MaxValue : uint.Parse(upperLimitString)) *
-					        Business.Parameter.Parameter.DecimalFactor);
+					        Parameter.Parameter.DecimalFactor);
 			}
 		}
 

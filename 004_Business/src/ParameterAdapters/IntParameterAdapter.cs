@@ -1,6 +1,5 @@
 using Business.Managers;
 using System;
-using Parameter = Business.Parameter.Parameter;
 
 namespace Business.ParameterAdapters
 {
@@ -39,8 +38,8 @@ namespace Business.ParameterAdapters
 			// unchanged.
 			if (modbusValue.GetType() == typeof(int))
 			{
-				MinLimit = (int)Parameter.Parameter.Boundaries.LowerLimit * Business.Parameter.Parameter.DecimalFactor;
-				MaxLimit = (int)Parameter.Parameter.Boundaries.UpperLimit * Business.Parameter.Parameter.DecimalFactor;
+				MinLimit = (int)Parameter.Parameter.Boundaries.LowerLimit * Parameter.Parameter.DecimalFactor;
+				MaxLimit = (int)Parameter.Parameter.Boundaries.UpperLimit * Parameter.Parameter.DecimalFactor;
 			}
 			else if (modbusValue.GetType() == typeof(string))
 			{
@@ -50,12 +49,12 @@ namespace Business.ParameterAdapters
 				// If parsing fails, that limit keeps its existing value.
 				if (Int32.TryParse((string) modbusValue, out intMin))
 				{
-					MinLimit = intMin * Business.Parameter.Parameter.DecimalFactor;
+					MinLimit = intMin * Parameter.Parameter.DecimalFactor;
 				}
 
 				if (Int32.TryParse((string)Parameter.Parameter.Boundaries.UpperLimit, out intMax))
 				{
-					MaxLimit = intMax * Business.Parameter.Parameter.DecimalFactor;
+					MaxLimit = intMax * Parameter.Parameter.DecimalFactor;
 				}
 			}
 		}

@@ -1,8 +1,6 @@
 using Business.Managers;
-using Business.Parameter;
 using ComDLL.Device.DeviceParameters;
 using System;
-using Parameter = Business.Parameter.Parameter;
 
 namespace Business.ParameterAdapters
 {
@@ -65,8 +63,8 @@ namespace Business.ParameterAdapters
 		public override void SetLimits()
 		{
 			// Assumes the boundaries are boxed ushorts; any other type throws.
-			MinLimit = (ushort)Parameter.Parameter.Boundaries.LowerLimit * Business.Parameter.Parameter.DecimalFactor;
-			MaxLimit = (ushort)Parameter.Parameter.Boundaries.UpperLimit * Business.Parameter.Parameter.DecimalFactor;
+			MinLimit = (ushort)Parameter.Parameter.Boundaries.LowerLimit * Parameter.Parameter.DecimalFactor;
+			MaxLimit = (ushort)Parameter.Parameter.Boundaries.UpperLimit * Parameter.Parameter.DecimalFactor;
 		}
 	}
 }

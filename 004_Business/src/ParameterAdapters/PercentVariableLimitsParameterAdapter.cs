@@ -1,5 +1,3 @@
-using Business.Parameter;
-
 namespace Business.ParameterAdapters
 {
 	/// <summary>
@@ -24,8 +22,8 @@ namespace Business.ParameterAdapters
 		/// </summary>
 		public override void SetLimits()
 		{
-			MinLimit = (float)Parameter.Parameter.Boundaries.LowerLimit * Business.Parameter.Parameter.DecimalFactor * 100;
-			MaxLimit = (float)Parameter.Parameter.Boundaries.UpperLimit * Business.Parameter.Parameter.DecimalFactor * 100;
+			MinLimit = (float)Parameter.Parameter.Boundaries.LowerLimit * Parameter.Parameter.DecimalFactor * 100;
+			MaxLimit = (float)Parameter.Parameter.Boundaries.UpperLimit * Parameter.Parameter.DecimalFactor * 100;
 		}
 	}
 }

@@ -29,7 +29,7 @@ namespace Business.ParameterAdapters
 		{
 			MinLimit = 0;
 			// The bound is the largest ushort raw value scaled by the decimal factor.
-			MaxLimit = ushort.MaxValue * Business.Parameter.Parameter.DecimalFactor;
+			MaxLimit = ushort.MaxValue * Parameter.Parameter.DecimalFactor;
 		}
 
 		protected override void Read()

@@ -346,7 +346,7 @@ namespace InverterConfig.ViewModels
 
             // The header's placeholders must follow this argument order: device type, firmware,
             // serial, date, time.
-            string headerTemplate = rawReportHeader.SafeFormat(deviceType, firmware, serial, date, time);
+            string headerTemplate = StringExtensions.SafeFormat(rawReportHeader, deviceType, firmware, serial, date, time);
             string testTemplate = reportHelper.CreateReportTestTemplate();
 
             var reportList = GetTestReports();

@@ -570,7 +570,7 @@ namespace InverterConfig.UI.MainWindow
             this.ProgressViewModel.ProgressText = Default.DoneStatus;
             // The connected text embeds ConnectionDetailsString, so it has to be reformatted after
             // a language change rather than only retranslated.
-            ConnectedState = Connected ? InverterConfig.Resources.MainWindow.ConnectedStatus.SafeFormat(ConnectionDetailsString) : InverterConfig.Resources.MainWindow.DisconnectedStatus;
+            ConnectedState = Connected ? StringExtensions.SafeFormat(InverterConfig.Resources.MainWindow.ConnectedStatus, ConnectionDetailsString) : InverterConfig.Resources.MainWindow.DisconnectedStatus;
             log.Info("UpdateLocalizableText exited");
         }
 
@@ -702,7 +702,7 @@ namespace InverterConfig.UI.MainWindow
                 // quotes.
                 string formatedTime = localTime.ToString("d.M.yyyy H:m:s");
                 var resultFromDeviceCell = Connection.Inverter.ProtocolManager.RtpProtocol.CallSpecialFunction<string>("DORBETEC.SetTime \"{0}\"", formatedTime);
-                resultFromDevice = InverterConfig.Resources.Messages.SetTimeSuccessful.SafeFormat( resultFromDeviceCell );
+                resultFromDevice = StringExtensions.SafeFormat(InverterConfig.Resources.Messages.SetTimeSuccessful, resultFromDeviceCell );
                 image = MessageBoxImage.Asterisk;
             }
             catch (Exception e)
@@ -1183,7 +1183,7 @@ namespace InverterConfig.UI.MainWindow
             }
             ConnectionDetailsString = Connection.ConnectionDetailsString;
             ConnectedState = Connection.CurrentConnectedState ?
-                InverterConfig.Resources.MainWindow.ConnectedStatus.SafeFormat(ConnectionDetailsString) : InverterConfig.Resources.MainWindow.DisconnectedStatus;
+                StringExtensions.SafeFormat(InverterConfig.Resources.MainWindow.ConnectedStatus, ConnectionDetailsString) : InverterConfig.Resources.MainWindow.DisconnectedStatus;
             // The device password is cleared right after the connect, before any capability or
             // parameter read.
             ClearPasswordOnDevice();
@@ -1421,7 +1421,7 @@ namespace InverterConfig.UI.MainWindow
                 Connection.SetConnectionDetails();
                 ConnectionDetailsString = Connection.ConnectionDetailsString;
             }
-            var connectedStateSuccessMessage = InverterConfig.Resources.MainWindow.ConnectedStatus.SafeFormat(ConnectionDetailsString);
+            var connectedStateSuccessMessage = StringExtensions.SafeFormat(InverterConfig.Resources.MainWindow.ConnectedStatus, ConnectionDetailsString);
             var connectedStateFailureMessage = InverterConfig.Resources.MainWindow.DisconnectedStatus;
             ConnectedState = status ?
                 connectedStateSuccessMessage : connectedStateFailureMessage;
