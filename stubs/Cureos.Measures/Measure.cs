@@ -26,11 +26,15 @@ namespace Cureos.Measures
         public IUnit<Q> Unit { get; }
 
         /// <summary>
-        /// The same measure expressed in another unit.
+        /// The same measure expressed in another unit. A default measure is zero in the reference unit.
         /// </summary>
         public Measure<Q> this[IUnit<Q> unit]
         {
-            get { return new Measure<Q>(unit.ConvertAmountFromReferenceUnit(Unit.ConvertAmountToReferenceUnit(Amount)), unit); }
+            get
+            {
+                double referenceAmount = Unit == null ? Amount : Unit.ConvertAmountToReferenceUnit(Amount);
+                return new Measure<Q>(unit.ConvertAmountFromReferenceUnit(referenceAmount), unit);
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Business.Constants;
+using Business.Enums;
 using ComDLL.Device.DeviceParameters;
 using log4net;
 
@@ -55,6 +56,15 @@ namespace Business.Managers
             double result = VoltageManager.MaxPhaseToNeutralVoltagePeak;
             result = VoltageManager.ConvertPhaseToNeutralPeakToPhaseToPhaseEffective(result, 1);
             return result;
+        }
+
+        /// <summary>
+        /// The highest phase-to-phase effective voltage the device allows (see VoltageManager.GetMaxPeakVoltage).
+        /// </summary>
+        public static double GetMaxAllowedVoltagePhaseToPhaseEffective(string deviceType, bool canReadMaxVoltage)
+        {
+            double result = VoltageManager.GetMaxPeakVoltage(deviceType, VoltageType.PhaseToNeutral, canReadMaxVoltage);
+            return VoltageManager.ConvertPhaseToNeutralPeakToPhaseToPhaseEffective(result, 1);
         }
 
         private static Boolean NominalVoltageOk(double nominalVoltage)

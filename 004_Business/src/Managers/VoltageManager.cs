@@ -1,6 +1,8 @@
 using System;
 using System.Reflection;
 using Business.Constants;
+using Business.Entities;
+using Business.Enums;
 using Business.Exceptions;
 using ComDLL.Device.DeviceParameters;
 using log4net;
@@ -49,6 +51,21 @@ namespace Business.Managers
         }
 
         //Value is phase to neutral
+
+        public static double ConvertPhaseToNeutralPeakToPhaseToPhaseEffective(double phaseNeutralPeakValue, ParameterValue parameter)
+        {
+            return ConvertPhaseToNeutralPeakToPhaseToPhaseEffective(phaseNeutralPeakValue, parameter.Parameter.DecimalFactorLevel);
+        }
+
+        /// <summary>
+        /// The highest phase-to-neutral peak voltage the device allows: read from it when it can
+        /// tell (ReadMaxPeakVoltagesFromInverter), otherwise its family's value (first two digits
+        /// of the device type) from MaxVoltageRepository.
+        /// </summary>
+        public static double GetMaxPeakVoltage(string deviceType, VoltageType voltageType, bool canReadMaxVoltage)
+        {
+            return canReadMaxVoltage ? MaxPhaseToNeutralVoltagePeak : MaxVoltageRepository.Instance.Voltages[deviceType.Substring(0, 2)];
+        }
 
         public static double ConvertPhaseToNeutralPeakToPhaseToPhasePeak(double value, ushort decimalPlaces)
         {

@@ -1,0 +1,48 @@
+using System.Net;
+using System.Net.Sockets;
+using Business;
+using Business.Exceptions;
+using Business.Managers;
+using Xunit;
+
+namespace Tests.Business
+{
+    [Collection("Inverter")]
+    public class ConnectionTests
+    {
+        [Fact]
+        public void Connect_ReadsTheIdentityAndSetsTheFirmwareFlags()
+        {
+            using (var inverter = new Inverter())
+            {
+                bool handlerCalled = false;
+                inverter.Connection.ConnectHandler = () => handlerCalled = true;
+
+                var connection = inverter.Connect();
+
+                Assert.Equal("802R020", connection.DeviceType);
+                Assert.Equal("1234567890", connection.SerialNumber);
+                Assert.Equal("RFP-802R020-32-11-S", connection.FirmwarePackageVersion);
+                Assert.True(handlerCalled && connection.IsApplicationConnectedToInverter);
+                Assert.True(FirmwareManager.IsZeroPowerModeAvailable);
+                Assert.False(FirmwareManager.IsMinimumFeedInPowerAvailable);
+                Assert.True(FirmwareManager.IsFirmwareVersionPost_29_21);
+                Assert.False(FirmwareManager.AreAdvancedOperatingModesAvailable);
+            }
+        }
+
+        [Fact]
+        public void Connect_ToAPortWhereNothingListens_ThrowsBusinessConnectException()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = (ushort)((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var connection = new Connection { IPAddress = "127.0.0.1", TcpPort = port };
+
+            Assert.Throws<BusinessConnectException>(() => connection.Connect());
+            Assert.False(connection.IsApplicationConnectedToInverter);
+        }
+    }
+}

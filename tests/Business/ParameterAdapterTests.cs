@@ -1,0 +1,61 @@
+using Business.Enums;
+using Business.ParameterAdapters;
+using Xunit;
+
+namespace Tests.Business
+{
+    [Collection("Inverter")]
+    public class ParameterAdapterTests
+    {
+        [Fact]
+        public void ReadValue_AppliesTheDecimalFactorAndTakesTheLimitsFromTheDevice()
+        {
+            using (var inverter = new Inverter())
+            {
+                inverter.Connect();
+                var sensorTemperature = new IntParameterAdapter(92, 0);
+
+                sensorTemperature.ReadValue();
+
+                Assert.Equal(25.0, sensorTemperature.ControlValue, 6);
+                Assert.Equal(-40.0, sensorTemperature.MinLimit, 6);
+                Assert.Equal(150.0, sensorTemperature.MaxLimit, 6);
+            }
+        }
+
+        [Fact]
+        public void Save_WritesTheValueThatAFreshReadReturns()
+        {
+            using (var inverter = new Inverter())
+            {
+                var connection = inverter.Connect();
+                connection.Inverter.SetPassword(1111);
+                var nominalVoltage = new UshortParameterAdapter(601, 0);
+                nominalVoltage.ReadValue();
+
+                nominalVoltage.ControlValue = 240.5;
+                nominalVoltage.Save(connection);
+
+                var reread = new UshortParameterAdapter(601, 0);
+                reread.ReadValue();
+                Assert.Equal(240.5, reread.ControlValue, 6);
+            }
+        }
+
+        [Fact]
+        public void TemperatureAdapter_UnderImperialUnits_ShowsFahrenheit()
+        {
+            using (var inverter = new Inverter())
+            {
+                inverter.Connect();
+                var bridgeTemperature = ParameterAdapterFactory.GetTemperatureParameterAdapter(390, 0, SystemOfUnits.Imperial);
+
+                bridgeTemperature.ReadValue();
+
+                Assert.Equal(35.2, bridgeTemperature.ControlValue, 6);
+                Assert.Equal(95.36, bridgeTemperature.ScaledValue, 6);
+                Assert.Equal("°F", bridgeTemperature.MeasurementUnit);
+            }
+        }
+    }
+}
