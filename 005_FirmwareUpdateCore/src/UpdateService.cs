@@ -5,7 +5,6 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Windows.Forms;
 
 using System.Linq;
 
@@ -14,7 +13,6 @@ using System.Timers;
 
 
 using System.IO.Ports;
-using System.Net.FtpClient;
 using System.Xml.Linq;
 
 
@@ -24,7 +22,6 @@ using log4net;
 using ComDLL;
 using ComDLL.Device;
 using ComDLL.ConnectionSettings;
-using FirmwareDiag;
 
 
 

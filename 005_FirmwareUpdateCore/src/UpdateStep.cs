@@ -2,6 +2,7 @@ namespace FirmwareUpdateCore
 {
     /// <summary>
     /// Stages of a firmware update; Failed, DowngradeNotAllowed and Done end it.
+    /// Init, Upload, Burn and Error are the names 007 uses for the same stages.
     /// </summary>
     public enum UpdateStep
     {
@@ -10,6 +11,10 @@ namespace FirmwareUpdateCore
         FirmwareBurn,
         Failed,
         DowngradeNotAllowed,
-        Done
+        Done,
+        Init = DeviceInitializing,
+        Upload = FirmwareUpload,
+        Burn = FirmwareBurn,
+        Error = Failed
     }
 }
