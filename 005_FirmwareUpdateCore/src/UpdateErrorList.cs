@@ -12,11 +12,9 @@ namespace FirmwareUpdateCore
         /// </summary>
         public static Dictionary<int, string> errorList = new Dictionary<int, string>
         {
-            { 1, "Firmware package not found on the device" },
-            { 2, "Firmware package is damaged (checksum error)" },
-            { 3, "Firmware package does not fit this device type" },
-            { 4, "Not enough memory for the firmware package" },
-            { 5, "Writing the firmware to flash failed" },
+            { 1, "The firmware package on the device is empty or damaged" },
+            { 2, "The firmware package was not found on the device" },
+            { 3, "A firmware burn is already in progress" },
         };
     }
 }

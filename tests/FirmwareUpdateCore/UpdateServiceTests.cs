@@ -57,10 +57,9 @@ namespace Tests.FirmwareUpdateCore
             return service;
         }
 
-        public static UpdateService.taskPerformUpdateResult Finish(Task<UpdateService.taskPerformUpdateResult> update)
+        public static Task<UpdateService.taskPerformUpdateResult> Finish(Task<UpdateService.taskPerformUpdateResult> update)
         {
-            Assert.True(update.Wait(TimeSpan.FromSeconds(60)), "the update did not end");
-            return update.Result;
+            return update.WaitAsync(TimeSpan.FromSeconds(60));
         }
 
         /// <summary>
@@ -85,14 +84,14 @@ namespace Tests.FirmwareUpdateCore
     public class RtpUpdateTest
     {
         [Fact]
-        public void Update_UploadsThePackageInChunks_BurnsIt_AndEndsSuccessfulAt100()
+        public async Task Update_UploadsThePackageInChunks_BurnsIt_AndEndsSuccessfulAt100()
         {
             using (var bench = new Bench())
             {
                 string package = bench.Package("fw.bin", 80000);
                 var service = bench.Service(package);
 
-                var result = Bench.Finish(service.StartUpdate());
+                var result = await Bench.Finish(service.StartUpdate());
 
                 Assert.True(result.Successful, result.FinishedStateTextDetail);
                 Assert.Equal(100, service.UpdateProgress);
@@ -104,7 +103,7 @@ namespace Tests.FirmwareUpdateCore
     public class FtpUpdateTest
     {
         [Fact]
-        public void Update_OfAZipPackage_GoesByFtp_AndIsBurntFromTheFlash()
+        public async Task Update_OfAZipPackage_GoesByFtp_AndIsBurntFromTheFlash()
         {
             using (var bench = new Bench())
             {
@@ -115,7 +114,7 @@ namespace Tests.FirmwareUpdateCore
                 string package = bench.Package("AEFP_300-835-33-00-S.rfwps", 40000, "PK");
                 var service = bench.Service(package);
 
-                var result = Bench.Finish(service.StartUpdate());
+                var result = await Bench.Finish(service.StartUpdate());
 
                 Assert.True(result.Successful, result.FinishedStateTextDetail);
                 Assert.Equal(100, service.UpdateProgress);
@@ -142,7 +141,7 @@ namespace Tests.FirmwareUpdateCore
     public class ModbusRs485UpdateTest
     {
         [Fact]
-        public void Update_OverModbusRtu_WritesFileRecords_StartsTheBurn_AndEndsSuccessfulAt100()
+        public async Task Update_OverModbusRtu_WritesFileRecords_StartsTheBurn_AndEndsSuccessfulAt100()
         {
             using (var bench = new Bench())
             {
@@ -152,9 +151,9 @@ namespace Tests.FirmwareUpdateCore
                 string package = bench.Package("fw.bin", 40000);
                 var service = bench.Service(package);
 
-                using (new ModbusRtuResponder(bench.Simulator, device, 7))
+                using (bench.Simulator.ServeModbusRtu(device, 7))
                 {
-                    var result = Bench.Finish(service.StartUpdateModbusRs485(new SerialPort(host), 7));
+                    var result = await Bench.Finish(service.StartUpdateModbusRs485(new SerialPort(host), 7));
 
                     Assert.True(result.Successful, result.FinishedStateText);
                 }
@@ -165,17 +164,37 @@ namespace Tests.FirmwareUpdateCore
         }
     }
 
+    public class DeviceErrorTest
+    {
+        [Fact]
+        public async Task Update_WhenTheDeviceReportsAnErrorCode_FailsWithTheCodesText()
+        {
+            using (var bench = new Bench())
+            {
+                var service = bench.Service(bench.Package("fw.bin", 40000));
+                // The package is lost on the device before the burn, which the device reports as code 1.
+                service.BurnSent += s => bench.Simulator.Files["ram:fw.bin"] = new byte[0];
+
+                var result = await Bench.Finish(service.StartUpdate());
+
+                Assert.False(result.Successful);
+                Assert.Equal("error", result.FinishedStateText);
+                Assert.Equal(UpdateErrorList.errorList[1] + Environment.NewLine, result.ErrorCodeText);
+            }
+        }
+    }
+
     public class StopUpdateTest
     {
         [Fact]
-        public void StopUploadTask_DuringTheUpload_EndsTheUpdateAsCanceled()
+        public async Task StopUploadTask_DuringTheUpload_EndsTheUpdateAsCanceled()
         {
             using (var bench = new Bench())
             {
                 var service = bench.Service(bench.Package("fw.bin", 80000));
                 service.UpdateProgressChanged += (s, p) => s.StopUploadTask();
 
-                var result = Bench.Finish(service.StartUpdate());
+                var result = await Bench.Finish(service.StartUpdate());
 
                 Assert.True(result.Canceled);
                 Assert.False(result.Successful);
