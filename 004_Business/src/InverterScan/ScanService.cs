@@ -148,10 +148,10 @@ namespace Business.InverterScan
             
             var inverterInfo = ReadInverterInformation(connectionDetails);
 
-            if (inverterInfo == null)
+            if (inverterInfo == null || !IsDetectionValid(inverterInfo))
                 return;
 
-            // Type codes starting with 9 are treated as PMU and dropped before validation.
+            // Type codes starting with 9 are treated as PMU and dropped.
             var match = new Regex("^9");
             if (match.IsMatch(inverterInfo.InverterTypeCode))
             {
@@ -166,11 +166,8 @@ namespace Business.InverterScan
                 cancelSource.Token.ThrowIfCancellationRequested();
             }
 
-            if (IsDetectionValid(inverterInfo))
-            {
-                OnIpScanned(connectionDetails, inverterInfo);
-            }
-                
+            OnIpScanned(connectionDetails, inverterInfo);
+
             Log.DebugFormat("Inverter detected {0}:{1}.", ipAddress, port);
         }
 

@@ -1,0 +1,12 @@
+namespace Business.DeviceCapabilities
+{
+    /// <summary>
+    /// How the device reduces power at over-frequency.
+    /// </summary>
+    public enum FrequencyType
+    {
+        BasedOnEqualFrequency,
+        BasedOnLinear,
+        BasedOnStepWiseLinear
+    }
+}

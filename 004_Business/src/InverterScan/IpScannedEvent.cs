@@ -1,0 +1,7 @@
+namespace Business.InverterScan
+{
+    /// <summary>
+    /// Handles an inverter found by a scan.
+    /// </summary>
+    public delegate void IpScannedEvent(object sender, IpScannedEventArgs e);
+}
