@@ -11,10 +11,10 @@ namespace Business.Enums
         [XmlEnum("processing")]
         Processing = 0,
         InProgress = Processing,
-        [XmlEnum("pass")]
+        [XmlEnum("passed")]
         Pass = 1,
         Passed = Pass,
-        [XmlEnum("fail")]
+        [XmlEnum("failed")]
         Fail = 2,
         Failure = Fail
     }
