@@ -21,8 +21,8 @@ namespace Business
     /// </summary>
     public partial class Connection
     {
-        /// <summary>The country code parameter.</summary>
-        internal const ushort CountryCodeParameterNumber = 150;
+        /// <summary>The country code parameter (index 0; index 1 is the grid code), as the main window's CountryViewModel reads it.</summary>
+        internal const ushort CountryCodeParameterNumber = 600;
 
         private const ushort FaultRideThroughParameterNumber = 181;
         private const ushort InverterNameStringParameter = 19;
