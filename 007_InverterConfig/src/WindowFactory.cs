@@ -117,6 +117,13 @@ namespace InverterConfig {
             return window;
         }
 
+        /// <summary>
+        /// Creates the parameter export window; it builds its own view model on the connection.
+        /// </summary>
+        public WindowBase CreateParameterExportWindow() {
+            return new Views.ParameterExportWindow(Connection, PasswordService);
+        }
+
         public WindowBase CreatePasswordWindow() {
             var window = new PasswordWindow {
                 DataContext = new PasswordWindowViewModel(PasswordService)
@@ -183,7 +190,9 @@ namespace InverterConfig {
 
         public WindowBase CreateAboutWindow() {
             WindowBase window = new AboutWindow();
-            window.DataContext = new AboutViewModel();
+            var viewModel = new AboutViewModel();
+            viewModel.ReadParameters();
+            window.DataContext = viewModel;
             return window;
         }
 

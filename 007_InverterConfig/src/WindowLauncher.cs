@@ -2,16 +2,11 @@ using System.Windows;
 using InverterConfig.Constants;
 using GalaSoft.MvvmLight.Messaging;
 using InverterConfig.UI;
-using InverterConfig.UI.AdvancedSettings;
-using InverterConfig.UI.ErrorEvent;
 using InverterConfig.UI.FirmwareUpdate;
 using InverterConfig.UI.MainWindow;
 using InverterConfig.UI.Reboot;
-using InverterConfig.UI.ApplicationPassword;
 using Business.DeviceCapabilities;
 using InverterConfig.UI.ReactivePower;
-using InverterConfig.UI.ReactivePower.Export;
-using InverterConfig.UI.ReactivePower.Import;
 using InverterConfig.UI.ReactivePower.OperatingModes;
 
 namespace InverterConfig

@@ -33,6 +33,9 @@ namespace MessageBoxUtils
             Options = options;
             EscapeCommand = new Command(Escape);
             CloseCommand = new Command(SettleResult);
+            YesCommand = new Command(() => Answer(MessageBoxResult.Yes));
+            NoCommand = new Command(() => Answer(MessageBoxResult.No));
+            OkCommand = new Command(() => Answer(MessageBoxResult.OK));
         }
 
         /// <summary>Gets the title.</summary>
@@ -55,6 +58,21 @@ namespace MessageBoxUtils
 
         /// <summary>Gets the command for a window closed without an answer: the answer becomes the dismissal.</summary>
         public ICommand CloseCommand { get; private set; }
+
+        /// <summary>Gets the command of the Yes button: answers Yes and closes the window.</summary>
+        public ICommand YesCommand { get; private set; }
+
+        /// <summary>Gets the command of the No button: answers No and closes the window.</summary>
+        public ICommand NoCommand { get; private set; }
+
+        /// <summary>Gets the command of the OK button: answers OK and closes the window.</summary>
+        public ICommand OkCommand { get; private set; }
+
+        private void Answer(MessageBoxResult result)
+        {
+            Result = result;
+            owner.Close();
+        }
 
         private MessageBoxResult Dismissal
         {

@@ -21,6 +21,9 @@ namespace Business.DeviceCapabilities
         PowerReductionOverVoltage = 7,
         RocofCutoff = 8,
         FeedInConditionsForStartup = 9,
-        PowerRamp = 10
+        PowerRamp = 10,
+
+        /// <summary>The reactive power tab, which every device shows.</summary>
+        ReactivePower = 11
     }
 }

@@ -7,20 +7,14 @@ using InverterConfig.Resources;
 using ComDLL.Device;
 using Business;
 using System.Windows.Input;
-using Serial;
 using System.Diagnostics;
 using Business.Passwords;
 using InverterConfig.EventArguments;
 using System.Windows;
-using InverterConfig.UserControls;
 using System;
 using System.ComponentModel;
 using ALTEVEL.ImportExport;
-using ALTEVEL.ImportExport.Formats.PDF;
-using ALTEVEL.ImportExport.Formats.CSV;
 using Business.Entities;
-using Cureos;
-using AE.XmlData;
 
 
 namespace InverterConfig.ViewModels

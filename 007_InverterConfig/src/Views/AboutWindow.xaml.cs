@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 
-namespace InverterConfig.Views
+namespace InverterConfig.UI.About
 {
     using System.Diagnostics;
 
@@ -16,18 +16,11 @@ namespace InverterConfig.Views
     {
 
         /// <summary>
-        /// Wires the view model, subscribes to its close request and reads the parameters before
-        /// the window is shown.
+        /// Creates the window; WindowFactory sets its view model.
         /// </summary>
         public AboutWindow()
         {
             this.InitializeComponent();
-            InverterConfig.ViewModels.AboutViewModel viewModel = new InverterConfig.ViewModels.AboutViewModel();
-            DataContext = viewModel;
-            // Subscribe before ReadParameters so a close request raised while reading is not
-            // missed.
-            viewModel.CloseWindow += OnCloseWindow;
-            viewModel.ReadParameters();
             Log.Debug("About window created");
         }
 

@@ -1,7 +1,6 @@
 namespace InverterConfig.Views
 {
     using System.Windows.Controls;
-    using InverterConfig.Messages;
     using InverterConfig.UI;
 
     public partial class ParameterExportControl

@@ -7,6 +7,8 @@ using System.ComponentModel;
 using InverterConfig.Resources;
 using InverterConfig.ViewModels;
 using Business;
+using Business.Passwords;
+using InverterConfig.UI;
 using InverterConfig.EventArguments;
 
 namespace InverterConfig.Views
@@ -16,16 +18,14 @@ namespace InverterConfig.Views
         private ParameterExportViewModel viewModel;
 
         
-        public ParameterExportWindow(Connection connection)
-            : base(connection)
+        public ParameterExportWindow(Connection connection, PasswordService passwordService)
         {
             InitializeComponent();
 
-            viewModel = new ParameterExportViewModel(connection);
+            viewModel = new ParameterExportViewModel(connection, passwordService);
 
             this.DataContext = viewModel;
 
-            viewModel.BrowseFileDialogEvent += OnBrowseFileDialogEventHandler;
             
             // SourceInitialized is the first point where the window handle exists, which hiding
             // the title bar buttons requires.
@@ -37,6 +37,16 @@ namespace InverterConfig.Views
             this.HideMinimizeAndMaximizeButtons();
         }
         
+        /// <summary>
+        /// The view model asks for the folder dialog with the "RequestBrowseDialog" notification.
+        /// </summary>
+        protected override void NotificationMessageHandler(GalaSoft.MvvmLight.Messaging.NotificationMessage<object[]> message)
+        {
+            base.NotificationMessageHandler(message);
+            if (message.Notification == "RequestBrowseDialog")
+                OnBrowseFileDialogEventHandler(this, EventArgs.Empty);
+        }
+
         private void OnBrowseFileDialogEventHandler(object sender, EventArgs e)
         {
             var path = new System.Windows.Forms.FolderBrowserDialog();
@@ -57,9 +67,9 @@ namespace InverterConfig.Views
         {
             if (viewModel.IsExportInProgress)
             {
-                if (Connection.IsApplicationConnectedToInverter)
+                if (viewModel.Connection.IsApplicationConnectedToInverter)
                 {
-                    OnRequestMessageBox(this, new RequestMessageBoxEventArgs(InverterConfig.Resources.ParameterExportWindow.ExportNotFinishedMessage, AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Warning));
+                    ShowMessageBox(this, new RequestMessageBoxEventArgs(InverterConfig.Resources.ParameterExportWindow.ExportNotFinishedMessage, AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Warning));
 
                     // prevent from closing the window
                     e.Cancel = true;

@@ -8,8 +8,8 @@ using System.ComponentModel;
 using InverterConfig.Views;
 using InverterConfig.ViewModels;
 using InverterConfig.Helpers;
-using Business.Event_Args;
 using InverterConfig.Resources;
+using InverterConfig.UI;
 
 namespace InverterConfig.Views
 {
@@ -20,11 +20,26 @@ namespace InverterConfig.Views
     {
         private ParameterImportViewModel viewModel;
 
-        public ParameterImportWindow(Connection connection):base(connection)
+        public ParameterImportWindow(Connection connection)
         {
             InitializeComponent();
             this.viewModel = new ParameterImportViewModel(connection);
             this.DataContext = this.viewModel;
+        }
+
+        /// <summary>
+        /// Shows the window as a dialog over the main window; after an import the main window reads
+        /// the parameters again.
+        /// </summary>
+        public void Launch()
+        {
+            Owner = Application.Current.MainWindow;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            ShowDialog();
+            if (viewModel.RefreshParametersNeeded)
+            {
+                ((UI.MainWindow.MainWindowViewModel)Owner.DataContext).ReadParameters();
+            }
         }
 
         private void ParameterImportWindowClosing(object sender, CancelEventArgs e)
@@ -33,9 +48,9 @@ namespace InverterConfig.Views
             {
                 // Closing is only refused while the inverter is still connected, because only then
                 // can the import still finish.
-                if (Connection.IsApplicationConnectedToInverter == true)
+                if (viewModel.Connection.IsApplicationConnectedToInverter == true)
                 {
-                    OnRequestMessageBox(this,
+                    ShowMessageBox(this,
                         new InverterConfig.EventArguments.RequestMessageBoxEventArgs(
                             InverterConfig.Resources.ParameterImportWindow.ImportNotFinishedMessage,
                             AssemblyInformation.ProductName,

@@ -31,7 +31,7 @@ namespace InverterConfig.Views
             dlg.DefaultExt = ".enc";
             // The resource text forms the filter description; after the bar, only .plst files are
             // listed.
-            dlg.Filter = string.Format("{0} {1}", ParameterImportWindow.ParametersImportFiles, "|*.plst");
+            dlg.Filter = string.Format("{0} {1}", Resources.ParameterImportWindow.ParametersImportFiles, "|*.plst");
             dlg.FilterIndex = 0;
             dlg.FileName = string.Empty;
             dlg.InitialDirectory = PathsManager.GetImportParametersFileDirectory();

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using InverterConfig.UI.Custom;
 
 namespace InverterConfig.UI.DataLogger
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Messaging;
-using InverterConfig.Platform;
 
 namespace InverterConfig.UI.EthernetConfig
 { 

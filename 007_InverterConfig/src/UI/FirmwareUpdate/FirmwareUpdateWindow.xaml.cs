@@ -4,7 +4,6 @@ using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
-using InverterConfig.Platform;
 using InverterConfig.Resources;
 using WPFCustomMessageBox;
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using InverterConfig.Helpers;
-using InverterConfig.ViewModel;
 
 namespace InverterConfig.UI.InverterDetails
 {

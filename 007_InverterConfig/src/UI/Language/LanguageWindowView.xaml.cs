@@ -1,6 +1,5 @@
 using InverterConfig.Helpers;
 
-using InverterConfig.ViewModel;
 
 namespace InverterConfig.UI.Language
 {

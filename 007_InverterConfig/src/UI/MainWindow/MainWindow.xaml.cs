@@ -35,6 +35,15 @@ namespace InverterConfig.UI.MainWindow
 		}
 
 		/// <summary>
+		/// Gets a new parameter import window on the connection of the main view model; its Launch
+		/// method shows it.
+		/// </summary>
+		public Views.ParameterImportWindow ParameterImportWindow
+		{
+			get { return new Views.ParameterImportWindow(this.viewModel.Connection); }
+		}
+
+		/// <summary>
 		/// Register all notifications in Registration Handler.
 		/// </summary>
 		protected override void RegisterNotificationHandlers()
@@ -348,7 +357,7 @@ namespace InverterConfig.UI.MainWindow
             {
                 foreach (Window window in Application.Current.Windows)
                 {
-                    if (window != Application.Current.MainWindow && !(window is ConnectWindow))
+                    if (window != Application.Current.MainWindow && !(window is UI.Connect.ConnectWindow))
                     {
                         window.Close();
                     }

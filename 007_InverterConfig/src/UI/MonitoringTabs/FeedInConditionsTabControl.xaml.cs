@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using InverterConfig.Resources;
 using GalaSoft.MvvmLight.Command;
-using InverterConfig.WPFMessageBox;
 using System.Windows;
 
 namespace InverterConfig.UI.MonitoringTabs

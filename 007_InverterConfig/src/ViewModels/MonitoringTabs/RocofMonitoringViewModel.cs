@@ -1,27 +1,32 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using Business;
-using Business.Constants;
-using Business.Enums;
-using InverterConfig.Helpers;
+using Business.DeviceCapabilities;
+using Business.Passwords;
 using InverterConfig.Resources;
 using Business.ParameterAdapters;
+using InverterConfig.UI.GridMonitoring;
 
-namespace InverterConfig.ViewModels.MonitoringTabs
+namespace InverterConfig.UI.MonitoringTabs
 {
     /// <summary>
     /// Rate-of-change-of-frequency tab. Level 0 has both a minimum and a maximum rate. Levels 1 to
     /// 3 have only a minimum rate.
     /// </summary>
-    public class RocofMonitoringViewModel : GridControlViewModel
+    public class RocofMonitoringViewModel : GridMonitoringTabBase
     {
         #region Contructors
-        public RocofMonitoringViewModel(Connection connection)
-            : base(connection)
+        public RocofMonitoringViewModel(Connection connection, PasswordService passwordService)
+            : base(connection, passwordService)
         {
 
         }
         #endregion Constructors
+
+        public override GridOptions TabKey
+        {
+            get { return GridOptions.RocofCutoff; }
+        }
 
         #region Methods
         
@@ -32,26 +37,26 @@ namespace InverterConfig.ViewModels.MonitoringTabs
                 MonitoringLevels = new ObservableCollection<GridMonitoringLevel>();
                 MonitoringLevels.Add(new GridMonitoringLevel()
                 {
-                    ValueUnit = MeasurementUnits.FrequencyRate,
-                    DtUnit = MeasurementUnits.Second
+                    ValueUnit = "Hz/s",
+                    DtUnit = "s"
                 });
                 // MaxDisabled leaves MaxValue and MaxDt null on this level and the next two.
                 MonitoringLevels.Add(new GridMonitoringLevel()
                 {
-                    ValueUnit = MeasurementUnits.FrequencyRate,
-                    DtUnit = MeasurementUnits.Second, 
+                    ValueUnit = "Hz/s",
+                    DtUnit = "s", 
                     MaxDisabled = true
                 });
                 MonitoringLevels.Add(new GridMonitoringLevel()
                 {
-                    ValueUnit = MeasurementUnits.FrequencyRate,
-                    DtUnit = MeasurementUnits.Second, 
+                    ValueUnit = "Hz/s",
+                    DtUnit = "s", 
                     MaxDisabled = true
                 });
                 MonitoringLevels.Add(new GridMonitoringLevel()
                 {
-                    ValueUnit = MeasurementUnits.FrequencyRate,
-                    DtUnit = MeasurementUnits.Second, 
+                    ValueUnit = "Hz/s",
+                    DtUnit = "s", 
                     MaxDisabled = true
                 });
             }));
