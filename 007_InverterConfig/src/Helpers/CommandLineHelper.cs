@@ -23,10 +23,10 @@ namespace InverterConfig.Helpers
         public void ParseCommandLineParameters()
         {
             CommandLineOptions options = new CommandLineOptions();
-            ICommandLineParser parser = new CommandLineParser();
+            Parser parser = new Parser();
 
             // On a parse failure the settings are left untouched and only a log entry is written.
-            if (parser.ParseArguments(Environment.GetCommandLineArgs(), options))
+            if (parser.ParseArguments<CommandLineOptions>(Environment.GetCommandLineArgs()).WithParsed(parsed => options = parsed) is Parsed<CommandLineOptions>)
             {
                 BusinessSettings.Default.UseStandardProtocol = !options.UseRtpDirect;
                 // Master mode needs both the command-line flag and the registry value 1. If the

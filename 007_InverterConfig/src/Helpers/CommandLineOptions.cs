@@ -8,10 +8,10 @@ namespace InverterConfig.Helpers
         /// The switch name "alternative" differs from the property name UseRtpDirect. Both options
         /// stay false when not given.
         /// </summary>
-        [Option("alternative", null)]
+        [Option("alternative")]
         public bool UseRtpDirect { get; set; }
 
-        [Option("master", null)]
+        [Option("master")]
         public bool MasterMode { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using Business.Enums;
 using InverterConfig.Resources;
 
@@ -14,30 +15,44 @@ namespace InverterConfig.Helpers
             switch (state)
             {
                 case InverterState.ACTIVATION:
-                    return InverterStates.InverterStateActivation;
+                    return InverterStates.InverterState_Activation;
                 case InverterState.BREAK:
-                    return InverterStates.InverterStateBreak;
+                    return InverterStates.InverterState_Break;
                 case InverterState.FAULT:
-                    return InverterStates.InverterStateFault;
+                    return InverterStates.InverterState_Error;
                 case InverterState.GENERATED:
-                    return InverterStates.InverterStateGenerated;
+                    return InverterStates.InverterState_Generated;
                 case InverterState.INITIALIZATION:
-                    return InverterStates.InverterStateInitialization;
+                    return InverterStates.InverterState_Initialization;
                 case InverterState.NO_DATA:
-                    return InverterStates.InverterStateNoData;
+                    return InverterStates.InverterState_NoState;
                 case InverterState.RAMP_BACK_TO_ZERO:
-                    return InverterStates.InverterStateRampBackToZero;
+                    return InverterStates.InverterState_RampBackToZero;
                 case InverterState.READY:
-                    return InverterStates.InverterStateReady;
+                    return InverterStates.InverterState_Ready;
                 case InverterState.RUN:
-                    return InverterStates.InverterStateRun;
+                    return InverterStates.InverterState_Running;
                 case InverterState.SWITCHED_OFF:
-                    return InverterStates.InverterStateSwitchedOff;
+                    return InverterStates.InverterState_Shutdown;
             }
 
             return "-";
         }
         
+        /// <summary>
+        /// Localized name of an inverter state or error type for a text of the given resource class
+        /// (InverterStates or ErrorTypes); any other value shows its own name.
+        /// </summary>
+        public static string GetDisplayName(Enum value, Type resourceType)
+        {
+            if (value is InverterState)
+            {
+                return GetInverterStateName((InverterState)value);
+            }
+
+            return value is ErrorType ? GetErrorTypeName((ErrorType)value) : value.ToString();
+        }
+
         /// <summary>
         /// Only hint, error and break have texts. Any other value, including undefined numeric
         /// casts, shows as "-".

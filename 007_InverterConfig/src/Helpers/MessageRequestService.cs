@@ -16,7 +16,7 @@ namespace InverterConfig.Helpers
             LaunchRequest(request, null);
         }
 
-        public void LaunchRequest(string request, object[] args)
+        public void LaunchRequest(string request, params object[] args)
         {
             Messenger.Default.Send(new NotificationMessage<object[]>(args, request));
         }

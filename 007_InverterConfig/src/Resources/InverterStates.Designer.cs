@@ -71,6 +71,12 @@ namespace InverterConfig.Resources {
             }
         }
         
+        public static string InverterState_Generated {
+            get {
+                return ResourceManager.GetString("InverterState_Generated", resourceCulture);
+            }
+        }
+        
         public static string InverterState_Initialization {
             get {
                 return ResourceManager.GetString("InverterState_Initialization", resourceCulture);
@@ -86,6 +92,18 @@ namespace InverterConfig.Resources {
         public static string InverterState_NoState {
             get {
                 return ResourceManager.GetString("InverterState_NoState", resourceCulture);
+            }
+        }
+        
+        public static string InverterState_RampBackToZero {
+            get {
+                return ResourceManager.GetString("InverterState_RampBackToZero", resourceCulture);
+            }
+        }
+        
+        public static string InverterState_Ready {
+            get {
+                return ResourceManager.GetString("InverterState_Ready", resourceCulture);
             }
         }
         

@@ -32,6 +32,26 @@ namespace InverterConfig.UI
         protected readonly ILog Ilog = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
+        /// The same logger under the names the derived view models read.
+        /// </summary>
+        protected ILog log { get { return Ilog; } }
+
+        /// <summary>
+        /// The same logger as <see cref="log"/>.
+        /// </summary>
+        protected ILog Log { get { return Ilog; } }
+
+        /// <summary>
+        /// The same logger as <see cref="log"/>.
+        /// </summary>
+        protected ILog Logger { get { return Ilog; } }
+
+        /// <summary>
+        /// The same logger as <see cref="log"/>.
+        /// </summary>
+        protected ILog ax { get { return Ilog; } }
+
+        /// <summary>
         /// Carries close-window requests for this view model (see ExecuteCancel).
         /// </summary>
         protected MessageRequestService requestService;

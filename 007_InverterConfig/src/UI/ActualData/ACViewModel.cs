@@ -54,7 +54,7 @@ namespace InverterConfig.UI.ActualData
 			CurrentL2.AllowVisibleNullValue = true;
 			CurrentL3.AllowVisibleNullValue = true;
 
-			Name = MainWindow.ActualInverterValuesEnumAC;
+			Name = Resources.MainWindow.ActualInverterValuesEnumAC;
 		}
 
 		#endregion
@@ -151,7 +151,7 @@ namespace InverterConfig.UI.ActualData
 		public override void UpdateLanguageSettings()
 		{
 			base.UpdateLanguageSettings();
-			Name = MainWindow.ActualInverterValuesEnumAC;
+			Name = Resources.MainWindow.ActualInverterValuesEnumAC;
 			// ControlsList can still be null before the first read has filled it.
 			if (ControlsList != null)
 			{

@@ -29,7 +29,7 @@ namespace InverterConfig.UI.ActualData
 
 		public DCViewModel(Connection connection) : base(connection)
 		{
-			Name = MainWindow.ActualInverterValuesEnumDC;
+			Name = Resources.MainWindow.ActualInverterValuesEnumDC;
 		}
 
 		#endregion
@@ -67,7 +67,7 @@ namespace InverterConfig.UI.ActualData
 		public override void UpdateLanguageSettings()
 		{
 			base.UpdateLanguageSettings();
-			Name = MainWindow.ActualInverterValuesEnumDC;
+			Name = Resources.MainWindow.ActualInverterValuesEnumDC;
 			if (ControlsList != null)
 			{
 				ControlsList.ChangeLanguage(CultureLanguage);

@@ -40,7 +40,7 @@ namespace InverterConfig.UI.ActualData
 
 		public GridManagementViewModel(Connection connection) : base(connection)
 		{
-			Name = MainWindow.ActualInverterValuesEnumGridManagement;
+			Name = Resources.MainWindow.ActualInverterValuesEnumGridManagement;
 		}
 
 		#endregion
@@ -87,7 +87,7 @@ namespace InverterConfig.UI.ActualData
 		public override void UpdateLanguageSettings()
 		{
 			base.UpdateLanguageSettings();
-			Name = MainWindow.ActualInverterValuesEnumGridManagement;
+			Name = Resources.MainWindow.ActualInverterValuesEnumGridManagement;
 			if (ControlsList != null)
 			{
 				ControlsList.ChangeLanguage(CultureLanguage);

@@ -41,7 +41,7 @@ namespace InverterConfig.UI.ActualData
 		public ProductionViewModel(Connection connection)
 			: base(connection)
 		{
-			Name = MainWindow.ActualInverterValuesEnumProduction;
+			Name = Resources.MainWindow.ActualInverterValuesEnumProduction;
 		}
 
 		#endregion
@@ -97,7 +97,7 @@ namespace InverterConfig.UI.ActualData
 		public override void UpdateLanguageSettings()
 		{
 			base.UpdateLanguageSettings();
-			Name = MainWindow.ActualInverterValuesEnumProduction;
+			Name = Resources.MainWindow.ActualInverterValuesEnumProduction;
 			if (ControlsList != null)
 			{
 				ControlsList.ChangeLanguage(CultureLanguage);

@@ -52,7 +52,7 @@ namespace InverterConfig.UI.ActualData
         /////// </summary>
         public SensorsViewModel(Connection connection) : base(connection)
         {
-            this.Name = MainWindow.ActualInverterValuesEnumSensors;
+            this.Name = Resources.MainWindow.ActualInverterValuesEnumSensors;
         }
 
         #endregion
@@ -198,7 +198,7 @@ namespace InverterConfig.UI.ActualData
 
             // The name is set again so that it follows a language change, because the constructor
             // set it only once.
-            this.Name = MainWindow.ActualInverterValuesEnumSensors;
+            this.Name = Resources.MainWindow.ActualInverterValuesEnumSensors;
         }
 
         /// <summary>

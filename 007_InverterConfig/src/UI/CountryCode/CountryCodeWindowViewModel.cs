@@ -58,7 +58,7 @@ namespace InverterConfig.UI.CountryCode
 
 		public string ReconnectNeededText
 		{
-			get { return RS485SettingsWindow.RebootNeededTextMessage.Replace(MainWindow.RebootField, MainWindow.ReconnectMenu); }
+			get { return RS485SettingsWindow.RebootNeededTextMessage.Replace(Resources.MainWindow.RebootField, Resources.MainWindow.ReconnectMenu); }
 		}
 
 		public override ICommand SaveCommand

@@ -26,11 +26,11 @@ namespace InverterConfig.UI.InverterDetails
 		/// </summary>
 		public InverterDetailsViewModel()
 		{
-            DeviceType = MainWindow.UnknownText;
-            FirmwarePackageVersion = MainWindow.UnknownText;
-            SerialNumber = MainWindow.UnknownText;
-            CountryName = MainWindow.UnknownText;
-            MacAddress = MainWindow.UnknownText;
+            DeviceType = Resources.MainWindow.UnknownText;
+            FirmwarePackageVersion = Resources.MainWindow.UnknownText;
+            SerialNumber = Resources.MainWindow.UnknownText;
+            CountryName = Resources.MainWindow.UnknownText;
+            MacAddress = Resources.MainWindow.UnknownText;
 
 		}
 

@@ -348,7 +348,7 @@ namespace InverterConfig.UI.MainWindow
             {
                 foreach (Window window in Application.Current.Windows)
                 {
-                    if (window != Application.Current.MainWindow && !(window is ConnectWindow))
+                    if (window != Application.Current.MainWindow && !(window is UI.Connect.ConnectWindow))
                     {
                         window.Close();
                     }

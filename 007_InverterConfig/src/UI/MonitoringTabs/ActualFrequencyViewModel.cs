@@ -78,7 +78,7 @@ namespace InverterConfig.UI.MonitoringTabs
             MinDtText = CountryBasedSettingsWindow.MinimumFrequencyDisconnectionField;
             MaxValueText = CountryBasedSettingsWindow.MaximumFrequencyField;
             MaxDtText = CountryBasedSettingsWindow.MaximumFrequencyDisconnectionField;
-            TabName = MainWindow.ActualFrequencyCutoffText;
+            TabName = Resources.MainWindow.ActualFrequencyCutoffText;
         }       
     }
 }

@@ -70,7 +70,7 @@ namespace InverterConfig.UI.MonitoringTabs
             MinDtText = CountryBasedSettingsWindow.MinimumVoltageDisconnectionField;
             MaxValueText = CountryBasedSettingsWindow.MaximumVoltageField;
             MaxDtText = CountryBasedSettingsWindow.MaximumVoltageDisconnectionField;
-            TabName = MainWindow.ActualVoltageCutoffText;
+            TabName = Resources.MainWindow.ActualVoltageCutoffText;
         }
     }
 }

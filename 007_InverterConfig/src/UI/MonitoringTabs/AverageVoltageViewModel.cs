@@ -61,7 +61,7 @@ namespace InverterConfig.UI.MonitoringTabs
         {
             MaxValueText = CountryBasedSettingsWindow.MaximumVoltageField;
             MaxDtText = CountryBasedSettingsWindow.MaximumVoltageAverageField;
-            TabName = MainWindow.AverageVoltageMonitoring;
+            TabName = Resources.MainWindow.AverageVoltageMonitoring;
 
         }
     }

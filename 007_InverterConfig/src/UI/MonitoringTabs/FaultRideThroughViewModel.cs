@@ -154,7 +154,7 @@ namespace InverterConfig.UI.MonitoringTabs
             OvervoltageThreshold.ControlValue = Math.PI;
             OvervoltageThreshold.ControlValue = saveValue;
 
-            TabName = MainWindow.FaultRideThroughText;
+            TabName = Resources.MainWindow.FaultRideThroughText;
         }
     }
 }

@@ -143,7 +143,7 @@ namespace InverterConfig.UI.MonitoringTabs
         public override void UpdateLanguageSettings()
         {
             base.UpdateLanguageSettings();
-            TabName = MainWindow.ConnectText;
+            TabName = Resources.MainWindow.ConnectText;
 
             foreach (var parameterControl in ControlsList)
             {

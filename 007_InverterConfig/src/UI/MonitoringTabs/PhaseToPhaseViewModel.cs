@@ -72,7 +72,7 @@ namespace InverterConfig.UI.MonitoringTabs
             MinDtText = CountryBasedSettingsWindow.MinimumVoltageDisconnectionField;
             MaxValueText = CountryBasedSettingsWindow.MaximumVoltageField;
             MaxDtText = CountryBasedSettingsWindow.MaximumVoltageDisconnectionField;
-            TabName = MainWindow.PhaseToPhaseMonitoring;
+            TabName = Resources.MainWindow.PhaseToPhaseMonitoring;
         }
     }
 }

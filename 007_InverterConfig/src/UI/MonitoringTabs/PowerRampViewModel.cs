@@ -67,7 +67,7 @@ namespace InverterConfig.UI.MonitoringTabs
             PowerRampAfterGridConnection.ControlValue = Math.PI;
             PowerRampAfterGridConnection.ControlValue = connectionValue;
 
-            TabName = MainWindow.PowerRampText;
+            TabName = Resources.MainWindow.PowerRampText;
         }
 
         protected override void ReadFill()

@@ -54,7 +54,7 @@ namespace InverterConfig.UI.MonitoringTabs
 
         public override void UpdateLanguageSettings()
         {
-            TabName = MainWindow.PowerReductionText;
+            TabName = Resources.MainWindow.PowerReductionText;
 
             foreach (var item in PowerReductionItems)
             {

@@ -327,7 +327,7 @@ namespace InverterConfig.UI.Portal
       catch (FormatException ex)
       {
         log.Warn("RefreshFunctionProgress: Error occurred", ex);
-        this.requestService.RequestMessageBox(new RequestMessageBoxEventArgs(PortalWindow.IncorrectDateFormatMessage.SafeFormat(GlobalConfig.MinimumDate.ToString()), AssemblyInformation.CompanyName, MessageBoxButton.OK, MessageBoxImage.Asterisk), this);
+        this.requestService.RequestMessageBox(new RequestMessageBoxEventArgs(Resources.PortalWindow.IncorrectDateFormatMessage.SafeFormat(GlobalConfig.MinimumDate.ToString()), AssemblyInformation.CompanyName, MessageBoxButton.OK, MessageBoxImage.Asterisk), this);
 
         this.SendDateData = GlobalConfig.MinimumDate;
         this.SendDateError = GlobalConfig.MinimumDate;

@@ -207,9 +207,9 @@ namespace InverterConfig.UI.RS485
         {
             return new Dictionary<RS485Protocol, string>
                    {
-                       {RS485Protocol.UsskModBusRtu, RS485SettingsWindow.RS485Protocol_UssRpc},
-                       {RS485Protocol.MeteocontrolSlave, RS485SettingsWindow.RS485Protocol_Meteocontrol},
-                       {RS485Protocol.ModBusRtumaster, RS485SettingsWindow.RS485Protocol_ModBus}
+                       {RS485Protocol.UsskModBusRtu, Resources.RS485SettingsWindow.RS485Protocol_UssRpc},
+                       {RS485Protocol.MeteocontrolSlave, Resources.RS485SettingsWindow.RS485Protocol_Meteocontrol},
+                       {RS485Protocol.ModBusRtumaster, Resources.RS485SettingsWindow.RS485Protocol_ModBus}
 
                    };
         }
