@@ -5,10 +5,8 @@ using CommandLine;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using InverterConfig.Constants;
-using InverterConfig.Entities;
 using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
-using InverterConfig.UI.Preferences;
 using InverterConfig.Properties;
 
 

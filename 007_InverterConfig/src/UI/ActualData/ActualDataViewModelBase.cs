@@ -3,8 +3,6 @@ using Business.ParameterAdapters;
 using Microsoft.Win32;
 using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
-using InverterConfig.Entities;
-using InverterConfig.Export;
 using Cureos.Measures;
 using System.Globalization;
 using log4net;

@@ -1,7 +1,6 @@
 using Business;
 using InverterConfig.Resources;
 using InverterConfig.UI.GridMonitoring;
-using InverterConfig.UI.PowerControl;
 using Business.DeviceCapabilities;
 using Business.Passwords;
 using GalaSoft.MvvmLight.Messaging;
