@@ -98,6 +98,7 @@ namespace Business
                 DeviceParameter rateOfChange;
                 Inverter.Parameters.ParametersList.TryGetValue(RateOfChangeParameterNumber, out rateOfChange);
                 FirmwareManager.CheckFirmware(FirmwarePackageVersion, srFirmwareVersion, DeviceType, rateOfChange);
+                ReportParametersRead();
             }
             catch (Exception exception) when (exception is SocketException || exception is TimeoutException || exception is IOException
                                               || exception is RtpException || exception is UssException || exception is NotSupportedException
@@ -116,6 +117,7 @@ namespace Business
             Log.InfoFormat("Connected to {0} {1} ({2})", DeviceType, SerialNumber, FirmwarePackageVersion);
             Current = this;
             IsApplicationConnectedToInverter = true;
+            SetConnectionDetails();
             ConnectHandler?.Invoke();
         }
 

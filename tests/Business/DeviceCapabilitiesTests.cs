@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Business.DeviceCapabilities;
 using Business.Enums;
+using Business.PowerReduction;
 using Xunit;
 
 namespace Tests.Business

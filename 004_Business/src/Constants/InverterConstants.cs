@@ -47,6 +47,16 @@ namespace Business.Constants
         /// </summary>
         public const ushort RtpOnlyPort = 21062;
 
+        /// <summary>
+        /// How long (ms) the device takes to reboot; the program waits this long before it reconnects.
+        /// </summary>
+        public const int InverterRebootTime = 60000;
+
+        /// <summary>
+        /// How often (ms) the portal window reads back whether the device still sends its configuration.
+        /// </summary>
+        public const int SendConfigurationInterval = 5000;
+
         private static FirmwareVersion Version(int major, int minor)
         {
             return new FirmwareVersion { MajorVersion = major, MinorVersion = minor };

@@ -3,6 +3,7 @@ using System.Linq;
 using Business.Constants;
 using Business.Enums;
 using Business.Modules.Firmware;
+using Business.PowerReduction;
 
 namespace Business.DeviceCapabilities
 {

@@ -12,6 +12,8 @@ namespace Business.Managers
     /// </summary>
     public static class ParameterManager
     {
+        private const ushort RatedPowerParameterNumber = 1010;
+
         private const int WriteTimeout = 12000;
 
         private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -71,6 +73,14 @@ namespace Business.Managers
         public static double ReadInverterParameter(Connection connection, ushort parameterNumber, ushort index)
         {
             return ReadInverterParameter(GetParameterValue(connection, parameterNumber, index));
+        }
+
+        /// <summary>
+        /// The device's rated power in kVA (parameter 1010 holds it in VA).
+        /// </summary>
+        public static double ReadRatedPower(Connection connection)
+        {
+            return ReadInverterParameter(connection, RatedPowerParameterNumber) / 1000;
         }
 
         /// <summary>

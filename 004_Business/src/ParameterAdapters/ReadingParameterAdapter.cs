@@ -148,9 +148,17 @@ namespace Business.ParameterAdapters
         /// </summary>
         public void ReadValue()
         {
+            ReadValue(Connection.Current);
+        }
+
+        /// <summary>
+        /// Reads the parameter from the connection's device.
+        /// </summary>
+        public void ReadValue(Connection connection)
+        {
             if (isDeviceParameter)
             {
-                Parameter = ParameterManager.GetParameterValue(Connection.Current, parameterNumber, index);
+                Parameter = ParameterManager.GetParameterValue(connection, parameterNumber, index);
             }
 
             AllowValuesLimitsChange = true;

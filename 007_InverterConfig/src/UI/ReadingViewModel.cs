@@ -12,8 +12,6 @@ using InverterConfig.EventArguments;
 using System;
 using System.Windows;
 using InverterConfig.Helpers;
-using Business.Bitmap;
-using Business.Logging;
 using InverterConfig.UI.ConfigurableDialog;
 using InverterConfig.Entities;
 using InverterConfig.Properties;

@@ -1,7 +1,5 @@
-using Business.Data;
 using Cureos.Measures;
 using Business.ParameterAdapters;
-using Business.ValuesConverting;
 
 namespace InverterConfig.UI.GridMonitoring
 {

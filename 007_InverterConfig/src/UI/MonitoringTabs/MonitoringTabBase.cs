@@ -2,7 +2,6 @@ using Business;
 using Business.DeviceCapabilities;
 using Business.ParameterAdapters;
 using Business.Passwords;
-using ExtendedViewControls;
 using GalaSoft.MvvmLight.Command;
 using InverterConfig.Resources;
 

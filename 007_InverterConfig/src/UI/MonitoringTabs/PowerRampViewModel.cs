@@ -1,7 +1,5 @@
 using Business;
-using Business.DataAdapter;
 using Business.Passwords;
-using DebugConsole;
 using InverterConfig.Resources;
 using Business.ParameterAdapters;
 using System;

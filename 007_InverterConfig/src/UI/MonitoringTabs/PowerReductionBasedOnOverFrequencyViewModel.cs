@@ -1,9 +1,6 @@
 using Business;
-using Business.DataAdapter;
-using Business.Data;
 using Business.Passwords;
 using Business.PowerReduction;
-using DebugConsole;
 using InverterConfig.Resources;
 using System;
 using Business.ParameterAdapters;

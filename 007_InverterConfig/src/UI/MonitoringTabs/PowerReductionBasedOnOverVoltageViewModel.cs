@@ -1,9 +1,6 @@
 using System;
 using Business;
-using Business.DataAdapter;
-using Business.Data;
 using Business.Passwords;
-using DebugConsole;
 using Business.ParameterAdapters;
 
 namespace InverterConfig.UI.MonitoringTabs

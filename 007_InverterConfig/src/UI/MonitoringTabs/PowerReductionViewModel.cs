@@ -1,8 +1,5 @@
 using Business;
-using Business.DataAdapter;
-using Business.Data;
 using Business.Passwords;
-using DebugConsole;
 using InverterConfig.Resources;
 using System.Collections.Generic;
 using System.Windows;

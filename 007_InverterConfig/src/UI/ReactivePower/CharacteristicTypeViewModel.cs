@@ -1,6 +1,5 @@
 using Business.ParameterAdapters;
 using InverterConfig.Helpers;
-using Business.Services;
 using Business;
 using Business.Passwords;
 using Business.ReactivePower;

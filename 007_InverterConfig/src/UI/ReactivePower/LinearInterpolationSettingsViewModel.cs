@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Business.ParameterAdapters;
 using InverterConfig.Helpers;
-using Business.Services;
 using Business;
 using Business.Passwords;
 using InverterConfig.UI.ReactivePower.OperatingModes;

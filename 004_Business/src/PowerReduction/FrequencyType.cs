@@ -1,4 +1,4 @@
-namespace Business.DeviceCapabilities
+namespace Business.PowerReduction
 {
     /// <summary>
     /// How the device reduces power at over-frequency.

@@ -1,0 +1,11 @@
+namespace Business.Enums
+{
+    /// <summary>
+    /// How a reactive power characteristic runs between its points.
+    /// </summary>
+    public enum ReactiveCharacteristic
+    {
+        Hysteresis,
+        Linear
+    }
+}
