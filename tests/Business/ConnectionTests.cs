@@ -16,14 +16,18 @@ namespace Tests.Business
             using (var inverter = new Inverter())
             {
                 bool handlerCalled = false;
+                int parametersReported = 0;
                 inverter.Connection.ConnectHandler = () => handlerCalled = true;
+                inverter.Connection.ReadParametersProgress += (sender, number, total) => parametersReported++;
 
                 var connection = inverter.Connect();
 
                 Assert.Equal("802R020", connection.DeviceType);
                 Assert.Equal("1234567890", connection.SerialNumber);
                 Assert.Equal("RFP-802R020-32-11-S", connection.FirmwarePackageVersion);
-                Assert.True(handlerCalled && connection.IsApplicationConnectedToInverter);
+                Assert.True(handlerCalled && connection.CurrentConnectedState);
+                Assert.Equal(connection.Inverter.Parameters.ParametersList.Count, parametersReported);
+                Assert.Equal("127.0.0.1:" + inverter.Simulator.Port, connection.ConnectionDetailsString);
                 Assert.True(FirmwareManager.IsZeroPowerModeAvailable);
                 Assert.False(FirmwareManager.IsMinimumFeedInPowerAvailable);
                 Assert.True(FirmwareManager.IsFirmwareVersionPost_29_21);

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using Business.Enums;
+using Business.Managers;
 using Business.ParameterAdapters;
 using Xunit;
 
@@ -20,6 +23,21 @@ namespace Tests.Business
                 Assert.Equal(25.0, sensorTemperature.ControlValue, 6);
                 Assert.Equal(-40.0, sensorTemperature.MinLimit, 6);
                 Assert.Equal(150.0, sensorTemperature.MaxLimit, 6);
+            }
+        }
+
+        [Fact]
+        public void ReadAll_ReadsEveryAdapterOfAView_AndRatedPowerComesInKVA()
+        {
+            using (var inverter = new Inverter())
+            {
+                var connection = inverter.Connect();
+                var view = new List<IParameterAdapter> { new UshortParameterAdapter(601, 0), new UintParameterAdapter(420) };
+
+                view.ReadAll(connection);
+
+                Assert.Equal(new[] { 230.0, 502.0 }, view.Select(a => a.ControlValue));
+                Assert.Equal(20.0, ParameterManager.ReadRatedPower(connection), 6);
             }
         }
 
