@@ -4,7 +4,7 @@ using System.Data;
 using System.IO;
 using System.Windows;
 using System.Windows.Input;
-using Extensions;
+using ALTEVEL.Data;
 using MultiMelriTro.EventArguments;
 
 using log4net;

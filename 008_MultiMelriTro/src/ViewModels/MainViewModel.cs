@@ -22,7 +22,8 @@ using MultiMelriTro.Connect;
 
 using ALTEVEL.Data;
 using ALTEVEL.ImportExport;
-using AE.Constants;
+using ALTEVEL.Entities;
+using Business.Constants;
 
 using ComDLL.ConnectionSettings;
 using ComDLL.Device;
@@ -757,15 +758,15 @@ namespace MultiMelriTro.ViewModels
             // The result decides how WriteParametersList writes the parameters for this inverter.
             SrFirmwareVersion firmwareVersion = SrFirmwareVersion.GetFirmwareVersionFromSrString(srFirmwareVersion);
 
-            if (firmwareVersion.SrTypeMajor == DeviceConstants.TwoHundredFirmwareType)
+            if (firmwareVersion.SrTypeMajor == InverterConstants.TwoHundredFirmwareType)
             {
                 // Type 200 firmware is new only when strictly greater than
                 // SelfTestEnabledFirmwareVersion; an equal version counts as old.
                 return (((FirmwareVersion)firmwareVersion).CompareTo(FirmwareVersion.SelfTestEnabledFirmwareVersion) > 0);
             }
-            else if (firmwareVersion.SrTypeMajor == DeviceConstants.TwoHundredThirtyFirmwareType)
+            else if (firmwareVersion.SrTypeMajor == InverterConstants.TwoHundredThirtyFirmwareType)
             {
-                return (((FirmwareVersion)firmwareVersion).CompareTo(FirmwareVersion.SecondSupportedDeviceFirmwareVersion) > 0);
+                return (((FirmwareVersion)firmwareVersion).CompareTo(InverterConstants.SecondSupportedDeviceFirmwareVersion) > 0);
             }
 
             // All other cases mustn't be considered new firmware.

@@ -1,3 +1,4 @@
+using ALTEVEL.Data;
 using MultiMelriTro.Connect;
 using MultiMelriTro.EventArguments;
 using MultiMelriTro.Helpers;

@@ -2,7 +2,6 @@ using log4net;
 using System.Reflection;
 using MultiMelriTro.ViewModels;
 using MultiMelriTro.Helpers;
-using Extensions;
 using MultiMelriTro.Connect;
 using System;
 using MultiMelriTro.EventArguments;
@@ -346,7 +345,7 @@ namespace MultiMelriTro.Views
                     e.Cancel = true;
                     if (viewModel.IsSaving)
                     {
-                        OnRequestMessageBox(this, new RequestMessageBoxEventArgs(Messages.SaveInProgressMessage, "Developer Express Inc.", MessageBoxButton.OK, MessageBoxImage.Asterisk));
+                        OnRequestMessageBox(this, new RequestMessageBoxEventArgs(Messages.SaveInProgressMessage, ALTEVEL.Data.AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Asterisk));
                     }
                 }
             }
