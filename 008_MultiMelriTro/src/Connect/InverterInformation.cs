@@ -11,7 +11,7 @@ namespace MultiMelriTro.Connect
         /// <summary>Gets or sets the device type.</summary>
         public string InverterType { get; set; }
 
-        /// <summary>Gets or sets the firmware package version.</summary>
+        /// <summary>Gets or sets the SR firmware version.</summary>
         public string FirmwareVersion { get; set; }
     }
 }

@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Business.Constants;
 using ComDLL.ConnectionSettings;
 using ComDLL.Protocols.Rtp;
 using log4net;
@@ -129,7 +130,7 @@ namespace MultiMelriTro.Connect
         }
 
         /// <summary>
-        /// Reads serial, type and firmware of the inverter; null when none answers or it reports no
+        /// Reads serial, type and SR firmware version of the inverter; null when none answers or it reports no
         /// serial or type.
         /// </summary>
         private InverterInformation ReadInverter(EthernetConnectionSettings settings)
@@ -144,7 +145,13 @@ namespace MultiMelriTro.Connect
 
             try
             {
-                var info = new InverterInformation { Serial = device.SerialNumber, InverterType = device.DeviceType, FirmwareVersion = device.FirmwarePackageVersion };
+                // FirmwareVersion holds the SR firmware version, which the save reads to tell old from new firmware.
+                var info = new InverterInformation
+                {
+                    Serial = device.SerialNumber,
+                    InverterType = device.DeviceType,
+                    FirmwareVersion = device.ProtocolManager.RtpProtocol.CallSpecialFunction<string>(RtpCommands.GetFirmwareVersion)
+                };
                 return string.IsNullOrWhiteSpace(info.Serial) || string.IsNullOrWhiteSpace(info.InverterType) ? null : info;
             }
             catch (Exception ex) when (ex is RtpException || ex is TimeoutException || ex is IOException || ex is SocketException)
