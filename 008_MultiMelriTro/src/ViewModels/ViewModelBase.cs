@@ -40,14 +40,19 @@ namespace MultiMelriTro.ViewModels
             aw = LogManager.GetLogger(GetType());
         }
 
+        /// <summary>A request to a view (open or close a window, a change it must show).</summary>
         public delegate void ViewEvent(object sender, EventArgs e);
 
+        /// <summary>A notice to show to the user.</summary>
         public delegate void GeneralEvent(object sender, string message, MessageBoxImage icon);
 
+        /// <summary>An error to show to the user.</summary>
         public delegate void ErrorEvent(object sender, string message, MessageBoxImage icon);
 
+        /// <summary>A message box to show; returns the answer.</summary>
         public delegate MessageBoxResult RequestMessageBoxEvent(object sender, RequestMessageBoxEventArgs args);
 
+        /// <summary>Tables of inverters merged into the activation storage.</summary>
         public delegate void ImportedInvertersEvent(object sender, List<DataTable> importedInverters);
 
         /// <inheritdoc />
