@@ -1,4 +1,3 @@
-using AE.Constants;
 using Business;
 using Business.Enums;
 
