@@ -12,8 +12,6 @@ using InverterConfig.EventArguments;
 using System;
 using System.Windows;
 using InverterConfig.Helpers;
-using InverterConfig.UI.ConfigurableDialog;
-using InverterConfig.Entities;
 using InverterConfig.Properties;
 
 namespace InverterConfig.UI
