@@ -4,14 +4,15 @@ using System.Windows.Media;
 namespace InverterConfig.UI.ActualData
 {
     /// <summary>
-    /// Display settings shared by the actual data view models.
+    /// What the actual data views ask of GlobalConfig beyond Business.Constants.GlobalConfig: a
+    /// WPF typeface, which the netstandard Business part cannot hold. Being in this namespace, it is
+    /// the GlobalConfig these views see.
     /// </summary>
     public static class GlobalConfig
     {
         /// <summary>
-        /// The typeface the actual values are shown in (the system's message font); used to measure
-        /// column widths.
+        /// The typeface WPF controls show text in by default; the views measure value widths with it.
         /// </summary>
-        public static readonly Typeface DefaultTypeFace = new Typeface(SystemFonts.MessageFontFamily, FontStyles.Normal, FontWeights.Normal, FontStretches.Normal);
+        public static readonly Typeface DefaultTypeFace = new Typeface(SystemFonts.MessageFontFamily, SystemFonts.MessageFontStyle, SystemFonts.MessageFontWeight, FontStretches.Normal);
     }
 }
