@@ -122,8 +122,8 @@ namespace InverterConfig.UI.SystemOfUnits
             // A new dictionary is assigned first so the property change fires once; the later adds
             // raise no notification.
             SystemsOfUnits = new Dictionary<Business.Enums.SystemOfUnits, string>();
-            SystemsOfUnits.Add(Business.Enums.SystemOfUnits.Metric, SystemOfUnitsWindow.MetricSystemName);
-            SystemsOfUnits.Add(Business.Enums.SystemOfUnits.Imperial, SystemOfUnitsWindow.ImperialSystemName);
+            SystemsOfUnits.Add(Business.Enums.SystemOfUnits.Metric, InverterConfig.Resources.SystemOfUnitsWindow.MetricSystemName);
+            SystemsOfUnits.Add(Business.Enums.SystemOfUnits.Imperial, InverterConfig.Resources.SystemOfUnitsWindow.ImperialSystemName);
         }
 
         private void ChangeSystemOfUnits()
