@@ -190,5 +190,29 @@ namespace InverterConfig.Resources {
                 return ResourceManager.GetString("XmlFiles", resourceCulture);
             }
         }
+        
+        public static string CheckButtonText {
+            get {
+                return ResourceManager.GetString("CheckButtonText", resourceCulture);
+            }
+        }
+        
+        public static string RefreshButtonText {
+            get {
+                return ResourceManager.GetString("RefreshButtonText", resourceCulture);
+            }
+        }
+        
+        public static string ResetButtonText {
+            get {
+                return ResourceManager.GetString("ResetButtonText", resourceCulture);
+            }
+        }
+        
+        public static string SendButtonText {
+            get {
+                return ResourceManager.GetString("SendButtonText", resourceCulture);
+            }
+        }
     }
 }

@@ -2,7 +2,6 @@ using System.Linq;
 using Business.ParameterAdapters;
 using InverterConfig.Helpers;
 using InverterConfig.Resources;
-using InverterConfig.UI.Mappers;
 using InverterConfig.UI.ReactivePower;
 using InverterConfig.UI.ReactivePower.OperatingModes;
 
