@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Threading;
 using System.Windows;
-using ALTEVEL.Data;
 using ALTEVEL.ImportExport;
 using Business;
 using InverterConfig.EventArguments;
@@ -74,7 +73,7 @@ namespace InverterConfig.ViewModels
                 CanSaveCountrySettings = CanSaveCountrySettings,
                 CanSaveGridManagement = CanSaveGridManagement
             };
-            ParameterList parameters = null;
+            ALTEVEL.Data.ParameterList parameters = null;
             if (!importer.ImportParameterListFile(path, ref parameters))
             {
                 ShowMessage(ParameterImportWindow.ImportFailedText, MessageBoxImage.Error);
