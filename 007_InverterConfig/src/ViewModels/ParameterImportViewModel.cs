@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using System.Windows;
 using ALTEVEL.ImportExport;
@@ -8,7 +7,6 @@ using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
 using InverterConfig.Resources;
 using InverterConfig.UI;
-using log4net;
 
 namespace InverterConfig.ViewModels
 {
@@ -18,8 +16,6 @@ namespace InverterConfig.ViewModels
     /// </summary>
     public class ParameterImportViewModel : SavingViewModel
     {
-        private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-
         private double importProgress;
 
         /// <summary>
