@@ -1,15 +1,12 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using System.Windows;
-using ALTEVEL.Data;
 using ALTEVEL.ImportExport;
 using Business;
 using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
 using InverterConfig.Resources;
 using InverterConfig.UI;
-using log4net;
 
 namespace InverterConfig.ViewModels
 {
@@ -19,8 +16,6 @@ namespace InverterConfig.ViewModels
     /// </summary>
     public class ParameterImportViewModel : SavingViewModel
     {
-        private static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
-
         private double importProgress;
 
         /// <summary>
@@ -74,7 +69,7 @@ namespace InverterConfig.ViewModels
                 CanSaveCountrySettings = CanSaveCountrySettings,
                 CanSaveGridManagement = CanSaveGridManagement
             };
-            ParameterList parameters = null;
+            ALTEVEL.Data.ParameterList parameters = null;
             if (!importer.ImportParameterListFile(path, ref parameters))
             {
                 ShowMessage(ParameterImportWindow.ImportFailedText, MessageBoxImage.Error);
