@@ -25,7 +25,6 @@ namespace InverterConfig.Views
             viewModel = new ParameterExportViewModel(connection, passwordService);
 
             this.DataContext = viewModel;
-
             
             // SourceInitialized is the first point where the window handle exists, which hiding
             // the title bar buttons requires.
