@@ -124,6 +124,20 @@ namespace InverterConfig {
             return new Views.ParameterExportWindow(Connection, PasswordService);
         }
 
+        /// <summary>
+        /// Creates the participant scan window; it builds its own view model on the connection.
+        /// </summary>
+        public WindowBase CreateParticipantScanWindow() {
+            return new Views.ParticipantScanWindow(Connection, PasswordService);
+        }
+
+        /// <summary>
+        /// Creates the participant overview window; it builds its own view model on the connection.
+        /// </summary>
+        public WindowBase CreateParticipantOverviewWindow() {
+            return new Views.ParticipantOverviewWindow(Connection, PasswordService);
+        }
+
         public WindowBase CreatePasswordWindow() {
             var window = new PasswordWindow {
                 DataContext = new PasswordWindowViewModel(PasswordService)

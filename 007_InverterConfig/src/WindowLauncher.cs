@@ -233,18 +233,22 @@ namespace InverterConfig
                 window.ShowDialog();
         }
 
-        /// <summary>
-        /// This notification is accepted but does nothing.
-        /// </summary>
         private void OpenParticipantScanWindow()
         {
+            var window = WindowFactory.CreateParticipantScanWindow();
+            window.Owner = RootWindow;
+            window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            if (!window.IsWindowAlreadyClosed())
+                window.ShowDialog();
         }
 
-        /// <summary>
-        /// This notification is accepted but does nothing.
-        /// </summary>
         private void OpenParticipantOverviewWindow()
         {
+            var window = WindowFactory.CreateParticipantOverviewWindow();
+            window.Owner = RootWindow;
+            window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            if (!window.IsWindowAlreadyClosed())
+                window.ShowDialog();
         }
 
         private void OpenDataLoggerSettingsWindow()

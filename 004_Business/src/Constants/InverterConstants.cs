@@ -57,6 +57,11 @@ namespace Business.Constants
         /// </summary>
         public const int SendConfigurationInterval = 5000;
 
+        /// <summary>
+        /// How often (ms) the participant scan window asks the device for the state of the scan.
+        /// </summary>
+        public const int UpdateInterval = 1000;
+
         private static FirmwareVersion Version(int major, int minor)
         {
             return new FirmwareVersion { MajorVersion = major, MinorVersion = minor };

@@ -13,11 +13,13 @@ using Business.Constants;
 using Business.Entities;
 using Business.Enums;
 using Business.Managers;
+using Business.Passwords;
 using ComDLL.Device.DeviceParameters;
 using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
 using InverterConfig.Properties;
 using InverterConfig.Resources;
+using InverterConfig.UI;
 
 namespace InverterConfig.ViewModels
 {
@@ -80,8 +82,9 @@ namespace InverterConfig.ViewModels
         /// Initializes a new instance of the ParticipantScanViewModel class with the specified connection.
         /// </summary>
         /// <param name="connection">The inverter connection.</param>
-        public ParticipantScanViewModel(Connection connection)
-            : base(connection)
+        /// <param name="passwordService">The password service.</param>
+        public ParticipantScanViewModel(Connection connection, PasswordService passwordService)
+            : base(connection, passwordService)
         {
         }
 
@@ -252,14 +255,6 @@ namespace InverterConfig.ViewModels
         }
 
         /// <summary>
-        /// Called when the viewmodel requests the password to be displayed
-        /// </summary>
-        private void SendConfigurationVM_RequestPassword(object sender, PasswordEventArgs e)
-        {
-            OnRequestPassword(e.Connection, e.Levels);
-        }
-
-        /// <summary>
         /// Function called fater the first Web Service request.
         /// </summary>
         private void FinishStartScan(object sender, RunWorkerCompletedEventArgs e)
@@ -301,9 +296,6 @@ namespace InverterConfig.ViewModels
                                 timer.Elapsed += new ElapsedEventHandler(dispatcherTimer_Tick);
                                 timer.Interval = InverterConstants.UpdateInterval;
                                 this.isTimerStarted = true;
-                                // The password request handler is attached only while a scan runs,
-                                // and StopScan detaches it again.
-                                this.RequestPassword += SendConfigurationVM_RequestPassword;
                                 timer.Start();
                                 break;
                             case ParticipantScanResponseType.Error:
@@ -442,8 +434,8 @@ namespace InverterConfig.ViewModels
                                 Application.Current.Dispatcher.Invoke(new Action(() =>
                                     {
                                         /*Message for the user*/
-                                        OnRequestMessageBox(new RequestMessageBoxEventArgs(CANParticipant.ScanFinishedSuccesfully0, AssemblyInformation.CompanyName,
-                                            MessageBoxButton.OK, MessageBoxImage.Asterisk));
+                                        requestService.RequestMessageBox(new RequestMessageBoxEventArgs(CANParticipant.ScanFinishedSuccesfully0, AssemblyInformation.CompanyName,
+                                            MessageBoxButton.OK, MessageBoxImage.Asterisk), this);
                                         this.ScanProcessStateList.Add(new OutputScanPanelElement(CANParticipant.ScanFinishedSuccesfully0, OutputScanPanelState.Info));
                                         this.ScanProcessStateList.Add(new OutputScanPanelElement(CANParticipant.SCBConfigurationSent, OutputScanPanelState.Info));
                                      }));
@@ -594,9 +586,9 @@ namespace InverterConfig.ViewModels
 
                             Application.Current.Dispatcher.Invoke(new Action(() =>
                                 {
-                                    OnRequestMessageBox(new RequestMessageBoxEventArgs(CANParticipant.UnsuccessfullScanMessage,
+                                    requestService.RequestMessageBox(new RequestMessageBoxEventArgs(CANParticipant.UnsuccessfullScanMessage,
                                         AssemblyInformation.CompanyName,
-                                        MessageBoxButton.OK, MessageBoxImage.Asterisk));
+                                        MessageBoxButton.OK, MessageBoxImage.Asterisk), this);
                                 }));
                            
                             // StopScan switches the timer off, but the timer.Enabled line after
@@ -677,7 +669,6 @@ namespace InverterConfig.ViewModels
                 timer.Enabled = false;
                 timer.Elapsed -= new ElapsedEventHandler(dispatcherTimer_Tick);
             }
-            this.RequestPassword -= SendConfigurationVM_RequestPassword;
 
             UpdateOutputPanelLastCorrect();
         }
@@ -687,11 +678,11 @@ namespace InverterConfig.ViewModels
         /// </summary>
         private void StartScan()
         {
-            // The scan only starts after the user answers Yes; the handler of OnRequestMessageBox
+            // The scan only starts after the user answers Yes; the window's message box handler
             // writes that answer into e.Result.
             RequestMessageBoxEventArgs e = new RequestMessageBoxEventArgs(InverterConfig.Resources.CANParticipant.ScanMessage,
                                     AssemblyInformation.ProductName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.None);
-            OnRequestMessageBox(e);
+            requestService.RequestMessageBox(e, this);
             scanText = CANParticipant.NumberSCBsFoundMessage;
             // "X" shows in place of the count until a scan is under way.
             ScanningStatus = StringManager.SafeFormat(scanText, "X");
@@ -761,7 +752,7 @@ namespace InverterConfig.ViewModels
 
         private void ShowIncorrectPasswordLevelMessage()
         {
-            OnRequestMessageBox(new RequestMessageBoxEventArgs(CANParticipant.IncorrectPasswordLevel, AssemblyInformation.CompanyName, MessageBoxButton.OK, MessageBoxImage.Asterisk));
+            requestService.RequestMessageBox(new RequestMessageBoxEventArgs(CANParticipant.IncorrectPasswordLevel, AssemblyInformation.CompanyName, MessageBoxButton.OK, MessageBoxImage.Asterisk), this);
         }
     }
 }

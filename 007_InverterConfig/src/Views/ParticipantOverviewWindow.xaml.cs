@@ -4,6 +4,8 @@ using System.Windows.Controls;
 using Business;
 using Business.Enums;
 using Business.Exceptions;
+using Business.Passwords;
+using InverterConfig.UI;
 using GalaSoft.MvvmLight.Messaging;
 using InverterConfig.ViewModels;
 using InverterConfig.EventArguments;
@@ -20,13 +22,11 @@ namespace InverterConfig.Views
         private ParticipantOverviewViewModel viewModel;
 
 
-        public ParticipantOverviewWindow(Connection connection):base(connection)
+        public ParticipantOverviewWindow(Connection connection, PasswordService passwordService)
         {
             InitializeComponent();
 
-            // This passes the base class's Connection property and not the parameter; it relies on
-            // base(connection) having stored it first.
-            viewModel = new ParticipantOverviewViewModel(Connection);
+            viewModel = new ParticipantOverviewViewModel(connection, passwordService);
             this.DataContext = viewModel;
         }
 

@@ -2,12 +2,10 @@ namespace InverterConfig.Views
 {
     using System.Windows;
     using System.Windows.Controls;
-    using ALTEVEL.Constants.Terminology.Online;
     using Helpers;
     using Resources;
     using ALTEVEL.ImportExport;
     using log4net;
-    using Business.Online;
     using Business;
     using ViewModels;
 

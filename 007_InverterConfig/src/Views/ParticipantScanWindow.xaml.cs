@@ -4,6 +4,8 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using Business;
 using Business.Enums;
+using Business.Passwords;
+using InverterConfig.UI;
 using InverterConfig.ViewModels;
 using GalaSoft.MvvmLight.Messaging;
 using InverterConfig.EventArguments;
@@ -19,10 +21,10 @@ namespace InverterConfig.Views
     {
         private ParticipantScanViewModel viewModel;
 
-        public ParticipantScanWindow(Connection connection):base(connection)
+        public ParticipantScanWindow(Connection connection, PasswordService passwordService)
         {
             // Initial
-            this.viewModel = new ParticipantScanViewModel(Connection);
+            this.viewModel = new ParticipantScanViewModel(connection, passwordService);
             this.DataContext = viewModel; // Link viewmodel and view
             
             InitializeComponent();
@@ -43,7 +45,7 @@ namespace InverterConfig.Views
             // window close.
             if (viewModel.IsScanning == ScanState.Busy)
             {
-                OnRequestMessageBox(this,
+                ShowMessageBox(this,
                         new RequestMessageBoxEventArgs(
                             CANParticipant.ScanInProgressMessage,
                             AssemblyInformation.ProductName,

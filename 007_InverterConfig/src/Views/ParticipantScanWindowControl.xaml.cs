@@ -2,9 +2,7 @@ namespace InverterConfig.Views
 {
     using System.Windows;
     using System.Windows.Controls;
-    using ALTEVEL.Constants.Terminology.Online;
     using Resources;
-    using Business.Online;
     using ViewModels;
     using ALTEVEL.ImportExport;
     using Business;
