@@ -59,7 +59,7 @@ namespace InverterSimulator
         {
             if (scanState >= 0)
             {
-                return "<answer type=\"error\" code=\"1\"/>";
+                return "<answer type=\"error\" code=\"0\"/>";
             }
 
             scanState = 0;
