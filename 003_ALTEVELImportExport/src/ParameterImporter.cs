@@ -85,18 +85,7 @@ namespace ALTEVEL.ImportExport
             for (int i = 0; i < parameters.Count; i++)
             {
                 cancelToken.ThrowIfCancellationRequested();
-                var value = (SimpleParameterValue)parameters[i];
-                DeviceParameter parameter;
-                if (!this.device.Parameters.ParametersList.TryGetValue(value.ParameterNumber, out parameter))
-                {
-                    Log.WarnFormat("The device has no parameter {0}", value.ParameterNumber);
-                    this.Faults.Add(new ParameterID(value.ParameterNumber, value.Index));
-                }
-                else if (this.MaySave(parameter.Flags.PasswordLevel))
-                {
-                    this.Write(new SimpleParameterValue(parameter, value.Index) { Value = value.Value });
-                }
-
+                this.Write((SimpleParameterValue)parameters[i]);
                 this.ProgressValueChanged?.Invoke(this, new ProgressChangedEventArgs(100.0 * (i + 1) / parameters.Count));
             }
         }
@@ -133,11 +122,24 @@ namespace ALTEVEL.ImportExport
             }
         }
 
+        /// <summary>
+        /// Writes one value of the list, typed as the device describes its parameter (the first call
+        /// reads the descriptions from the device).
+        /// </summary>
         private void Write(SimpleParameterValue value)
         {
             try
             {
-                this.device.WriteParameterValue(value, WriteTimeout);
+                DeviceParameter parameter;
+                if (!this.device.Parameters.ParametersList.TryGetValue(value.ParameterNumber, out parameter))
+                {
+                    Log.WarnFormat("The device has no parameter {0}", value.ParameterNumber);
+                    this.Faults.Add(new ParameterID(value.ParameterNumber, value.Index));
+                }
+                else if (this.MaySave(parameter.Flags.PasswordLevel))
+                {
+                    this.device.WriteParameterValue(new SimpleParameterValue(parameter, value.Index) { Value = value.Value }, WriteTimeout);
+                }
             }
             catch (Exception ex) when (ex is UssNoReplyException || ex is SocketException)
             {

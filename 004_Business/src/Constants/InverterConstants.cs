@@ -43,9 +43,9 @@ namespace Business.Constants
             InverterTypes.InverterTypesDictionary.Keys.Select(code => int.Parse(code.Substring(0, 3))).Distinct().ToList();
 
         /// <summary>
-        /// The TCP port on which the inverters speak plain RTP, never USS.
+        /// The TCP port on which the inverters speak plain RTP, never USS (21062 speaks USS, address 0).
         /// </summary>
-        public const ushort RtpOnlyPort = 21062;
+        public const ushort RtpOnlyPort = 21063;
 
         /// <summary>
         /// How long (ms) the device takes to reboot; the program waits this long before it reconnects.

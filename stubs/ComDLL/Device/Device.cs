@@ -52,14 +52,15 @@ namespace ComDLL.Device
         }
 
         /// <summary>
-        /// Opens the link and, if asked, reads the parameter descriptions. Returns false when the device
-        /// does not answer.
+        /// Opens the link, asks the device for its serial number and, if asked, reads the parameter
+        /// descriptions. Returns false, with the link closed, when the device does not answer.
         /// </summary>
         public bool Connect(bool readParameters)
         {
             try
             {
                 Connect();
+                ReadStringParameter(43);
                 if (readParameters)
                 {
                     parameters = new DeviceParameterCollection(ReadParameterDescriptions());
@@ -67,12 +68,9 @@ namespace ComDLL.Device
 
                 return true;
             }
-            catch (SocketException)
+            catch (Exception ex) when (ex is SocketException || ex is TimeoutException || ex is UssNoReplyException)
             {
-                return false;
-            }
-            catch (TimeoutException)
-            {
+                Disconnect();
                 return false;
             }
         }
