@@ -86,7 +86,7 @@ namespace FirmwareUpdateCore
             (oldTask) =>
             {
                 bool retval = true;
-                if (fileContents == null)
+                if (fileContents == null || fileContents.Length < 2)
                 {
                     taskUpload.SetResult(false);
                     return;
@@ -109,14 +109,15 @@ namespace FirmwareUpdateCore
                             startingProgressbarValue += 10;
                             this.UpdateProgress = startingProgressbarValue;                            
                         });
-                    taskFTP.Wait();  //We are not really asynchronous but from above it doesn't matter.
+                    Task.WaitAny(taskFTP);  //We are not really asynchronous but from above it doesn't matter.
                     // remoteDir and filenameWithoutPath are captured and set before taskUpload
                     // completes. The burn command reads them afterwards, so they must be assigned
                     // before any SetResult.
                     remoteDir = "ffs:";
                     if(taskFTP.IsFaulted)
                     {
-                        taskUpload.SetException(taskFTP.Exception);
+                        this.UpdateStatus = new UpdateInfo() { UpdateStep = UpdateStep.Failed, Exception = taskFTP.Exception };
+                        taskUpload.SetResult(false);
                         return;
                     }
 

@@ -12,7 +12,8 @@ namespace InverterSimulator
     /// <summary>
     /// Firmware commands: chunks are uploaded to "ram:", a package in "ram:" or "ffs:" is burnt, and
     /// the burn advances by <see cref="BurnStep"/> percent at each status poll, then applies the
-    /// package (a file named like a firmware package becomes string parameter 0).
+    /// package: a file named as the firmware window takes it, e.g. "AEFP_300-802-33-00-S.rfwps",
+    /// makes string parameter 0 (the firmware package) "RFP-802-33-00-S".
     /// </summary>
     public partial class Simulator
     {
@@ -99,10 +100,10 @@ namespace InverterSimulator
                 {
                     burnState = Files[burnFile].Length == 0 ? "error" : "done";
                     errors = burnState == "error" ? "<x errorcode=\"1\"/>" : string.Empty;
-                    string name = Path.GetFileNameWithoutExtension(burnFile.Substring(burnFile.IndexOf(':') + 1));
-                    if (burnState == "done" && Regex.IsMatch(name, @"^RFP-\d{3}"))
+                    var package = Regex.Match(Path.GetFileNameWithoutExtension(burnFile.Substring(burnFile.IndexOf(':') + 1)), @"^AEFP_\d+(-\d{3}-\d+-\d+(-.*)?)$");
+                    if (burnState == "done" && package.Success)
                     {
-                        Data.Strings["0"] = name;
+                        Data.Strings["0"] = "RFP" + package.Groups[1].Value;
                     }
 
                     BootCount++;

@@ -24,7 +24,7 @@ namespace Tests.Business
 
                 Assert.Equal("802R020", connection.DeviceType);
                 Assert.Equal("1234567890", connection.SerialNumber);
-                Assert.Equal("RFP-802R020-32-11-S", connection.FirmwarePackageVersion);
+                Assert.Equal("RFP-802-32-11-S", connection.FirmwarePackageVersion);
                 Assert.True(handlerCalled && connection.CurrentConnectedState);
                 Assert.Equal(connection.Inverter.Parameters.ParametersList.Count, parametersReported);
                 Assert.Equal("127.0.0.1:" + inverter.Simulator.Port, connection.ConnectionDetailsString);

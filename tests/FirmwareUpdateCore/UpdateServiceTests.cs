@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Business;
 using ComDLL.ConnectionSettings;
 using FirmwareUpdateCore;
 using InverterSimulator;
@@ -122,6 +123,24 @@ namespace Tests.FirmwareUpdateCore
             }
         }
 
+        [Fact]
+        public async Task Update_WhenTheFtpUploadFails_EndsFailed()
+        {
+            using (var bench = new Bench())
+            {
+                FTP.Port = Bench.FreePort();
+                var service = bench.Service(bench.Package("AEFP_300-802-33-00-S.rfwps", 40000, "PK"));
+                UpdateInfo status = null;
+                service.UpdateStatusChanged += (s, i) => status = i;
+
+                var result = await Bench.Finish(service.StartUpdate());
+
+                Assert.False(result.Successful || result.Canceled);
+                Assert.Equal(UpdateStep.Failed, status.UpdateStep);
+                Assert.NotNull(status.Exception);
+            }
+        }
+
         private static bool CanConnect(int port)
         {
             try
@@ -203,16 +222,31 @@ namespace Tests.FirmwareUpdateCore
         }
     }
 
-    public class DowngradeCheckTest
+    [Collection("Inverter")]
+    public class WindowUpdateTest
     {
         [Fact]
-        public void IsDowngradeAttempted_RefusesAnOlderPackageOnly()
+        public async Task Update_AsTheFirmwareWindowRunsIt_RefusesAnOlderPackage_AndBurnsANewerOne()
         {
-            string older = UpdateService.GetVersionString("AEFP_300-835-32-10-S.rfwps", '_');
-            string newer = UpdateService.GetVersionString("AEFP_300-835-33-00-S.rfwps", '_');
+            using (var bench = new Bench())
+            {
+                // The window compares the connection's package version with the text between the first
+                // two underscores of the package name, then drops the connection for the update.
+                var connection = new Connection { IPAddress = "127.0.0.1", TcpPort = (ushort)bench.Simulator.Port };
+                connection.Connect();
+                string package = bench.Package("AEFP_300-802-33-00-S.rfwps", 40000);
 
-            Assert.True(UpdateService.IsDowngradeAttempted(older, "RFP-835-32-11-S"));
-            Assert.False(UpdateService.IsDowngradeAttempted(newer, "RFP-835-32-11-S"));
+                Assert.True(UpdateService.IsDowngradeAttempted(UpdateService.GetVersionString("AEFP_300-802-32-10-S.rfwps", '_'), connection.FirmwarePackageVersion));
+                Assert.False(UpdateService.IsDowngradeAttempted(UpdateService.GetVersionString(package, '_'), connection.FirmwarePackageVersion));
+
+                connection.Disconnect();
+                var result = await Bench.Finish(bench.Service(package).StartUpdate());
+
+                Assert.True(result.Successful, result.FinishedStateTextDetail);
+                connection.Connect();
+                Assert.Equal("RFP-802-33-00-S", connection.FirmwarePackageVersion);
+                connection.Disconnect();
+            }
         }
     }
 }
