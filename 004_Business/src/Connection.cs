@@ -79,16 +79,14 @@ namespace Business
         /// </summary>
         public void Connect()
         {
+            SetConnectionDetails();
             try
             {
-                if (UseCom)
-                {
-                    throw new NotSupportedException("Serial connections are not available; connect over TCP.");
-                }
-
-                var protocolManager = UseStandard
-                    ? ConnectionManager.Instance.GetProtocolManager(UssAddress, IPAddress, TcpPort)
-                    : ConnectionManager.Instance.GetProtocolManager(IPAddress, TcpPort);
+                var protocolManager = UseCom
+                    ? ConnectionManager.Instance.GetProtocolManager(UssAddress, ComPort)
+                    : UseStandard
+                        ? ConnectionManager.Instance.GetProtocolManager(UssAddress, IPAddress, TcpPort)
+                        : ConnectionManager.Instance.GetProtocolManager(IPAddress, TcpPort);
                 Inverter = new Device(protocolManager);
                 Inverter.Connect();
                 DeviceType = Inverter.Properties.DeviceType;
@@ -101,12 +99,12 @@ namespace Business
                 ReportParametersRead();
             }
             catch (Exception exception) when (exception is SocketException || exception is TimeoutException || exception is IOException
-                                              || exception is RtpException || exception is UssException || exception is NotSupportedException
+                                              || exception is RtpException || exception is UssException || exception is UnauthorizedAccessException
                                               || exception is ArgumentException)
             {
-                Log.Error("Unable to connect to " + IPAddress + ":" + TcpPort, exception);
+                Log.Error("Unable to connect to " + ConnectionDetailsString, exception);
                 Inverter?.Disconnect();
-                throw new BusinessConnectException("Unable to connect to " + IPAddress + ":" + TcpPort, exception);
+                throw new BusinessConnectException("Unable to connect to " + ConnectionDetailsString, exception);
             }
             catch (BusinessExceptionBase)
             {
@@ -117,7 +115,6 @@ namespace Business
             Log.InfoFormat("Connected to {0} {1} ({2})", DeviceType, SerialNumber, FirmwarePackageVersion);
             Current = this;
             IsApplicationConnectedToInverter = true;
-            SetConnectionDetails();
             ConnectHandler?.Invoke();
         }
 

@@ -142,28 +142,35 @@ namespace InverterSimulator
 
         private void Serve(TcpClient client)
         {
-            var session = new Session();
             using (client)
             {
-                try
-                {
-                    var stream = client.GetStream();
-                    var reader = new StreamReader(stream, new UTF8Encoding(false));
-                    var writer = new StreamWriter(stream, new UTF8Encoding(false)) { NewLine = "\n", AutoFlush = true };
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
-                    {
-                        writer.WriteLine(Answer(session, line));
-                    }
-                }
-                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
-                {
-                }
+                Serve(client.GetStream());
             }
 
             lock (clients)
             {
                 clients.Remove(client);
+            }
+        }
+
+        /// <summary>
+        /// Answers each request line read from the stream until it ends or is closed.
+        /// </summary>
+        private void Serve(Stream stream)
+        {
+            var session = new Session();
+            try
+            {
+                var reader = new StreamReader(stream, new UTF8Encoding(false));
+                var writer = new StreamWriter(stream, new UTF8Encoding(false)) { NewLine = "\n", AutoFlush = true };
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    writer.WriteLine(Answer(session, line));
+                }
+            }
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
+            {
             }
         }
     }

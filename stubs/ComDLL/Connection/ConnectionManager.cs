@@ -33,5 +33,13 @@ namespace ComDLL.Connection
         {
             return new ProtocolManager(new EthernetConnectionSettings { IpAddress = ip, Port = port, UssAddress = ussAddress, UseUssProtocol = true });
         }
+
+        /// <summary>
+        /// Gets a protocol manager for the device with the USS address on the serial port.
+        /// </summary>
+        public IProtocolManager GetProtocolManager(byte ussAddress, string comPort)
+        {
+            return new ProtocolManager(new SerialConnectionSettings { PortName = comPort, UssAddress = ussAddress });
+        }
     }
 }

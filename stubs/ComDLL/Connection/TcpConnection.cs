@@ -11,7 +11,7 @@ namespace ComDLL.Connection
     /// A TCP link to a device. A request is one line; the reply is one line starting with
     /// "OK ", "ERR " or "NOREPLY".
     /// </summary>
-    internal class TcpConnection : IConnection
+    internal class TcpConnection : LineConnection
     {
         private readonly EthernetConnectionSettings settings;
         private readonly object sync = new object();
@@ -38,7 +38,7 @@ namespace ComDLL.Connection
         public bool IsConnected => client != null && client.Connected;
 
         /// <inheritdoc />
-        public void Connect()
+        public override void Connect()
         {
             lock (sync)
             {
@@ -75,7 +75,7 @@ namespace ComDLL.Connection
         }
 
         /// <inheritdoc />
-        public void Disconnect()
+        public override void Disconnect()
         {
             lock (sync)
             {
@@ -89,7 +89,7 @@ namespace ComDLL.Connection
         /// device refuses it, <see cref="TimeoutException"/> when it does not answer in time and
         /// <see cref="SocketException"/> when the link is down.
         /// </summary>
-        public string Request(string request, int timeoutMs)
+        public override string Request(string request, int timeoutMs)
         {
             lock (sync)
             {
@@ -126,17 +126,7 @@ namespace ComDLL.Connection
                     throw new SocketException((int)SocketError.ConnectionReset);
                 }
 
-                if (line.StartsWith("OK ", StringComparison.Ordinal) || line == "OK")
-                {
-                    return line.Length > 3 ? line.Substring(3) : string.Empty;
-                }
-
-                if (line.StartsWith("ERR ", StringComparison.Ordinal))
-                {
-                    throw new DeviceReplyException(line.Substring(4));
-                }
-
-                throw new TimeoutException("No reply to " + request);
+                return Payload(line, request);
             }
         }
     }

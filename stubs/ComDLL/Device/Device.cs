@@ -43,7 +43,7 @@ namespace ComDLL.Device
         /// </summary>
         public DeviceParameterCollection Parameters => parameters ?? (parameters = new DeviceParameterCollection(ReadParameterDescriptions()));
 
-        private TcpConnection Link => ((ProtocolManager)ProtocolManager).Connection;
+        private LineConnection Link => ((ProtocolManager)ProtocolManager).Connection;
 
         /// <inheritdoc />
         public void Connect()

@@ -1,4 +1,4 @@
-// Stand-in for ComDLL: the protocols spoken with one device over one TCP link.
+// Stand-in for ComDLL: the protocols spoken with one device over one TCP or serial link.
 using System;
 using ComDLL.Connection;
 using ComDLL.ConnectionSettings;
@@ -7,7 +7,7 @@ using ComDLL.Protocols.Rtp;
 namespace ComDLL.Device
 {
     /// <summary>
-    /// The protocols spoken with one device over one TCP link.
+    /// The protocols spoken with one device over one TCP or serial link.
     /// </summary>
     public class ProtocolManager : IProtocolManager
     {
@@ -17,19 +17,20 @@ namespace ComDLL.Device
         public ProtocolManager(ConnectionSettingsBase settings)
         {
             var ethernet = settings as EthernetConnectionSettings;
-            if (ethernet == null)
+            var serial = settings as SerialConnectionSettings;
+            if (ethernet == null && serial == null)
             {
-                throw new ArgumentException("Only Ethernet connection settings are supported.", nameof(settings));
+                throw new ArgumentException("Only Ethernet and serial connection settings are supported.", nameof(settings));
             }
 
-            Connection = new TcpConnection(ethernet);
+            Connection = ethernet != null ? new TcpConnection(ethernet) : (LineConnection)new SerialConnection(serial);
             RtpProtocol = new RtpProtocol(Connection);
         }
 
         /// <inheritdoc />
         public RtpProtocol RtpProtocol { get; }
 
-        internal TcpConnection Connection { get; }
+        internal LineConnection Connection { get; }
 
         /// <inheritdoc />
         public IConnection GetConnection()

@@ -10,9 +10,9 @@ namespace ComDLL.Protocols.Rtp
     /// </summary>
     public class RtpProtocol
     {
-        private readonly TcpConnection connection;
+        private readonly LineConnection connection;
 
-        internal RtpProtocol(TcpConnection connection)
+        internal RtpProtocol(LineConnection connection)
         {
             this.connection = connection;
         }
