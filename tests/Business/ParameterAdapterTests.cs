@@ -75,5 +75,22 @@ namespace Tests.Business
                 Assert.Equal("°F", bridgeTemperature.MeasurementUnit);
             }
         }
+
+        [Fact]
+        public void ReadAll_OfAValueEqualToTheOneHeld_StillRaisesControlValue()
+        {
+            using (var inverter = new Inverter())
+            {
+                var connection = inverter.Connect();
+                var lockInActivation = new UshortParameterAdapter(1016, 0);
+                var raised = new List<string>();
+                lockInActivation.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
+
+                new List<IParameterAdapter> { lockInActivation }.ReadAll(connection);
+
+                Assert.Equal(0.0, lockInActivation.ControlValue, 6);
+                Assert.Contains("ControlValue", raised);
+            }
+        }
     }
 }

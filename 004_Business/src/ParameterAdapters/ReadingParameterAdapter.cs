@@ -164,6 +164,9 @@ namespace Business.ParameterAdapters
             AllowValuesLimitsChange = true;
             Read();
             InitialValue = ControlValue;
+            // The setter raises nothing for a value equal to the one held (such as the first 0),
+            // yet listeners must learn of every read.
+            RaisePropertyChanged("ControlValue");
         }
 
         /// <summary>
