@@ -64,6 +64,19 @@ namespace InverterConfig.UI
         public delegate void CheckHasErrorsEvent(CheckHasErrorsEventArgs e);
 
         /// <summary>
+        /// Raised with the message of a failed save, for the view or the parent view model that shows it.
+        /// </summary>
+        public event ErrorEvent ErrorWhenSave;
+
+        /// <summary>
+        /// Delegate in charge of handling ErrorWhenSave event.
+        /// </summary>
+        /// <param name="sender">The view model whose save failed.</param>
+        /// <param name="message">Message to be displayed.</param>
+        /// <param name="icon">Icon to be used.</param>
+        public delegate void ErrorEvent(object sender, string message, MessageBoxImage icon);
+
+        /// <summary>
         /// Gets or sets the faults.
         /// </summary>
         protected List<ParameterEntity> Faults { get; set; }
@@ -216,6 +229,13 @@ namespace InverterConfig.UI
         /// <param name="icon">Icon to be used.</param>
         protected void ShowMessageBox(string message, MessageBoxImage icon)
         {
+            // A subscriber (the view, or a parent view model) shows it over its own window.
+            if (this.ErrorWhenSave != null)
+            {
+                this.ErrorWhenSave(this, message, icon);
+                return;
+            }
+
             RequestMessageBoxEventArgs messageEventArgs = new RequestMessageBoxEventArgs()
             {
                 Message = message,

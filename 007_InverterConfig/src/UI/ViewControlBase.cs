@@ -93,12 +93,16 @@ namespace InverterConfig.UI
 
         private void ViewControlBase_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            // Save messages go to the view model the control shows now, and only once.
+            if (e.OldValue is SavingViewModel)
+                ((SavingViewModel)e.OldValue).ErrorWhenSave -= OnOpenMessageBoxErrorsWhenSave;
             SavingViewModel newDC = this.DataContext as SavingViewModel;
             if (newDC != null)
             {
                 // Only the new view model is subscribed here; the old one is unsubscribed only
                 // when the new context is not a SavingViewModel.
                 newDC.CheckHasErrors += OnCheckHasErrors;
+                newDC.ErrorWhenSave += OnOpenMessageBoxErrorsWhenSave;
             }
             else
             {
@@ -108,6 +112,19 @@ namespace InverterConfig.UI
                     oldDC.CheckHasErrors -= OnCheckHasErrors;
                 }
             }
+        }
+
+        private void OnOpenMessageBoxErrorsWhenSave(object sender, string message, MessageBoxImage icon)
+        {
+            // Raised from the save worker: Invoke holds it until the user has answered, so a save
+            // that closes the window afterwards does not close it under the box.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                this.Dispatcher.Invoke(new System.Action(() => OnOpenMessageBoxErrorsWhenSave(sender, message, icon)));
+                return;
+            }
+
+            MessageBox.Show(ParentWindow, message, Helpers.AssemblyInformation.ProductName, MessageBoxButton.OK, icon);
         }
 
         private bool IsValid(DependencyObject obj)

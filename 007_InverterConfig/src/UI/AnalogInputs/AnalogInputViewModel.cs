@@ -175,6 +175,7 @@ namespace InverterConfig.UI.AnalogInputs
                                             MaxDtParameter = sensorDetails.MaxDtParameter
                                         }
                                 };
+                sensor.Content.ErrorWhenSave += this.ChildVMErrorWhenSaveHandler;
                 // Sensors is bound to the UI, so the add is marshalled to the dispatcher thread.
                 Application.Current.Dispatcher.Invoke(
                     new Action(
@@ -205,6 +206,7 @@ namespace InverterConfig.UI.AnalogInputs
                         MeasurementUnit = sensorDetails.MeasurementUnit
                     }
                 };
+                sensor.Content.ErrorWhenSave += this.ChildVMErrorWhenSaveHandler;
                 Application.Current.Dispatcher.Invoke(
                     new Action(
                     () =>

@@ -28,6 +28,7 @@ namespace InverterConfig.UI.AnalogInputs
     private void WindowBase_Loaded(object sender, RoutedEventArgs e)
     {
       var vm = DataContext as AnalogInputsWindowViewModel;
+      vm.ErrorWhenSave += OnOpenMessageBoxErrorsWhenSave;
       vm.Busy = true;
 
       Task.Factory.StartNew(() =>

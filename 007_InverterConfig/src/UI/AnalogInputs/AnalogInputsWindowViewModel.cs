@@ -70,6 +70,8 @@ namespace InverterConfig.UI.AnalogInputs
                                    AvailableSensorsPid = 1197,
                                    SelectedSensorIndex = 1,
                                };
+            this.Sensor1.ErrorWhenSave += this.ChildVMErrorWhenSaveHandler;
+            this.Sensor2.ErrorWhenSave += this.ChildVMErrorWhenSaveHandler;
         }
 
         #region Event Handlers
