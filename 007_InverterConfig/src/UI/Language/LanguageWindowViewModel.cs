@@ -77,9 +77,12 @@ namespace InverterConfig.UI.Language
 		public void ReadParameters()
 		{
 			this.LoadLanguages();
+			// The window reads this after its bindings, so the list and the index are announced.
+			this.RaisePropertyChanged("Languages");
 			// Assigns the field directly to skip the setter, which would enable Apply; gives -1 if
 			// the saved language is not in the list.
 			this.selectedLanguageIndex = System.Array.IndexOf(Languages.Keys.ToArray(), Settings.Default.CurrentLanguage);
+			this.RaisePropertyChanged("SelectedLanguageIndex");
 			this.ApplyLanguageEnabled = false;
 		}
 
