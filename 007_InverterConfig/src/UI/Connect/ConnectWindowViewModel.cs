@@ -232,8 +232,9 @@ namespace InverterConfig.UI.Connect
         {
             get
             {
+                // Only a scan tab has ranges to scan; a running scan can be stopped from any tab.
                 if (scanCommand == null)
-                    scanCommand = new RelayCommand(param => this.ScanExecute());
+                    scanCommand = new RelayCommand(param => this.ScanExecute(), param => ScanRunning || SelectedConnectMethod != null && SelectedConnectMethod.Content is ScanViewModelBase);
                 return scanCommand;
             }
         }
@@ -510,7 +511,7 @@ namespace InverterConfig.UI.Connect
                 // and added again, replacing its stored details with the fresh scan result.
                 if (!DetectedInverters.Contains(inv))
                 {
-                    if (!DetectedInverters.Any(i => i.Serial == inv.InverterType || i.InverterType == inv.Serial)) // if inverter is not in list
+                    if (!DetectedInverters.Any(i => i.Serial == inv.Serial && i.InverterType == inv.InverterType)) // if inverter is not in list
                         ExecuteOnUI(() => DetectedInverters.Add(inv));
                 }
                 else

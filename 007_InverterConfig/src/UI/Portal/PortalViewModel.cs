@@ -235,8 +235,6 @@ namespace InverterConfig.UI.Portal
             this.SendDateError = GlobalConfig.MinimumDate;
           if (this.AreSCBsAvailable && !this.isDateGakInCorrectFormat)
             this.SendDateGakData = GlobalConfig.MinimumDate;
-          if (!this.isDateErrorInCorrectFormat)
-            this.SendDateGakData = GlobalConfig.MinimumDate;
 
           this.requestService.RequestMessageBox(new RequestMessageBoxEventArgs(Messages.NoChangesMadeMessageText, AssemblyInformation.CompanyName, MessageBoxButton.OK, MessageBoxImage.Asterisk), this);
         }
