@@ -23,7 +23,7 @@ namespace Tests.Business
 
                     Assert.Equal("802R020", connection.DeviceType);
                     Assert.Equal("1234567890", connection.SerialNumber);
-                    Assert.Equal("RFP-802R020-32-11-S", connection.FirmwarePackageVersion);
+                    Assert.Equal("RFP-802-32-11-S", connection.FirmwarePackageVersion);
                     Assert.Equal(host, connection.ConnectionDetailsString);
                     Assert.Equal(12.0, ParameterManager.ReadInverterParameter(connection, 407));
                     connection.Disconnect();
