@@ -3,6 +3,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
 using Business.Constants;
+using Business.DeviceCapabilities;
 using Business.Exceptions;
 using Business.Managers;
 using ComDLL.Connection;
@@ -75,7 +76,9 @@ namespace Business
         /// <summary>
         /// Opens the connection, reads the identity and the parameter list and checks the firmware
         /// (FirmwareManager flags). A device that cannot be reached gives BusinessConnectException;
-        /// a firmware the program does not support gives the FirmwareManager exceptions.
+        /// a firmware older than the program supports gives CompatibilityException
+        /// (Update_Incompatible); any other firmware it does not support gives the FirmwareManager
+        /// exceptions.
         /// </summary>
         public void Connect()
         {
@@ -108,6 +111,14 @@ namespace Business
                 Inverter?.Disconnect();
                 throw new BusinessConnectException("Unable to connect to " + IPAddress + ":" + TcpPort, exception);
             }
+            catch (MinimumSupportedFirmwareException exception)
+            {
+                // The firmware is older than the program supports: the same finding that the scan
+                // reports as DeviceCompatibility.Old.
+                Log.Warn("Device firmware too old", exception);
+                Inverter.Disconnect();
+                throw new CompatibilityException(DeviceCompatibility.Update_Incompatible);
+            }
             catch (BusinessExceptionBase)
             {
                 Inverter.Disconnect();
@@ -127,8 +138,10 @@ namespace Business
         public void Disconnect()
         {
             Inverter?.Disconnect();
-            DisconnectHandler?.Invoke();
+            // Cleared before the handler runs, so that the handler sees a deliberate disconnect
+            // and does not report it as a lost connection.
             IsApplicationConnectedToInverter = false;
+            DisconnectHandler?.Invoke();
         }
 
         /// <summary>

@@ -36,6 +36,24 @@ namespace Tests.Business
         }
 
         [Fact]
+        public void Disconnect_IsNotReportedAsALostConnection()
+        {
+            using (var inverter = new Inverter())
+            {
+                var connection = inverter.Connect();
+                bool? connectedWhenHandlerRan = null;
+                connection.DisconnectHandler = () => connectedWhenHandlerRan = connection.IsApplicationConnectedToInverter;
+
+                connection.Disconnect();
+
+                // The main window reports a lost connection only when the handler finds the
+                // application still connected.
+                Assert.False(connectedWhenHandlerRan);
+                Assert.False(connection.IsApplicationConnectedToInverter);
+            }
+        }
+
+        [Fact]
         public void Connect_ToAPortWhereNothingListens_ThrowsBusinessConnectException()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

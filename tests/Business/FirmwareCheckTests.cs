@@ -1,4 +1,6 @@
 using System;
+using Business;
+using Business.DeviceCapabilities;
 using Business.Exceptions;
 using Business.Managers;
 using Xunit;
@@ -28,15 +30,15 @@ namespace Tests.Business
         }
 
         [Fact]
-        public void Connect_RefusesAnOldFirmwareAndClosesTheLink()
+        public void Connect_RefusesAnOldFirmwareAsAnOldDeviceAndClosesTheLink()
         {
             using (var inverter = new Inverter())
             {
                 inverter.Simulator.Data.Strings["0"] = "RFP-802R020-25-9-S";
 
-                var refusal = Assert.Throws<MinimumSupportedFirmwareException>(() => inverter.Connect());
+                var refusal = Assert.Throws<CompatibilityException>(() => inverter.Connect());
 
-                Assert.Equal(26, refusal.MinimumFirmwareVersion);
+                Assert.Equal(DeviceCompatibility.Update_Incompatible, refusal.Compatibility);
                 Assert.False(inverter.Connection.IsApplicationConnectedToInverter);
                 Assert.Throws<System.Net.Sockets.SocketException>(() => inverter.Connection.Inverter.Properties.SerialNumber);
             }

@@ -64,6 +64,13 @@ namespace InverterConfig.UI.ActualData
 			{
 				selectedDataIndex = value;
 				RaisePropertyChanged("SelectedDataIndex");
+				// The index (restored from the settings) and the item (selected in the view) name
+				// the same tab; the periodic read reads the item.
+				var item = value >= 0 && value < ActualDataItems.Count ? ActualDataItems[value] : null;
+				if (selectedDataItem != item)
+				{
+					SelectedDataItem = item;
+				}
 			}
 		}
 
@@ -74,6 +81,10 @@ namespace InverterConfig.UI.ActualData
 			{
 				selectedDataItem = value;
 				RaisePropertyChanged("SelectedDataItem");
+				if (value != null && ActualDataItems.IndexOf(value) != selectedDataIndex)
+				{
+					SelectedDataIndex = ActualDataItems.IndexOf(value);
+				}
 			}
 		}
 
@@ -203,8 +214,6 @@ namespace InverterConfig.UI.ActualData
 					}
 					else
 					{
-						// Assumes SelectedDataItem has been set by the view. Null would land in
-						// the catch below and stop polling.
 						SelectedDataItem.ReadParameters();
 					}
 				}

@@ -80,6 +80,8 @@ namespace InverterConfig.UI.MainWindow
         private ICommand newConnectionCommand;
         private ICommand reconnectCommand;
         private ICommand setTimeCommand;
+        private ICommand openParameterExportWindowCommand;
+        private ICommand openParameterImportWindowCommand;
         private ObservableCollection<IMonitoringTab> monitoringTabs;
         private string portalName;
         private string title;
@@ -378,6 +380,28 @@ namespace InverterConfig.UI.MainWindow
                 return setTimeCommand ?? (setTimeCommand = new Helpers.RelayCommand(param =>
                 {
                     ExecuteSetTime();
+                }));
+            }
+        }
+
+        public ICommand OpenParameterExportWindowCommand
+        {
+            get
+            {
+                return openParameterExportWindowCommand ?? (openParameterExportWindowCommand = new Helpers.RelayCommand(param =>
+                {
+                    OnOpenParameterExportWindow();
+                }));
+            }
+        }
+
+        public ICommand OpenParameterImportWindowCommand
+        {
+            get
+            {
+                return openParameterImportWindowCommand ?? (openParameterImportWindowCommand = new Helpers.RelayCommand(param =>
+                {
+                    OnOpenParameterImportWindow();
                 }));
             }
         }
