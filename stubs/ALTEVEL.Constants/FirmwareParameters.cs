@@ -16,5 +16,17 @@ namespace ALTEVEL.Constants
             /// </summary>
             public static bool IsFirmwarePost_29_21 { get; set; }
         }
+
+        /// <summary>
+        /// The manual reset configuration parameter: one option for each kind of trip, at
+        /// indexes 0 to 5.
+        /// </summary>
+        public static class ManualResetConfig
+        {
+            /// <summary>
+            /// The parameter number.
+            /// </summary>
+            public const ushort Id = 1230;
+        }
     }
 }

@@ -53,6 +53,11 @@ namespace Business.Constants
         public const int InverterRebootTime = 60000;
 
         /// <summary>
+        /// The value written to parameter 2002 to ask the device for a manual reset.
+        /// </summary>
+        public const uint AnswerToEverything = 42;
+
+        /// <summary>
         /// How often (ms) the portal window reads back whether the device still sends its configuration.
         /// </summary>
         public const int SendConfigurationInterval = 5000;

@@ -283,5 +283,68 @@ namespace InverterConfig.Resources {
                 return ResourceManager.GetString("UnknownErrorCode", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The self-test is complete..
+        /// </summary>
+        public static string SelftestComplete {
+            get {
+                return ResourceManager.GetString("SelftestComplete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The self-test is complete. These tests failed:.
+        /// </summary>
+        public static string SelftestCompleteWithFailedTests {
+            get {
+                return ResourceManager.GetString("SelftestCompleteWithFailedTests", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The inverter sent an unknown self-test answer..
+        /// </summary>
+        public static string UnknownAnswerType {
+            get {
+                return ResourceManager.GetString("UnknownAnswerType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Note: the average voltage values are mean values..
+        /// </summary>
+        public static string AverageVoltageNote {
+            get {
+                return ResourceManager.GetString("AverageVoltageNote", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error while saving the report file: .
+        /// </summary>
+        public static string ErrorSavingReport {
+            get {
+                return ResourceManager.GetString("ErrorSavingReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The report file was saved..
+        /// </summary>
+        public static string ReportSaveSuccessful {
+            get {
+                return ResourceManager.GetString("ReportSaveSuccessful", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save self-test report.
+        /// </summary>
+        public static string SaveReportFileTitle {
+            get {
+                return ResourceManager.GetString("SaveReportFileTitle", resourceCulture);
+            }
+        }
     }
 }

@@ -7,8 +7,8 @@ using Business.ParameterAdapters;
 using ComDLL.Device.DeviceParameters;
 using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
-using InverterConfig.BusinessMediator;
 using InverterConfig.Resources;
+using InverterConfig.UI;
 using Business.Constants;
 using Business;
 
@@ -134,7 +134,7 @@ namespace InverterConfig.ViewModels
 
         #region constructor
 
-        public ManualResetViewModel(Business.Connection connection) : base(connection)
+        public ManualResetViewModel(Business.Connection connection, Business.Passwords.PasswordService passwordService) : base(connection, passwordService)
         {
         }
 
@@ -182,7 +182,7 @@ namespace InverterConfig.ViewModels
                 // The current value of parameter 2002 is read first so the adapter has a device
                 // value before a new one is written.
                 var invM3Bit = new UintParameterAdapter(2002);
-                invM3Bit.Read(this.Connection);
+                invM3Bit.ReadValue(this.Connection);
                 // Writing this constant value to parameter 2002 is what asks the device to perform
                 // the manual reset.
                 invM3Bit.ControlValue = InverterConstants.AnswerToEverything;
@@ -197,12 +197,11 @@ namespace InverterConfig.ViewModels
 
                 var eventArgMessageBox = new RequestMessageBoxEventArgs(messageBoxText, caption, button, icon);
 
-                this.OnRequestMessageBox(eventArgMessageBox);
+                this.requestService.RequestMessageBox(eventArgMessageBox, this);
             }
             catch (Exception)
             {
-                this.OnErrorWhileSave(ManualResetWindow.ManualResetFailed, 
-                                      icon: MessageBoxImage.Error);
+                this.ShowMessageBox(ManualResetWindow.ManualResetFailed, MessageBoxImage.Error);
             }
         }
 

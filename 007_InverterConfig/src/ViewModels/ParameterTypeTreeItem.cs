@@ -3,8 +3,9 @@ namespace InverterConfig.ViewModels
     using System;
 
     using Resources;
+    using UI;
 
-    public class ParameterTypeTreeItem : MelriTroViewModelBase
+    public class ParameterTypeTreeItem : InverterConfigViewModelBase
     {
         private long treeId;
 
@@ -18,7 +19,7 @@ namespace InverterConfig.ViewModels
         {
         }
 
-        public event ViewEvent AllParametersChecked;
+        public event EventHandler AllParametersChecked;
 
         public long TreeId
         {

@@ -2,11 +2,8 @@ using Business;
 using Business.Entities;
 using Business.Extensions;
 using Business.Managers;
-using InverterConfig.DeviceCommands;
 using InverterConfig.EventArguments;
 using InverterConfig.Helpers;
-using InverterConfig.Interfaces;
-using InverterConfig.ProductCommunication;
 using InverterConfig.Resources;
 using InverterConfig.Selftests;
 using InverterConfig.UI;
@@ -14,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Enums = Business.Enums;
 
 namespace InverterConfig.ViewModels
 {

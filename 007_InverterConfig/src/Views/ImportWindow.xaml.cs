@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using InverterConfig.Helpers;
 using InverterConfig.Resources;
+using InverterConfig.UI;
 using InverterConfig.ViewModels;
 using DragDropEffects = System.Windows.DragDropEffects;
 using DragEventArgs = System.Windows.DragEventArgs;
@@ -17,7 +18,6 @@ namespace InverterConfig.Views
 
 
         public ImportWindow(Connection connection)
-            : base(connection)
         {
             InitializeComponent();
             

@@ -1,4 +1,5 @@
 #region
+using InverterConfig.UI;
 using InverterConfig.ViewModels;
 #endregion
 

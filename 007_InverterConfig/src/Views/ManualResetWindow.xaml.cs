@@ -1,8 +1,10 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using InverterConfig.UI;
 using InverterConfig.ViewModels;
 using Business;
+using Business.Passwords;
 
 namespace InverterConfig.Views
 {
@@ -15,11 +17,10 @@ namespace InverterConfig.Views
         /// Unlike most windows here, the read is left until Loaded so the window appears before the
         /// device is queried.
         /// </summary>
-        public ManualResetWindow(Connection connection)
-            : base(connection)
+        public ManualResetWindow(Connection connection, PasswordService passwordService)
         {
             this.InitializeComponent();
-            ManualResetViewModel viewModel = new ManualResetViewModel(Connection);
+            ManualResetViewModel viewModel = new ManualResetViewModel(connection, passwordService);
             // Create the DataContext  
             DataContext = viewModel;
 

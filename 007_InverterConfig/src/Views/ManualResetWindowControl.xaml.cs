@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using AE.Constants;
-using Business.ComponentsAdapters.Common;
-using Commons;
+using InverterConfig.UI;
 using InverterConfig.ViewModels;
 
 namespace InverterConfig.Views

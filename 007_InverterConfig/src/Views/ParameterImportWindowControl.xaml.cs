@@ -3,7 +3,7 @@ namespace InverterConfig.Views
     using System.Windows;
     using System.Windows.Controls;
     using DevExpress.Xpf.Grid;
-    using Helpers;
+    using InverterConfig.Helpers;
     using Resources;
     using Views;
 

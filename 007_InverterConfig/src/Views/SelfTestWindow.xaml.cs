@@ -7,7 +7,6 @@ namespace InverterConfig.Views
     using InverterConfig.EventArguments;
     using InverterConfig.Helpers;
     using InverterConfig.Resources;
-    using InverterConfig.Enumerations;
     using InverterConfig.UI;
     using InverterConfig.ViewModels;
     using WPFCustomMessageBox;
@@ -19,9 +18,10 @@ namespace InverterConfig.Views
     /// </summary>
     public partial class SelfTestWindow
     {
-        public SelfTestWindow()
+        public SelfTestWindow(Business.Connection connection)
         {
             InitializeComponent();
+            DataContext = new SelfTestViewModel(connection);
         }
 
         private void OnCloseView(object sender, EventArgs e)
@@ -63,7 +63,7 @@ namespace InverterConfig.Views
                 ValidateNames = true
             };
 
-            if (saveFileDialog.ShowDialog() == DialogResult.OK)
+            if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // The folder of the chosen file is saved first, so the next dialog opens there
                 // even when the view model is missing.
@@ -102,7 +102,7 @@ namespace InverterConfig.Views
                 {
                     // Cleanup runs only when no self-test is running, so a close during a test
                     // never calls it.
-                    dc.Cleanup();
+                    dc.CleanupSelftest();
                 }
             }
             else

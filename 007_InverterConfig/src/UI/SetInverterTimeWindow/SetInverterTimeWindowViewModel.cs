@@ -4,7 +4,7 @@ using InverterConfig.ViewModels;
 
 namespace InverterConfig.UI.SetInverterTimeWindow
 {
-    public class SetInverterTimeWindowViewModel : MelriTroViewModelBase
+    public class SetInverterTimeWindowViewModel : InverterConfigViewModelBase
     {
         /// <summary>
         /// The tick period is in milliseconds: one tick a second, matching the one-second
