@@ -75,6 +75,24 @@ namespace InverterConfig.Resources {
         }
         
         /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Connection time after grid fault ähnelt.
+        /// </summary>
+        public static string ConnectionTimeAfterGridFault {
+            get {
+                return ResourceManager.GetString("ConnectionTimeAfterGridFault", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Zeichenfolge, die Connection time ähnelt.
+        /// </summary>
+        public static string ConnectionTimeField {
+            get {
+                return ResourceManager.GetString("ConnectionTimeField", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Fault Ride Through ähnelt.
         /// </summary>
         public static string FaultRideThroughText {

@@ -219,6 +219,12 @@ namespace InverterConfig.Resources {
             }
         }
         
+        public static string CountryCodePasswordField {
+            get {
+                return ResourceManager.GetString("CountryCodePasswordField", resourceCulture);
+            }
+        }
+        
         public static string CountryPasswordMenu {
             get {
                 return ResourceManager.GetString("CountryPasswordMenu", resourceCulture);
