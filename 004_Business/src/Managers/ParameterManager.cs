@@ -12,7 +12,7 @@ namespace Business.Managers
     /// </summary>
     public static class ParameterManager
     {
-        private const ushort RatedPowerParameterNumber = 1010;
+        private const ushort RatedPowerParameterNumber = 1020;
 
         private const int WriteTimeout = 12000;
 
@@ -76,7 +76,7 @@ namespace Business.Managers
         }
 
         /// <summary>
-        /// The device's rated power in kVA (parameter 1010 holds it in VA).
+        /// The device's rated power in kVA (parameter 1020 holds it in VA).
         /// </summary>
         public static double ReadRatedPower(Connection connection)
         {
