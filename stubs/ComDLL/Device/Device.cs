@@ -60,7 +60,7 @@ namespace ComDLL.Device
             try
             {
                 Connect();
-                ReadStringParameter(43);
+                _ = Properties.SerialNumber;
                 if (readParameters)
                 {
                     parameters = new DeviceParameterCollection(ReadParameterDescriptions());
