@@ -95,7 +95,10 @@ namespace InverterConfig.UI
         {
             // Save messages go to the view model the control shows now, and only once.
             if (e.OldValue is SavingViewModel)
+            {
                 ((SavingViewModel)e.OldValue).ErrorWhenSave -= OnOpenMessageBoxErrorsWhenSave;
+            }
+
             SavingViewModel newDC = this.DataContext as SavingViewModel;
             if (newDC != null)
             {
