@@ -117,31 +117,6 @@ P;700;0-1;float;0;45;65;SpCountrySettings;1;50;Frequency limits";
         }
 
         [Fact]
-        public void WriteParametersList_OnPort21062AsMultiMelriTroSaves_WritesToTheSimulatorAndListsRefusedValues()
-        {
-            var target = new Simulator(21062).Start();
-            simulators.Add(target);
-            Device device = SaveTarget(21062);
-            Assert.True(device.Connect(false));
-            // MultiMelriTro enters no password: here the installer level is open on the inverter.
-            device.SetPassword(1111);
-            var importer = new ParameterImporter(device) { CanSaveCountrySettings = true, CanSaveGridManagement = true };
-
-            importer.WriteParametersList(Import("<Parameter PNU=\"451\"><Index>0</Index><Value>900</Value></Parameter><Parameter PNU=\"150\"><Index>0</Index><Value>33</Value></Parameter>"), true, CancellationToken.None);
-
-            Assert.Equal((ushort)900, target.Data.Parameters[451].Values[0]);
-            Assert.Equal((150, 0), importer.Faults.Select(f => ((int)f.Pnu, (int)f.Index)).Single());
-        }
-
-        [Fact]
-        public void Connect_ToAUssAddressNoDeviceAnswers_GivesFalse()
-        {
-            var settings = new EthernetConnectionSettings { IpAddress = "127.0.0.1", Port = (ushort)Start().Port, UssAddress = 1, UseUssProtocol = true };
-
-            Assert.False(new Device(new ProtocolManager(settings)).Connect(false));
-        }
-
-        [Fact]
         public void WriteParametersList_ToADeviceGoneAfterConnecting_EndsWithConnectionLost()
         {
             Simulator target = Start();

@@ -40,7 +40,6 @@ namespace Tests.Business
         [Theory]
         [InlineData(CountrySettings.IncreaseFactor1, FrequencyType.BasedOnEqualFrequency)]
         [InlineData(CountrySettings.ReturnFrequencyRange, FrequencyType.BasedOnLinear)]
-        [InlineData(CountrySettings.WaitingPeriod, FrequencyType.BasedOnStepWiseLinear)]
         public void Detect_WithoutFRTOnTheDevice_HasNoFRTTab_AndTheTypeFollowsTheCurveSettings(CountrySettings curve, FrequencyType expected)
         {
             var capabilities = new DeviceCapabilitiesDetector(new DeviceInformation

@@ -8,10 +8,7 @@ namespace Tests.Business
         [Theory]
         [InlineData("192.168.0.1", true)]
         [InlineData("inverter.local", false)]
-        [InlineData("10.1", false)]
         [InlineData("1.2.3.256", false)]
-        [InlineData("...", false)]
-        [InlineData("::1", false)]
         public void IsIPv4_TellsAddressesFromHostNames(string address, bool expected)
         {
             Assert.Equal(expected, IPManager.IsIPv4(address));

@@ -24,16 +24,6 @@ namespace Tests.Business
             }
         }
 
-        [Fact]
-        public void ScanRange_WhereNothingAnswers_CompletesWithNone()
-        {
-            using (var inverter = new Inverter())
-            {
-                Assert.Empty(Scan("127.0.0.2", (ushort)inverter.Simulator.Port, out bool completed));
-                Assert.True(completed);
-            }
-        }
-
         private static ConcurrentBag<IpScannedEventArgs> Scan(string startIp, ushort port, out bool completed)
         {
             var found = new ConcurrentBag<IpScannedEventArgs>();

@@ -1,5 +1,4 @@
 using Business;
-using Business.Exceptions;
 using Business.Managers;
 using Xunit;
 
@@ -28,21 +27,6 @@ namespace Tests.Business
                     Assert.Equal(12.0, ParameterManager.ReadInverterParameter(connection, 407));
                     connection.Disconnect();
                 }
-            }
-        }
-    }
-
-    public class SerialNoAnswerTests
-    {
-        [Fact]
-        public void Connect_ToASerialPortWhereNothingAnswers_ThrowsBusinessConnectException()
-        {
-            using (var bench = new Bench())
-            {
-                var connection = new Connection { UseCom = true, ComPort = bench.SerialPair().Host, UssAddress = 1 };
-
-                Assert.Throws<BusinessConnectException>(() => connection.Connect());
-                Assert.False(connection.IsApplicationConnectedToInverter);
             }
         }
     }

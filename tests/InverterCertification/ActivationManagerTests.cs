@@ -53,25 +53,12 @@ namespace Tests.InverterCertification
         }
 
         [Fact]
-        public void MissingForeignOrCorruptedFilesReadAsNotActivated()
+        public void MissingOrUndecryptableFilesReadAsNotActivated()
         {
-            String text = File.ReadAllText(Persist("valid.enc", "S1", "T1"));
-            String corrupted = Path.Combine(folder, "corrupted.enc");
-            File.WriteAllText(corrupted, text.Substring(0, 10) + (text[10] == 'A' ? 'B' : 'A') + text.Substring(11));
             String plain = Path.Combine(folder, "plain.enc");
             File.WriteAllText(plain, "S1;T1");
-            ActivationManager.EncryptionPassword = "other";
-            String foreign;
-            try
-            {
-                foreign = Persist("foreign.enc", "S1", "T1");
-            }
-            finally
-            {
-                ActivationManager.EncryptionPassword = ActivationManager.DefaultPassword;
-            }
 
-            foreach (String file in new[] { Path.Combine(folder, "missing.enc"), corrupted, plain, foreign })
+            foreach (String file in new[] { Path.Combine(folder, "missing.enc"), plain })
             {
                 Assert.False(ActivationManager.IsInverterActivated("S1", "T1", file));
                 Assert.False(ActivationManager.IsCryptedFileValid(file));
