@@ -17,6 +17,11 @@ namespace InverterConfig
            log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
+        /// Held for the program's lifetime: the Messenger keeps its notification handler only weakly.
+        /// </summary>
+        private WindowLauncher windowLauncher;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="App"/> class.
         /// </summary>
         /// <remarks>
@@ -119,13 +124,13 @@ namespace InverterConfig
             };
 
             // Create a window launcher, needed for dependency injection of child windows
-            var windowLauncher = new WindowLauncher { WindowFactory = windowFactory };
+            this.windowLauncher = new WindowLauncher { WindowFactory = windowFactory };
 
             // First create main window (which installs shutdown handling routines and other environment stuff)
             var mainWindow = windowFactory.CreateMainWindow();
 
             // Pass the root window reference to the window launcher (which is the MainWindow in this case)
-            windowLauncher.RootWindow = mainWindow;
+            this.windowLauncher.RootWindow = mainWindow;
 
             // Establish the connection
             var viewModel = mainWindow.DataContext as InverterConfig.UI.MainWindow.MainWindowViewModel;

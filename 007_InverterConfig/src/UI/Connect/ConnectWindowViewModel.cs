@@ -480,7 +480,8 @@ namespace InverterConfig.UI.Connect
         private void SetConnectionSettings()
         {
             Connection.CompanyName = Helpers.AssemblyInformation.CompanyName;
-            // Network connections always use bus address 0.
+            // A scanned inverter is always reached over the network, which uses bus address 0.
+            Connection.UseCom = false;
             Connection.UssAddress = 0;
             Connection.IPAddress = SelectedInverter.IPAddress;
             Connection.TcpPort = SelectedInverter.Port;

@@ -1,9 +1,11 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Business;
 using Business.DeviceCapabilities;
 using Business.ParameterAdapters;
 using Business.Passwords;
+using Business.ReactivePower;
 using InverterConfig.UI.ReactivePower.OperatingModes;
 
 namespace InverterConfig.UI.MonitoringTabs
@@ -74,6 +76,16 @@ namespace InverterConfig.UI.MonitoringTabs
             }
         }
 
+        /// <summary>
+        /// Writes the selected mode's current operating mode (cos φ(P) follows its lock-in, Q(U) its
+        /// characteristic) to parameter 1164 with the save.
+        /// </summary>
+        protected override void OnSaveView(Action callback, bool showSuccessMessage = true)
+        {
+            UpdateSelectedOperatingMode();
+            base.OnSaveView(callback, showSuccessMessage);
+        }
+
         /// <inheritdoc />
         protected override void ReadFill()
         {
@@ -85,6 +97,14 @@ namespace InverterConfig.UI.MonitoringTabs
         protected override void ReadFinalize()
         {
             base.ReadFinalize();
+            // Q(U) stands for two device modes, one per characteristic (linear or hysteresis).
+            var deviceMode = (OperatingMode)(int)operatingMode.ControlValue;
+            var qOverGridVoltage = OperatingModes.OfType<QOverGridVoltageViewModel>().Single();
+            if (qOverGridVoltage.CharacteristicTypes.Any(c => c.OperatingMode == deviceMode))
+            {
+                qOverGridVoltage.OperatingModeValue = deviceMode;
+            }
+
             SelectedOperatingMode = OperatingModes.FirstOrDefault(m => (int)m.OperatingModeValue == (int)operatingMode.ControlValue);
         }
     }

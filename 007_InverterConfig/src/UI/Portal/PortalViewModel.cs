@@ -278,11 +278,11 @@ namespace InverterConfig.UI.Portal
     
 
     /// <summary>
-    /// Sends the configuration through the base save with no callback and no success message.
+    /// Asks the inverter to send its configuration: the send-configuration view model writes P472 = 1.
     /// </summary>
     private void SendConfigurationFunctionProgress()
     {
-      base.OnSaveView(null, false);
+      this.SendConfigurationVM.SaveCommand.Execute(null);
     }
 
     private void SendConfigurationFunction()
@@ -340,17 +340,18 @@ namespace InverterConfig.UI.Portal
     }
 
     /// <summary>
-    /// Sets the date flags that OnSaveView checks once this finishes. Only the data and error flags
-    /// are reset here; the GAK flag is set only in the branch where both other dates pass.
+    /// Sets the date flags that OnSaveView checks once this finishes.
     /// </summary>
     private void SaveFunctionProgress()
     {
       this.isDateDataInCorrectFormat = true;
       this.isDateErrorInCorrectFormat = true;
+      this.isDateGakInCorrectFormat = true;
 
-      // When neither date changed, nothing is written, and IsDataSavedWithSpecialFunction stays
-      // false.
-      if (this.SendDateData == this.Connection.GetLastDateData() && this.SendDateError == this.Connection.GetLastDateError())
+      // When no date changed (the GAK date counts where SCBs are available), nothing is written,
+      // and IsDataSavedWithSpecialFunction stays false.
+      if (this.SendDateData == this.Connection.GetLastDateData() && this.SendDateError == this.Connection.GetLastDateError()
+          && (!this.AreSCBsAvailable || this.SendDateGakData == this.Connection.GetLastDateGAK()))
       {
         this.IsDataSavedWithSpecialFunction = false;
         return;
