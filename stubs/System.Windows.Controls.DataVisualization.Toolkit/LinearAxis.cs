@@ -2,7 +2,8 @@
 namespace System.Windows.Controls.DataVisualization.Charting
 {
     /// <summary>
-    /// A numeric axis of a <see cref="Chart"/>: its direction, title, range and tick interval.
+    /// A numeric axis of a <see cref="Chart"/>: its direction, title, range and tick interval. Its chart draws it
+    /// again when one of them changes.
     /// </summary>
     public class LinearAxis : Control
     {
@@ -10,31 +11,36 @@ namespace System.Windows.Controls.DataVisualization.Charting
         /// Identifies the <see cref="Orientation"/> property.
         /// </summary>
         public static readonly DependencyProperty OrientationProperty =
-            DependencyProperty.Register("Orientation", typeof(AxisOrientation), typeof(LinearAxis));
+            DependencyProperty.Register("Orientation", typeof(AxisOrientation), typeof(LinearAxis),
+                new PropertyMetadata(Redraw));
 
         /// <summary>
         /// Identifies the <see cref="Title"/> property.
         /// </summary>
         public static readonly DependencyProperty TitleProperty =
-            DependencyProperty.Register("Title", typeof(object), typeof(LinearAxis));
+            DependencyProperty.Register("Title", typeof(object), typeof(LinearAxis),
+                new PropertyMetadata(Redraw));
 
         /// <summary>
         /// Identifies the <see cref="Minimum"/> property.
         /// </summary>
         public static readonly DependencyProperty MinimumProperty =
-            DependencyProperty.Register("Minimum", typeof(double?), typeof(LinearAxis));
+            DependencyProperty.Register("Minimum", typeof(double?), typeof(LinearAxis),
+                new PropertyMetadata(Redraw));
 
         /// <summary>
         /// Identifies the <see cref="Maximum"/> property.
         /// </summary>
         public static readonly DependencyProperty MaximumProperty =
-            DependencyProperty.Register("Maximum", typeof(double?), typeof(LinearAxis));
+            DependencyProperty.Register("Maximum", typeof(double?), typeof(LinearAxis),
+                new PropertyMetadata(Redraw));
 
         /// <summary>
         /// Identifies the <see cref="Interval"/> property.
         /// </summary>
         public static readonly DependencyProperty IntervalProperty =
-            DependencyProperty.Register("Interval", typeof(double?), typeof(LinearAxis));
+            DependencyProperty.Register("Interval", typeof(double?), typeof(LinearAxis),
+                new PropertyMetadata(Redraw));
 
         /// <summary>
         /// Gets or sets which way the axis runs.
@@ -79,6 +85,11 @@ namespace System.Windows.Controls.DataVisualization.Charting
         {
             get { return (double?)GetValue(IntervalProperty); }
             set { SetValue(IntervalProperty, value); }
+        }
+
+        private static void Redraw(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            Chart.RedrawChartOf(d);
         }
     }
 }
