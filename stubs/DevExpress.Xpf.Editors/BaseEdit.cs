@@ -1,4 +1,5 @@
 // Stand-in for the outside library DevExpress.Xpf.Editors.
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -7,6 +8,7 @@ namespace DevExpress.Xpf.Editors
 {
     /// <summary>
     /// Base of the editors: an editable combo box whose edited value is EditValue, kept in step with the typed text.
+    /// A change of the items does not change EditValue, even when it removes the selected item.
     /// </summary>
     public class BaseEdit : ComboBox
     {
@@ -39,6 +41,21 @@ namespace DevExpress.Xpf.Editors
         {
             get { return GetValue(EditValueProperty); }
             set { SetValue(EditValueProperty, value); }
+        }
+
+        /// <summary>
+        /// Lets the combo box follow the changed items, then gives back the EditValue (and so the text) that
+        /// the removal of a selected item clears.
+        /// </summary>
+        /// <param name="e">What changed.</param>
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            object editValue = EditValue;
+            base.OnItemsChanged(e);
+            if (!Equals(EditValue, editValue))
+            {
+                EditValue = editValue;
+            }
         }
     }
 }
