@@ -28,9 +28,9 @@ namespace ComDLL.Connection
         }
 
         /// <summary>
-        /// Gets or sets the time allowed to open the link, in milliseconds.
+        /// The time allowed to open the link, in milliseconds.
         /// </summary>
-        public int ConnectTimeout { get; set; } = 5000;
+        private const int ConnectTimeout = 5000;
 
         /// <summary>
         /// Gets whether the link is open.

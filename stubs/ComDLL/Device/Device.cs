@@ -34,9 +34,9 @@ namespace ComDLL.Device
         public DeviceProperties Properties { get; }
 
         /// <summary>
-        /// Gets or sets the reply timeout of parameter accesses, in milliseconds.
+        /// The reply timeout of parameter accesses, in milliseconds.
         /// </summary>
-        public int ParameterTimeout { get; set; } = 5000;
+        private const int ParameterTimeout = 5000;
 
         /// <summary>
         /// Gets the device's parameter descriptions; read from the device on first use.

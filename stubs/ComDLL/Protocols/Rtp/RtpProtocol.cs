@@ -18,9 +18,9 @@ namespace ComDLL.Protocols.Rtp
         }
 
         /// <summary>
-        /// Gets or sets the reply timeout used when none is given, in milliseconds.
+        /// The reply timeout used when none is given, in milliseconds.
         /// </summary>
-        public int DefaultTimeout { get; set; } = 10000;
+        private const int DefaultTimeout = 10000;
 
         /// <summary>
         /// Sends a command and returns the raw reply (strings stay in their quotes).
