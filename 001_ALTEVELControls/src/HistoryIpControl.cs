@@ -49,10 +49,25 @@ namespace ALTEVEL.Controls
                 return;
             }
 
-            if (text.Split(new char[] { '.' }).Length == 4)
+            if (IsIpText(text))
                 d.SetValue(IsValidIpAddressProperty, true);
 
             else d.SetValue(IsValidIpAddressProperty, false);
+        }
+
+        private static bool IsIpText(string text)
+        {
+            string[] parts = text.Split(new char[] { '.' });
+            if (parts.Length != 4)
+                return false;
+            foreach (string part in parts)
+            {
+                byte value;
+                if (!byte.TryParse(part, System.Globalization.NumberStyles.None,
+                                   System.Globalization.CultureInfo.InvariantCulture, out value))
+                    return false;
+            }
+            return true;
         }
 
         /// <summary>
