@@ -18,6 +18,8 @@ namespace Tests.Business
             using (var inverter = new Inverter())
             {
                 var connection = inverter.Connect();
+                Assert.Equal(AnswerType.Error, SelftestManager.RunSelftest(connection, 9).Type);
+                Assert.False(SelftestManager.IsSelftestRunning);
                 inverter.Simulator.SelftestSteps = 2;
                 var end = new TaskCompletionSource<SelftestAnswer>();
                 SelftestManager.SelftestUpdateEvent onUpdate = a =>

@@ -29,16 +29,28 @@ namespace Business.Managers
         public static SelftestAnswer RunSelftest(Connection connection, params Int32[] param)
         {
             SelftestAnswer selftestAnswer = null;
-            // Set before the start call; if the answer is not Done, nothing resets it here,
-            // because only worker completion clears it.
+            // Set before the start call; cleared here if the start does not succeed,
+            // otherwise worker completion clears it.
             IsSelftestRunning = true;
 
             selftestUpdateAbandoned = false;
 
-            selftestAnswer = connection.SelftestStart(param);
+            try
+            {
+                selftestAnswer = connection.SelftestStart(param);
+            }
+            catch
+            {
+                IsSelftestRunning = false;
+                throw;
+            }
             if (selftestAnswer.Type == AnswerType.Done)
             {
                 StartSelftestUpdating(connection);
+            }
+            else
+            {
+                IsSelftestRunning = false;
             }
 
             return selftestAnswer;
