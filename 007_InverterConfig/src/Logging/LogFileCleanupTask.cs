@@ -62,7 +62,14 @@ namespace InverterConfig.Logging
                 // don't delete normal log files. only the numbered instances.
                 if (String.Compare(file.Name, logPrefix, true) != 0 && file.CreationTime < date)
                 {
-                    file.Delete();
+                    try
+                    {
+                        file.Delete();
+                    }
+                    catch (IOException)
+                    {
+                        // the active log is held open by the appender; skip it and go on.
+                    }
                 }
             }
         }
