@@ -51,7 +51,12 @@ namespace InverterConfig.UI.AnalogInputs
 
         vm.FillControlsList();
 
-      }).ContinueWith(T => { vm.Busy = false; }, TaskScheduler.FromCurrentSynchronizationContext());
+      }).ContinueWith(T =>
+      {
+        vm.Busy = false;
+        if (T.IsFaulted)
+          MessageBox.Show(this, T.Exception.GetBaseException().Message, AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+      }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     private void WindowBase_SourceInitialized(object sender, System.EventArgs e)
