@@ -78,9 +78,9 @@ namespace InverterConfig.UI.Chart
             var xMin = points.First().Argument;
             var xMax = points.Last().Argument;
             XAxisMinimum = xMin;
-            var fraction = 0.0005*(xMax - xMin);       // to avoid pointer to hit the chart-border
-            // Example: xMin 0, xMax 100 gives fraction 0.05 and XAxisMaximum 105.
-            XAxisMaximum = (1 + fraction)*xMax;
+            var fraction = 0.05*(xMax - xMin);       // to avoid pointer to hit the chart-border
+            // Example: xMin 0, xMax 100 gives a margin of 5 and XAxisMaximum 105.
+            XAxisMaximum = xMax + fraction;
             // Ten ticks across the range; equal xMin and xMax give an interval of 0.
             XAxisInterval = (xMax - xMin)/10;
             var yMax = points.Max(p => p.Value);
