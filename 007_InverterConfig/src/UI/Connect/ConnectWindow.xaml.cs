@@ -118,8 +118,9 @@ namespace InverterConfig.UI.Connect
         {
             var vm = this.DataContext as ConnectWindowViewModel;
 
-            // SelectedInverter is read without a null check, so this relies on the double-click
-            // landing on a selected row.
+            // SelectedInverter is null when the double-click does not land on a selected row;
+            // nothing happens then.
+            if (vm.SelectedInverter == null) return;
             DeviceCompatibility compatibility = vm.SelectedInverter.Compatibility;
 
             // Only compatible devices connect; the other two values show a message, and any other
