@@ -313,6 +313,11 @@ namespace InverterConfig.UI.ErrorEvents
             catch (Exception ex)
             {
                 Logger.Error("Error on EventFetch thread", ex);
+                this.requestService.RequestMessageBox(new RequestMessageBoxEventArgs(
+                                        (ex.InnerException ?? ex).Message,
+                                        AssemblyInformation.ProductName,
+                                        MessageBoxButton.OK, MessageBoxImage.Error),
+                                        this);
             }
             finally
             {
