@@ -261,14 +261,18 @@ namespace InverterConfig.UI.EthernetConfig
         }
 
         /// <summary>
-        /// Writes each changed octet into the adapter at offset + i. An octet that does not parse
-        /// becomes 0, because TryParse leaves 0 on failure. If the new text has fewer than four
-        /// parts, indexing newSplittedAddress throws. Extra parts beyond the old count are ignored.
+        /// Writes each changed octet into the adapter at offset + i. A new value that is neither a
+        /// valid IPv4 address nor "..." throws an ArgumentException before any adapter is written.
+        /// The empty parts of "..." become 0, because TryParse leaves 0 on failure.
         /// </summary>
         private void UpdateOctets(int offset, string oldValue, string newValue)
         {
             string[] oldSplittedAddress = oldValue.Split(new char[] { '.' });
             string[] newSplittedAddress = newValue.Split(new char[] { '.' });
+            if (newValue != "..." && !IPManager.IsIPv4(newValue))
+            {
+                throw new ArgumentException("Invalid IPv4 address.", "newValue");
+            }
             for (int i = 0; i < oldSplittedAddress.Length; ++i)
             {
                 if (!oldSplittedAddress[i].Equals(newSplittedAddress[i]))
