@@ -502,8 +502,8 @@ namespace InverterConfig.UI
         {
             string errorValue = null;
 
-            // ArgumentException and NotSupportedException, which Path.GetFullPath can throw, are
-            // reported as this validation error.
+            // ArgumentException and NotSupportedException, which Path.GetFullPath can throw, and the
+            // UriFormatException of a relative or malformed path are reported as this validation error.
             try
             {
                 //Transforma a 'file://...' em 'C:\...'
@@ -528,6 +528,11 @@ namespace InverterConfig.UI
                 errorValue = errorMessage;
                 AddError(propertyName, errorMessage);
             }
+            catch (UriFormatException)
+            {
+                errorValue = errorMessage;
+                AddError(propertyName, errorMessage);
+            }
 
             if (errorValue == null)
                 RemoveError(propertyName, errorMessage);
@@ -540,7 +545,7 @@ namespace InverterConfig.UI
             bool isWritable = true;
             // Probe file in the checked folder. DeleteOnClose removes it when the stream is
             // disposed.
-            string file = Path.Combine(path, "Access.txt");
+            string file = Path.Combine(path, Path.GetRandomFileName());
             
             // A folder that does not exist counts as writable here. Only
             // UnauthorizedAccessException marks the folder as not writable.
@@ -689,7 +694,7 @@ namespace InverterConfig.UI
                     }
 
                     //Check if path is writable
-                    string tempFileName = Path.Combine(path, "DORBETEC.test");
+                    string tempFileName = Path.Combine(path, Path.GetRandomFileName());
                     using (File.Create(tempFileName))
                     {
                     }
