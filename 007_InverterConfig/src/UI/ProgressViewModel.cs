@@ -151,8 +151,8 @@ namespace InverterConfig.UI
 
     public void ExecuteProgressTask(string taskName, Action task, Action callback)
     {
-      // A previous worker is only asked to cancel. Its task is not stopped, and its completion
-      // handler can still run and end the progress bar.
+      // A previous worker is only asked to cancel. Its task is not stopped; its completion
+      // handler still runs its callback, but leaves the progress bar to the newer worker.
       if (this.progressWorker != null)
       {
         this.progressWorker.CancelAsync();
@@ -179,13 +179,12 @@ namespace InverterConfig.UI
           LanguageManager.UseLanguage(Settings.Default.CurrentLanguage);
           if (e.Error != null)
           {
+            // The exception is logged with its stack trace, and the callback still runs below.
             log.Error("Exception in progress task", e.Error);
-            // The exception is rethrown on the completion thread, so EndProgress and the callback
-            // are skipped and the bar stays visible.
-            throw e.Error;
           }
 
-          this.EndProgress();
+          if (ReferenceEquals(sender, this.progressWorker))
+            this.EndProgress();
           if (callback != null)
             callback();
         };
