@@ -83,12 +83,20 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
         private void UpdateActualData(Object state)
         {
             ax.Info("UpdateActualData VariableCosPhiViewModel entered");
-            if (timer != null)
+            Timer currentTimer = timer;
+            if (currentTimer != null)
             {
                 // Pauses the timer while a read is in flight so reads never overlap;
                 // UpdateUIParameters restarts it.
-                timer.Change(-1, -1);
-                if (!dataReader.IsBusy)
+                try
+                {
+                    currentTimer.Change(-1, -1);
+                }
+                catch (ObjectDisposedException)
+                {
+                    currentTimer = null;
+                }
+                if (currentTimer != null && !dataReader.IsBusy)
                 {
                     try
                     {
