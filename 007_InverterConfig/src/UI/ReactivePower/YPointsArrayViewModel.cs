@@ -98,6 +98,9 @@ namespace InverterConfig.UI.ReactivePower
             // Entry i gets label 90 + i: index 0 is 90 and index 20 is 110.
             const byte ratedVoltageStart = 90;
 
+            YPoints = new List<SavingParameterAdapter>();
+            ExtendedYPoints = new List<YPointWrapperViewModel>();
+
             for (byte i = 0; i < NR_YPOINTS; i++)
             {
                 SavingParameterAdapter yPoint = new IntParameterAdapter(1005, i);
