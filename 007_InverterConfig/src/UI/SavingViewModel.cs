@@ -556,19 +556,29 @@ namespace InverterConfig.UI
                 this.Connection.DisableSRAutoFlush();
             }
 
-            foreach (SavingParameterAdapter parameter in parameters)
+            try
             {
-                // Auto-flush is turned back on just before the last write, so that write flushes
-                // the whole batch.
-                if (bulkWrite && i == parameters.Count - 1)
+                foreach (SavingParameterAdapter parameter in parameters)
+                {
+                    // Auto-flush is turned back on just before the last write, so that write flushes
+                    // the whole batch.
+                    if (bulkWrite && i == parameters.Count - 1)
+                    {
+                        this.Connection.EnableSRAutoFlush();
+                    }
+
+                    this.SaveParameter(parameter, this.isImport);
+
+                    i++;
+                    this.ProgressViewModel.ProgressValue += (95d / parameters.Count * parameterCountPercentage);
+                }
+            }
+            finally
+            {
+                if (bulkWrite && i < parameters.Count - 1)
                 {
                     this.Connection.EnableSRAutoFlush();
                 }
-
-                this.SaveParameter(parameter, this.isImport);
-
-                i++;
-                this.ProgressViewModel.ProgressValue += (95d / parameters.Count * parameterCountPercentage);
             }
         }
 
@@ -626,10 +636,10 @@ namespace InverterConfig.UI
         private void OnSaveViewAndClose()
         {
             // With nothing modified the window closes at once. Otherwise closing is passed as the
-            // callback, so it runs after the save task.
+            // callback, so it runs after the save task when the save succeeded.
             if (IsModified)
             {
-                this.OnSaveView(this.CloseWindow);
+                this.OnSaveView(delegate { if (this.lastSaveSucceeded) { this.CloseWindow(); } });
             }
             else
             {
