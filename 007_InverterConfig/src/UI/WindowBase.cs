@@ -79,7 +79,7 @@ namespace InverterConfig.UI
                 // with a DataContext of that type closes.
                 case "CloseWindow":
                     // filter the the sender view model type
-                    if (message.Sender.GetType() == DataContext.GetType())
+                    if ((message.Sender != null) && (DataContext != null) && (message.Sender.GetType() == DataContext.GetType()))
                         Close();
                     break;
             }
@@ -115,7 +115,7 @@ namespace InverterConfig.UI
             if (Dispatcher.CheckAccess() == false)
                 return (Type) Dispatcher.Invoke((Func<Type>) (() => GetDataContextType()));
 
-            return DataContext.GetType();
+            return DataContext == null ? null : DataContext.GetType();
         }
 
         /// <summary>
