@@ -198,7 +198,13 @@ namespace InverterConfig.ViewModels
             Interior2.ScalingUnit = temperatureUnit;
             PanelTemperature.ScalingUnit = temperatureUnit;
 
-            Radiation.ScalingUnit = MeasurementUnitsManager.UnitSystems[Settings.Default.SystemOfUnits].RadiationUnit;
+            // The radiation number format depends on the unit, so the adapter is rebuilt for the new unit.
+            var previousRadiation = Radiation;
+            Radiation = (ScaledParameterAdapter<HeatFluxDensity>)GetRadiationParameterAdapter(1191, 0);
+            Radiation.NullValue = NoSensorAttachedValue;
+            Radiation.AllowVisibleNullValue = false;
+            ControlsList.Remove(previousRadiation);
+            ControlsList.Add(Radiation);
         }
 
         protected override void ReadInitialize()
