@@ -1421,6 +1421,7 @@ namespace InverterConfig.ViewModels
         countrySettingsList = new List<CountrySettings>();
         // treat like all false
       }
+      this.PowerReductionVisibility = Visibility.Collapsed;
       // Visibilities are only assigned for the listed enum members. Others fall through the switch
       // unchanged, keeping what InitTabVisibilities set.
       foreach (CountrySettings countrySettingsItem in Enum.GetValues(typeof(CountrySettings)))
@@ -1475,10 +1476,14 @@ namespace InverterConfig.ViewModels
       }
 
       // Minimum feed-in power is enabled only for country codes 107 and 108 when the firmware
-      // supports it. It is never reset to false here.
+      // supports it. Otherwise it is reset to false.
       if (FirmwareManager.IsMinimumFeedInPowerAvailable && (countryCode == 107 || countryCode == 108))
       {
         this.PowerReductionViewModel.IsMinimumFeedInPowerAvailable = true;
+      }
+      else
+      {
+        this.PowerReductionViewModel.IsMinimumFeedInPowerAvailable = false;
       }
     }
 
@@ -1574,7 +1579,16 @@ namespace InverterConfig.ViewModels
     private void OnDeleteFutureTimes()
     {
       // get inverter time
-      this.OpenSetTimeWindow();
+      try
+      {
+        this.OpenSetTimeWindow();
+      }
+      catch (Exception ex)
+      {
+        ef.Warn("An error occured while reading the inverter time.", ex);
+        this.requestService.RequestMessageBox(new RequestMessageBoxEventArgs(Resources.DeleteFutureTimes.ErrorDeleteFutureTimes, AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Exclamation));
+        return;
+      }
 
       // show prepare message
       var args = new RequestMessageBoxEventArgs(Resources.DeleteFutureTimes.QuestionDeleteFutureTimes, AssemblyInformation.ProductName, MessageBoxButton.YesNo, MessageBoxImage.Question);
@@ -1928,8 +1942,8 @@ namespace InverterConfig.ViewModels
     /// tab visibilities from the country code, then read parameters. ReadParameters skips any tab
     /// whose visibility is Collapsed, so the visibilities must already be set when it runs. Only
     /// BusinessConnectException and BusinessExceptionBase are caught here. Those are reported
-    /// straight away, and the worker then completes without an error, so RunWorkerCompleted takes
-    /// its success branch. Any other exception reaches RunWorkerCompleted as e.Error.
+    /// straight away and stored in e.Result, so RunWorkerCompleted enables the window but leaves
+    /// the program unconnected. Any other exception reaches RunWorkerCompleted as e.Error.
     /// </summary>
     private void ConnectingDoWork(object sender, DoWorkEventArgs e)
     {
@@ -1956,6 +1970,7 @@ namespace InverterConfig.ViewModels
       catch (BusinessConnectException ex)
       {
         ef.Error("Error while connecting (ConnectingDoWork): ", ex);
+        e.Result = ex;
         // error handling and user notification will be done by ConnectingWorker_RunWorkerCompleted
         // the reason to show a MessageBox here is the async behaviour of the system!
         // catch without rethrow is intentional!
@@ -1966,6 +1981,7 @@ namespace InverterConfig.ViewModels
       catch (BusinessExceptionBase ex)
       {
         ef.Error("Error while connecting (ConnectingDoWork): ", ex);
+        e.Result = ex;
         // error handling and user notification will be done by ConnectingWorker_RunWorkerCompleted
         // the reason to show a MessageBox here is the async behaviour of the system!
         // catch without rethrow is intentional!
@@ -2002,10 +2018,11 @@ namespace InverterConfig.ViewModels
       else
       {
         this.IsEnabled = true;
-        this.Connected = true;
+        this.Connected = e.Result == null;
         this.NewConnectionInProgress = false;
         // Live inverter data starts only after the connection has fully completed.
-        this.ActualInverterDataModel.ReadParameters();
+        if (this.Connected)
+          this.ActualInverterDataModel.ReadParameters();
       }
     }
 
