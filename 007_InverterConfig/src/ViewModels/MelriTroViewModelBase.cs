@@ -242,6 +242,7 @@ namespace InverterConfig.ViewModels
             if (cursorPushed)
             {
                 Mouse.OverrideCursor = cursors.Pop();
+                cursorPushed = false;
             }
         }
 
@@ -550,6 +551,11 @@ namespace InverterConfig.ViewModels
                 result = errorMessage;
                 AddError(propertyName, errorMessage);
             }
+            catch (UriFormatException)
+            {
+                result = errorMessage;
+                AddError(propertyName, errorMessage);
+            }
 
             if (result == null)
             {
@@ -566,7 +572,7 @@ namespace InverterConfig.ViewModels
 
             // The probe file is only written if the folder exists. A missing folder is reported as
             // writable.
-            var destFilePath = Path.Combine(path, "Access.txt");
+            var destFilePath = Path.Combine(path, Path.GetRandomFileName());
             if (Directory.Exists(path))
             {
                 try
@@ -719,7 +725,7 @@ namespace InverterConfig.ViewModels
                     }
 
                     // now for a write test.
-                    var destFilePath = Path.Combine(path, "AE.test");
+                    var destFilePath = Path.Combine(path, Path.GetRandomFileName());
                     // Writing a real file is the only reliable test that the folder accepts
                     // writes.
                     using (File.Create(destFilePath))
