@@ -85,8 +85,8 @@ namespace InverterConfig.ViewModels.MonitoringTabs
         {
             MinValueText = CountryBasedSettingsWindow.MinimumFrequencyField;
             MinDtText = CountryBasedSettingsWindow.MinimumFrequencyDisconnectionField;
-            // MaxValueText uses the minimum-frequency field resource.
-            MaxValueText = CountryBasedSettingsWindow.MinimumFrequencyField;
+            // MaxValueText uses the maximum-frequency field resource.
+            MaxValueText = CountryBasedSettingsWindow.MaximumFrequencyField;
             MaxDtText = CountryBasedSettingsWindow.MaximumFrequencyDisconnectionField;
         }
         
