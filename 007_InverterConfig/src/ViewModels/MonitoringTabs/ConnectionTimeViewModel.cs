@@ -116,7 +116,10 @@ namespace InverterConfig.ViewModels.MonitoringTabs
         {
             ef.Info("UpdateLanguageSettings ConnectionTimeViewModel entered");
 
-            // Throws if ReadFill returned early, because ConnectionTime is then null.
+            // Nothing to refresh if ReadFill returned early, because ConnectionTime is then null.
+            if (ConnectionTime == null)
+                return;
+
             double oldValue = ConnectionTime.ControlValue;
             ConnectionTime.ControlValue = Math.PI;
             ConnectionTime.ControlValue = oldValue;
