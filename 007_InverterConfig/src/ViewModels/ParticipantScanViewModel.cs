@@ -263,9 +263,9 @@ namespace InverterConfig.ViewModels
             // Dispatcher call, unlike the timer handlers.
             XmlSerializer serializer = new XmlSerializer(typeof(ParticipantScanStartResponse));
             ParticipantScanStartResponse response;
-            // A null result means the start request returned nothing; the scan is reset to Idle
-            // without touching the timer, since it was never created.
-            if (e.Result != null)
+            // A null result means the start request returned nothing or failed; the scan is reset
+            // to Idle without touching the timer, since it was never created.
+            if (e.Error == null && e.Result != null)
             {
                 string scanResult = e.Result.ToString();
 
@@ -273,13 +273,22 @@ namespace InverterConfig.ViewModels
                 scanResult = scanResult.TrimStart('\"');
                 scanResult = scanResult.TrimEnd('\"');
 
-                // A malformed reply makes Deserialize throw here, because unlike the refresh path
-                // this one has no catch.
+                // A malformed reply resets the scan to Idle, like a missing result.
                 using (TextReader reader = new StringReader(scanResult))
                 {
                     /*Deserializing the xml file to object*/
                     //A response xml file must be availabe with the right content.
-                    response = serializer.Deserialize(reader) as ParticipantScanStartResponse; 
+                    try
+                    {
+                        response = serializer.Deserialize(reader) as ParticipantScanStartResponse;
+                    }
+                    catch (InvalidOperationException ex)
+                    {
+                        log.Warn("The start reply of the SCBs scan could not be read.", ex);
+                        response = null;
+                        IsScanning = ScanState.Idle;
+                        Busy = false;
+                    }
 
                     if (response != null)
                     {
