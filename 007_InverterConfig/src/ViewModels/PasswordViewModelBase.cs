@@ -185,15 +185,25 @@ namespace InverterConfig.ViewModels
                 else
                 {
                     this.validating = true;
+                    string checkedText = PasswordText;
                     this.ProgressViewModel.ExecuteProgressTask(Messages.ValidatingPasswordsMessageText, () =>
                     {
-                        // PasswordIsValid runs on a background worker thread, so subclasses must
-                        // not touch UI objects inside it.
-                        IsPasswordCorrect = PasswordIsValid();
-                        PasswordValidated = true;
-                        // If PasswordIsValid throws, validating stays true and every later
-                        // Validate call does nothing.
-                        this.validating = false;
+                        try
+                        {
+                            // PasswordIsValid runs on a background worker thread, so subclasses must
+                            // not touch UI objects inside it.
+                            bool result = PasswordIsValid();
+                            if (PasswordText == checkedText)
+                            {
+                                IsPasswordCorrect = result;
+                                PasswordValidated = true;
+                            }
+                        }
+                        finally
+                        {
+                            // validating is cleared even if PasswordIsValid throws.
+                            this.validating = false;
+                        }
                     });
                 }
             }
