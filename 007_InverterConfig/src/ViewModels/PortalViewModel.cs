@@ -416,9 +416,9 @@ namespace InverterConfig.ViewModels
                                     SendDateGakData = GlobalConfig.MinimmDate;
                                 }
                             }
-                            // This check uses the error-date flag but resets the combiner-box
+                            // This check uses the combiner-box flag and resets the combiner-box
                             // date.
-                            if (!isDateErrorInCorrectFormat)
+                            if (!isDateGakInCorrectFormat)
                             {
                                 SendDateGakData = GlobalConfig.MinimmDate;
                             }
@@ -561,9 +561,10 @@ namespace InverterConfig.ViewModels
             isDateErrorInCorrectFormat = true;
             isDateGakInCorrectFormat = true;
 
-            // When neither the data nor the error date differs from the device, nothing is
-            // written; the combiner-box date is left out of this comparison.
-            if (SendDateData == Connection.GetLastDateData() && SendDateError == Connection.GetLastDateError())
+            // When neither the data, the error nor (if available) the combiner-box date differs
+            // from the device, nothing is written.
+            if (SendDateData == Connection.GetLastDateData() && SendDateError == Connection.GetLastDateError() &&
+                (!AreSCBsAvailable || SendDateGakData == Connection.GetLastDateGAK()))
             {
                 IsDataSavedWithSpecialFunction = false;
             }
