@@ -251,19 +251,20 @@ namespace InverterConfig.ViewModels
                 if (e.Error != null)
                 {
                     log.Error("Exception in progress task", e.Error);
-                    // The task's exception is thrown again inside the completion handler, which
-                    // runs on the UI thread, so it reaches the application's unhandled exception
-                    // handling, and EndProgress and the callback never run.
-                    throw e.Error;
+                    // The task's exception is logged, and the progress still ends and the
+                    // callback still runs.
                 }
-                else
+
+                // A worker that has been replaced by a newer task no longer owns the progress bar,
+                // but its callback still runs.
+                if (sender == progressWorker)
                 {
                     EndProgress();
+                }
 
-                    if (callback != null)
-                    {
-                        callback();
-                    }
+                if (callback != null)
+                {
+                    callback();
                 }
             };
             // The bar is set up before the worker starts, so the task can never finish before the
