@@ -423,11 +423,12 @@ namespace InverterConfig.ViewModels
         /// <param name="parameters">The parameters that are to be saved.</param>
         private void SaveLTParameters(IList<SavingParameterAdapter> parameters, double parameterCountPercentage)
         {
-            foreach (var level in NeededPasswords)
+            foreach (var level in new PasswordLevels?[] { null }.Concat(NeededPasswords.Select(l => (PasswordLevels?)l)))
             {
-                SetPasswordByLevel(level, upperPasswordLevelAlreadySet, upperStandardPasswordLevel);
+                if (level.HasValue)
+                    SetPasswordByLevel(level.Value, upperPasswordLevelAlreadySet, upperStandardPasswordLevel);
 
-                var parametersToSave = parameters.Where(p => ((PasswordLevels)Enum.Parse(typeof(PasswordLevels), p.PasswordLevel.ToString())).Equals(level)).ToList();
+                var parametersToSave = parameters.Where(p => IsSavedAtLevel(p, level)).ToList();
 
                 foreach (var saveParameter in parametersToSave)
                 {
@@ -556,28 +557,54 @@ namespace InverterConfig.ViewModels
                 Connection.DisableSRAutoFlush();
             }
 
-            foreach (var level in NeededPasswords)
+            try
             {
-                SetPasswordByLevel(level, upperPasswordLevelAlreadySet, upperStandardPasswordLevel);
-
-                var parametersToSave = parameters.Where(p => ((PasswordLevels)Enum.Parse(typeof(PasswordLevels), p.PasswordLevel.ToString())).Equals(level)).ToList();
-
-                foreach (var saveParameter in parametersToSave)
+                foreach (var level in new PasswordLevels?[] { null }.Concat(NeededPasswords.Select(l => (PasswordLevels?)l)))
                 {
-                    // Auto flush is turned back on just before the last parameter, so that final
-                    // write flushes the whole batch. The count runs across all password levels,
-                    // not per level.
-                    if (multipleParametersToSave && savedParameters == parameters.Count - 1)
+                    if (level.HasValue)
+                        SetPasswordByLevel(level.Value, upperPasswordLevelAlreadySet, upperStandardPasswordLevel);
+
+                    var parametersToSave = parameters.Where(p => IsSavedAtLevel(p, level)).ToList();
+
+                    foreach (var saveParameter in parametersToSave)
                     {
-                        Connection.EnableSRAutoFlush();
+                        // Auto flush is turned back on just before the last parameter, so that final
+                        // write flushes the whole batch. The count runs across all password levels,
+                        // not per level.
+                        if (multipleParametersToSave && savedParameters == parameters.Count - 1)
+                        {
+                            Connection.EnableSRAutoFlush();
+                        }
+
+                        SaveParameter(saveParameter, IsImport);
+
+                        savedParameters++;
+                        ProgressViewModel.ProgressValue += (95d / parameters.Count) * parameterCountPercentage;
                     }
-
-                    SaveParameter(saveParameter, IsImport);
-
-                    savedParameters++;
-                    ProgressViewModel.ProgressValue += (95d / parameters.Count) * parameterCountPercentage;
                 }
             }
+            finally
+            {
+                if (multipleParametersToSave && savedParameters < parameters.Count - 1)
+                {
+                    Connection.EnableSRAutoFlush();
+                }
+            }
+        }
+
+        private bool IsSavedAtLevel(SavingParameterAdapter parameter, PasswordLevels? level)
+        {
+            // Parameters without a password level are written first, with no password set for
+            // them. A standard password also covers parameters of lower standard levels.
+            if (parameter.PasswordLevel == 0)
+                return !level.HasValue;
+            if (!level.HasValue)
+                return false;
+            var parameterLevel = (PasswordLevels)Enum.Parse(typeof(PasswordLevels), parameter.PasswordLevel.ToString());
+            var specialPasswords = new[] { PasswordLevels.LevelD, PasswordLevels.LevelE };
+            if (specialPasswords.Contains(parameterLevel) || specialPasswords.Contains(level.Value))
+                return parameterLevel.Equals(level.Value);
+            return parameterLevel <= level.Value;
         }
 
         private void PerformTheActualSave()
@@ -617,10 +644,11 @@ namespace InverterConfig.ViewModels
 
         private void OnSaveViewAndClose()
         {
-            // Unchanged views close at once without starting a progress task.
+            // Unchanged views close at once without starting a progress task; changed ones close
+            // after the save task when the save succeeded.
             if (IsModified)
             {
-                OnSaveView(OnCloseView);
+                OnSaveView(delegate { if (lastSaveSucceeded) { OnCloseView(); } });
             }
             else
             {
