@@ -231,10 +231,18 @@ namespace InverterConfig.ViewModels
         private void UpdateActualData(object stateInfo)
         {
             ef.Info("UpdateActualData VariableCosPhiViewModel entered");
-            if (timer != null)
+            Timer currentTimer = timer;
+            if (currentTimer != null)
             {
                 // Pauses the timer while a read is in flight; UpdateUIParameters resumes it.
-                timer.Change(-1, -1);
+                try
+                {
+                    currentTimer.Change(-1, -1);
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
                 if (!dataReader.IsBusy)
                 {
                     try
