@@ -267,11 +267,21 @@ namespace InverterConfig.ViewModels
         private void UpdateActualData(object stateInfo)
         {
             log.Info("UpdateActualData VariableQViewModel entered");
-            if (timer != null)
+            var currentTimer = timer;
+            if (currentTimer != null)
             {
                 // Infinite due time and period suspend the timer, so ticks cannot pile up while
                 // the worker runs.
-                timer.Change(-1, -1);
+                try
+                {
+                    currentTimer.Change(-1, -1);
+                }
+                catch (ObjectDisposedException)
+                {
+                    // The timer was stopped meanwhile, so polling ends here.
+                    log.Info("UpdateActualData VariableQViewModel exited");
+                    return;
+                }
                 // A tick that arrives while the worker is still busy is dropped. The timer then
                 // stays paused until the running read completes.
                 if (!dataReader.IsBusy)
