@@ -40,10 +40,24 @@ namespace InverterConfig.Views
             Task.Factory.StartNew(() =>
                 {
                     this.Dispatcher.Invoke(new Action(() => { System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait; }));
-                    // If ReadParameters throws, the line after it never runs, the wait cursor
-                    // stays on, and the error stays inside the task.
-                    this.vm.ReadParameters();
-                    this.Dispatcher.Invoke(new Action(() => { System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow; }));
+                    // If ReadParameters throws, the error is shown to the user and the wait
+                    // cursor is reset.
+                    try
+                    {
+                        this.vm.ReadParameters();
+                    }
+                    catch (Exception ex)
+                    {
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+                            MessageBox.Show(this, ex.Message);
+                        }));
+                    }
+                    finally
+                    {
+                        this.Dispatcher.Invoke(new Action(() => { System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow; }));
+                    }
                 });
         }
 
