@@ -35,12 +35,25 @@ namespace InverterConfig.Views
                         Mouse.OverrideCursor = Cursors.Wait;
                     }));
 
-                    vm.ReadParameters();
-
-                    this.Dispatcher.Invoke(new Action(() =>
+                    try
                     {
-                        Mouse.OverrideCursor = Cursors.Arrow;
-                    }));
+                        vm.ReadParameters();
+                    }
+                    catch (Exception ex)
+                    {
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            Mouse.OverrideCursor = Cursors.Arrow;
+                            MessageBox.Show(this, ex.Message);
+                        }));
+                    }
+                    finally
+                    {
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            Mouse.OverrideCursor = Cursors.Arrow;
+                        }));
+                    }
                 }
             );
         }
