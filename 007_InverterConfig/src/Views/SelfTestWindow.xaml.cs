@@ -27,7 +27,7 @@ namespace InverterConfig.Views
         private void OnCloseView(object sender, EventArgs e)
         {
             // Off the UI thread, Close is queued on the dispatcher; on the UI thread the window is
-            // not closed here, only paused for 200 ms.
+            // closed directly.
             if (!Dispatcher.CheckAccess())
             {
                 Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Action)delegate
@@ -37,7 +37,7 @@ namespace InverterConfig.Views
             }
             else
             {
-                System.Threading.Thread.Sleep(200);
+                this.Close();
             }
         }
 
