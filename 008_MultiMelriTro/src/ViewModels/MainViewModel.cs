@@ -637,8 +637,14 @@ namespace MultiMelriTro.ViewModels
                     if (TO_BE_SAVEDInverter != null)
                     {
                         // A cancel may arrive between the task ending and this dispatcher
-                        // callback; throwing here stops the chain before a new inverter is taken.
-                        CancelToken.ThrowIfCancellationRequested();
+                        // callback; returning here stops the chain before a new inverter is taken.
+                        if (CancelToken.IsCancellationRequested)
+                        {
+                            IsSaving = false;
+                            SavingCancelling = false;
+                            StatusText = Resources.MainWindow.SaveCancelled;
+                            return;
+                        }
 
                         StartNewSavingTask(TO_BE_SAVEDInverter);
                     }
@@ -735,7 +741,16 @@ namespace MultiMelriTro.ViewModels
                                 inverterVM.SaveStatus = SaveState.NOT_SAVED_PASSWORD_ERROR;
                                 inverterVM.DisplayError = MultiMelriTro.Resources.Messages.PasswordFailed;
                                 break;
+                            default:
+                                inverterVM.SaveStatus = SaveState.NOT_SAVED_ERROR;
+                                break;
                         }
+                    }
+                    catch (Exception e)
+                    {
+                        inverterVM.SaveStatus = SaveState.NOT_SAVED_ERROR;
+
+                        aw.Error("Saving parameters to inverter failed.", e);
                     }
                 },
                 cancelToken,
