@@ -33,8 +33,7 @@ namespace InverterConfig.UI.ReactivePower
 
         #region public members
         /// <summary>
-        /// Both lists start empty and are only appended to by FillYPoints, so calling ReadFill
-        /// twice would duplicate the points.
+        /// Both lists start empty; FillYPoints makes them anew on every read.
         /// </summary>
         public CharacteristicCurveViewModel()
         {
@@ -101,6 +100,8 @@ namespace InverterConfig.UI.ReactivePower
             // The loop is inclusive, so NR_YPOINTS of 10 yields 11 points with indices 0 to 10.
             // Each point's rated value is RatedValueBase plus index times RatedValueIncrement;
             // with base 0 and increment 10 the points sit at 0, 10, ..., 100.
+            YPoints = new List<SavingParameterAdapter>();
+            ExtendedYPoints = new List<PhaseShiftWrapperViewModel>();
             for (ushort i = 0; i <= NR_YPOINTS; i++)
             {
                 var param = new ShortParameterAdapter(CharacteristicPNU,i);

@@ -83,6 +83,7 @@ namespace InverterConfig.UI.ReactivePower
 
         private void FillFunctionPoints()
         {
+            FunctionPoints = new ObservableCollection<SavingParameterAdapter>();
             for (byte i = 0; i < NR_FUNCTION_POINTS; i++)
             {
                 FunctionPoints.Add(new IntParameterAdapter(1009, i));
@@ -91,6 +92,7 @@ namespace InverterConfig.UI.ReactivePower
         }  
         private void FillTresholdFunctionPoints()
         {
+            TresholdFunctionPoints = new ObservableCollection<SavingParameterAdapter>();
             for (byte i = 0; i < NR_TRESHOLD_FUNCTION_POINTS; i++)
             {
                 TresholdFunctionPoints.Add(new UintParameterAdapter(1010, i));
