@@ -1045,6 +1045,7 @@ namespace InverterConfig.UI.MainWindow
             catch (BusinessExceptionBase exception)
             {
                 log.Error("Error while connecting (ConnectingDoWork): ", exception);
+                e.Result = exception;
                 ShowTaskBarError();
                 var ce = exception as CompatibilityException;
                 if (ce != null && ce.Compatibility == DeviceCompatibility.Update_Incompatible)
@@ -1065,8 +1066,8 @@ namespace InverterConfig.UI.MainWindow
 
         /// <summary>
         /// Runs when the worker finishes. The Connected and IsEnabled flags are only set on a clean
-        /// finish. A business error caught inside DoWork still counts as a clean finish, so the
-        /// window is enabled even then.
+        /// finish. A business error caught inside DoWork (kept in Result) still enables the window,
+        /// but leaves the program unconnected.
         /// </summary>
         private void ConnectingWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -1098,10 +1099,11 @@ namespace InverterConfig.UI.MainWindow
             }
             IsEnabled = true;
         
-            Connected = true;
+            Connected = e.Result == null;
             NewConnectionInProgress = false;
             // Live data reading starts only after the connection is marked as established.
-            ActualInverterDataModel.ReadParameters();
+            if (Connected)
+                ActualInverterDataModel.ReadParameters();
         }
         #endregion
 
