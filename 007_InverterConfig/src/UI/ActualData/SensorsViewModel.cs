@@ -188,8 +188,12 @@ namespace InverterConfig.UI.ActualData
             this.Interior1.ScalingUnit = temperature;
             this.Interior2.ScalingUnit = temperature;
             this.PanelTemperature.ScalingUnit = temperature;
-            this.Radiation.ScalingUnit =
-                MeasurementUnitsManager.UnitSystems[Settings.Default.SystemOfUnits].RadiationUnit;
+            // The radiation number format follows the unit, so the adapter is made anew for it.
+            var previousRadiation = this.Radiation;
+            this.Radiation = ParameterAdapterFactory.GetRadiationParameterAdapter(1191, 0, Settings.Default.SystemOfUnits);
+            this.Radiation.NullValue = NoSensorAttachedValue;
+            this.Radiation.AllowVisibleNullValue = false;
+            this.ControlsList[this.ControlsList.IndexOf(previousRadiation)] = this.Radiation;
         }
 
         public override void UpdateLanguageSettings()
