@@ -206,7 +206,10 @@ namespace InverterConfig.UI
         public void RestoreCursor()
         {
             if (cursorPushed)
+            {
                 Mouse.OverrideCursor = cursors.Pop();
+                cursorPushed = false;
+            }
         }
 
         /// <summary>
