@@ -193,14 +193,22 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
         private void UpdateActualData(object stateInfo)
         {
             Log.Info("UpdateActualData QUnsavedViewModel entered");
-            if (timer != null)
+            var currentTimer = timer;
+            if (currentTimer != null)
             {
                 // The timer is paused before the read, so slow reads cannot stack ticks. The next
                 // period starts only after the read completes.
-                timer.Change(Timeout.Infinite, Timeout.Infinite);
+                try
+                {
+                    currentTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                }
+                catch (ObjectDisposedException)
+                {
+                    currentTimer = null;
+                }
                 // RunWorkerAsync throws while the worker is still running, so a busy worker skips
                 // this tick.
-                if (!dataReader.IsBusy)
+                if (currentTimer != null && !dataReader.IsBusy)
                 {
                     dataReader.RunWorkerAsync();
                 }
