@@ -23,9 +23,20 @@ namespace InverterConfig.UI.EthernetConfig
                 Dispatcher.Invoke(
                     new Action(() => { Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait; }));
                 // Runs on a pool thread so the window stays responsive; the cursor changes must be
-                // marshalled back to the UI thread. If ReadParameters throws, the wait cursor is
-                // never reset, and vm is null when DataContext is not this view model type.
-                vm.ReadParameters();
+                // marshalled back to the UI thread. If ReadParameters throws, the error is shown
+                // and the wait cursor is reset; vm is null when DataContext is not this view model type.
+                try
+                {
+                    vm.ReadParameters();
+                }
+                catch (Exception ex)
+                {
+                    Dispatcher.Invoke(new Action(() =>
+                    {
+                        Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+                        System.Windows.MessageBox.Show(this, ex.Message, Helpers.AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    }));
+                }
                 Dispatcher.Invoke(
                     new Action(() => { Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow; }));
             });
