@@ -47,11 +47,6 @@ namespace InverterConfig.UI
         protected ILog Logger { get { return Ilog; } }
 
         /// <summary>
-        /// The same logger as <see cref="log"/>.
-        /// </summary>
-        protected ILog ax { get { return Ilog; } }
-
-        /// <summary>
         /// Carries close-window requests for this view model (see ExecuteCancel).
         /// </summary>
         protected MessageRequestService requestService;

@@ -364,7 +364,7 @@ namespace InverterConfig.UI
                 }
                 catch (FormatException exc)
                 {
-                    ax.Error("FormatException while saving parameters.", exc);
+                    Log.Error("FormatException while saving parameters.", exc);
                     this.ShowMessageBox(Messages.UnableToSaveParameters, MessageBoxImage.Warning);
                 }
                 catch (ParametersSavingException)
@@ -373,33 +373,33 @@ namespace InverterConfig.UI
                 }
                 catch (UssException e1)
                 {
-                    ax.Error("UssException while saving parameters.", e1);
+                    Log.Error("UssException while saving parameters.", e1);
                     this.ShowMessageBox(Messages.UnableToSaveParameters, MessageBoxImage.Warning);
                 }
                 catch (DeviceNotConnectedException exc)
                 {
-                    ax.Error("Error while saving parameters.", exc);
+                    Log.Error("Error while saving parameters.", exc);
                     string message = Messages.ConnectionLostDuringSaveMessage;
                     this.ShowMessageBox(message, MessageBoxImage.Information);
                 }
                 catch (BusinessExceptionBase exc)
                 {
-                    ax.Error("Error while saving parameters.", exc);
+                    Log.Error("Error while saving parameters.", exc);
                     this.ShowMessageBox(exceptionMngr.Translate(exc), MessageBoxImage.Information);
                 }
                 catch (TimeoutException exc)
                 {
-                    ax.Error("Error while saving parameters.", exc);
+                    Log.Error("Error while saving parameters.", exc);
                     this.ShowMessageBox(Messages.NotSavedParametersMessageText, MessageBoxImage.Information);
                 }
                 catch (OverflowException exc)
                 {
-                    ax.Error("Error while saving parameters.", exc);
+                    Log.Error("Error while saving parameters.", exc);
                     this.Connection.NotifyDisconnect();
                 }
                 catch (ObjectDisposedException exc)
                 {
-                    ax.Error("Error while saving parameters.", exc);
+                    Log.Error("Error while saving parameters.", exc);
                     this.Connection.NotifyDisconnect();
                 }
             }
@@ -466,17 +466,17 @@ namespace InverterConfig.UI
                     // end the whole save.
                     if (exception.InnerException is UssNoReplyException)
                     {
-                        ax.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter {0} could not be saved. Connection lost.", parameterToSave.Parameter.ParameterNumber), exception);
+                        Log.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter {0} could not be saved. Connection lost.", parameterToSave.Parameter.ParameterNumber), exception);
                         throw new DeviceNotConnectedException(exception);
                     }
                     else if (exception.InnerException is System.FormatException)
                     {
-                        ax.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter {0} could not be saved. Connection lost.", parameterToSave.Parameter.ParameterNumber), exception);
+                        Log.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter {0} could not be saved. Connection lost.", parameterToSave.Parameter.ParameterNumber), exception);
                         throw new DeviceNotConnectedException(exception);
                     }
                     else if (exception.InnerException is System.Net.Sockets.SocketException)
                     {
-                        ax.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter {0} could not be saved. Connection lost.", parameterToSave.Parameter.ParameterNumber), exception);
+                        Log.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter {0} could not be saved. Connection lost.", parameterToSave.Parameter.ParameterNumber), exception);
                         throw new DeviceNotConnectedException(exception);
                     }
                     else if (exception.InnerException is UssException)
@@ -489,12 +489,12 @@ namespace InverterConfig.UI
 
                         if (!string.IsNullOrWhiteSpace(methodName) && methodName.Equals("ChangePwe"))
                         {
-                            ax.Warn(string.Format(CultureInfo.CurrentCulture,"The password could not be set for [{0},{1}].", parameterToSave.Parameter.ParameterNumber, parameterToSave.Parameter.Index), exception.InnerException);
+                            Log.Warn(string.Format(CultureInfo.CurrentCulture,"The password could not be set for [{0},{1}].", parameterToSave.Parameter.ParameterNumber, parameterToSave.Parameter.Index), exception.InnerException);
                             this.Faults.Add(new ParameterEntity() { PNU = parameterToSave.Parameter.ParameterNumber, Index = parameterToSave.Parameter.Index });
                         }
                         else
                         {
-                            ax.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter [{0},{1}] could not be saved for ", parameterToSave.Parameter.ParameterNumber, parameterToSave.Parameter.Index), exception.InnerException);
+                            Log.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter [{0},{1}] could not be saved for ", parameterToSave.Parameter.ParameterNumber, parameterToSave.Parameter.Index), exception.InnerException);
                             this.Faults.Add(new ParameterEntity() { PNU = parameterToSave.Parameter.ParameterNumber, Index = parameterToSave.Parameter.Index });
                         }
                     }
@@ -502,14 +502,14 @@ namespace InverterConfig.UI
                     {
                         this.WritingOrPasswordExceptionCaught = true;
 
-                        ax.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter [{0},{1}] could not be saved.", parameterToSave.Parameter.ParameterNumber, parameterToSave.Parameter.Index), exception.InnerException);
+                        Log.Warn(string.Format(CultureInfo.CurrentCulture,"The parameter [{0},{1}] could not be saved.", parameterToSave.Parameter.ParameterNumber, parameterToSave.Parameter.Index), exception.InnerException);
                         this.Faults.Add(new ParameterEntity() { PNU = parameterToSave.Parameter.ParameterNumber, Index = parameterToSave.Parameter.Index });
                     }
                     else
                     {
                         // Any other inner exception ends the save with this parameter's number
                         // attached.
-                        ax.Error("Error while saving parameter.", exception.InnerException);
+                        Log.Error("Error while saving parameter.", exception.InnerException);
                         throw new ParametersSavingException(parameterToSave.Parameter.ParameterNumber, exception);
                     }
                 }

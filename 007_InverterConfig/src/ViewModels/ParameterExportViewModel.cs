@@ -51,7 +51,7 @@ namespace InverterConfig.ViewModels
         #endregion Constructors
         public void ReadParameters()
         {
-            ax.Info("The execution flow should not enter this method.");
+            Log.Info("The execution flow should not enter this method.");
         }
 
         #region Properties
@@ -330,7 +330,7 @@ namespace InverterConfig.ViewModels
             }
             catch (Exception exception)
             {
-                this.ax.Warn("ExportToXML: Error occurred", exception);
+                this.Log.Warn("ExportToXML: Error occurred", exception);
                 this.exportToXMLSucces = false;
             }
         }
@@ -365,7 +365,7 @@ namespace InverterConfig.ViewModels
             }
             catch (Exception exception)
             {
-                this.ax.Warn("ExportToPDF: Error occurred", exception);
+                this.Log.Warn("ExportToPDF: Error occurred", exception);
                 this.exportToPDFSucces = false;
             }
         }

@@ -113,19 +113,19 @@ namespace InverterConfig.ViewModels
             }
             catch (FileNotFoundException exception)
             {
-                this.ax.Warn("SimulateReadData: Error occurred", exception);
+                this.Log.Warn("SimulateReadData: Error occurred", exception);
                 return string.Empty;
             }
             catch (Exception exception)
             {
-                this.ax.Warn("SimulateReadData: Error occurred", exception);
+                this.Log.Warn("SimulateReadData: Error occurred", exception);
                 return string.Empty;
             }
         }
 
         public void ReadParameters()
         {
-            ax.Info("There are no parameters to be read in this window! ");
+            Log.Info("There are no parameters to be read in this window! ");
         }
     }
 }

@@ -185,7 +185,7 @@ namespace InverterConfig.ViewModels
                     break;
                 default:
                     isSelfTestRunning = false;
-                    ax.Warn("Self-test start returned unknown answer type");
+                    Log.Warn("Self-test start returned unknown answer type");
                     requestService.RequestMessageBox(new RequestMessageBoxEventArgs(SelftestWindow.UnknownAnswerType, AssemblyInformation.ProductName, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning), this);
                     break;
             }
@@ -239,14 +239,14 @@ namespace InverterConfig.ViewModels
                         break;
                     default:
                         isSelfTestRunning = false;
-                        ax.Warn("Self-test start returned unknown answer type");
+                        Log.Warn("Self-test start returned unknown answer type");
                         requestService.RequestMessageBox(new RequestMessageBoxEventArgs(SelftestWindow.UnknownAnswerType, AssemblyInformation.ProductName, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning), this);
                         break;
                 }
             }
             catch (InvalidOperationException e)
             {
-                ax.Error("Unable to deserialize SelftestStart response.", e);
+                Log.Error("Unable to deserialize SelftestStart response.", e);
                 requestService.RequestMessageBox(new RequestMessageBoxEventArgs(SelftestWindow.UnknownAnswerType, AssemblyInformation.ProductName, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning), this);
                 isSelfTestRunning = false;
             }
@@ -379,7 +379,7 @@ namespace InverterConfig.ViewModels
             IsBusy = false;
             if (e.Error != null)
             {
-                ax.Error("Error while saving report file", e.Error);
+                Log.Error("Error while saving report file", e.Error);
                 requestService.RequestMessageBox(new RequestMessageBoxEventArgs(SelftestWindow.ErrorSavingReport + e.Error.Message, AssemblyInformation.ProductName, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning), this);
             }
             else

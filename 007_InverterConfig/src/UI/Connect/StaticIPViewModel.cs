@@ -273,7 +273,7 @@ namespace InverterConfig.UI.Connect
                 catch (System.NullReferenceException)
                 {
                     // A missing stored port leaves TcpPort at 0 and is only logged.
-                    ax.Info("TcpPort can be un-initialized, which will cause a null reference exception when reading the settings. This is not a critical exception as the TCPPort mustn't necessarily have default values.");
+                    Log.Info("TcpPort can be un-initialized, which will cause a null reference exception when reading the settings. This is not a critical exception as the TCPPort mustn't necessarily have default values.");
                 }
                 // Compares with the stored name in upper case; if that port no longer exists the
                 // selection stays null.
@@ -303,7 +303,7 @@ namespace InverterConfig.UI.Connect
             }
             catch (Exception ex)
             {
-                ax.Error(Messages.InitSettingsException,ex);
+                Log.Error(Messages.InitSettingsException,ex);
                 // If loading fails, IP address mode is chosen so the form still has a usable mode.
                 this.AddressChecked = true;
             }
@@ -379,7 +379,7 @@ namespace InverterConfig.UI.Connect
             catch (Exception ex)
             {
                 // A failed save is logged and the connect request still goes ahead.
-                ax.Error("Unable to save configuration", ex);
+                Log.Error("Unable to save configuration", ex);
             }
         }
     }

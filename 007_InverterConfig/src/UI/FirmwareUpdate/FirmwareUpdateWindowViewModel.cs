@@ -220,7 +220,7 @@ namespace InverterConfig.UI.FirmwareUpdate
 			}
 			catch (Services.Mail.MailApiException ex)
 			{
-                ax.Error("Unable to send error report e-mail", ex);
+                Log.Error("Unable to send error report e-mail", ex);
 				requestService.RequestMessageBox(new RequestMessageBoxEventArgs(LangRes.ErrorEventWindow.EmailSendError,
 												AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Error), this);
 			}
@@ -439,20 +439,20 @@ namespace InverterConfig.UI.FirmwareUpdate
             if (updateResult.Successful)
             {
                 updateResultMsg = LangRes.FirmwareUpdateWindow.FirmwareUpdateComplete;
-                ax.InfoFormat("Finished state text detail: {0}", updateResult.FinishedStateTextDetail ?? "-");
+                Log.InfoFormat("Finished state text detail: {0}", updateResult.FinishedStateTextDetail ?? "-");
             }
             else if (updateResult.Canceled)
             {
                 updateResultMsg = LangRes.FirmwareUpdateWindow.FirmwareUpdateCanceled;
-                ax.ErrorFormat("Finished state text detail: {0}", updateResult.FinishedStateTextDetail ?? "-");
+                Log.ErrorFormat("Finished state text detail: {0}", updateResult.FinishedStateTextDetail ?? "-");
             }
             else
             {
                 updateResultMsg = LangRes.FirmwareUpdateWindow.ErrorOnUpdate;
-                ax.ErrorFormat("Finished state text detail: {0}", updateResult.FinishedStateTextDetail ?? "-");
+                Log.ErrorFormat("Finished state text detail: {0}", updateResult.FinishedStateTextDetail ?? "-");
             }
             UpdateStatus = updateResultMsg;
-            ax.InfoFormat("Finished state text: {0}", updateResult.FinishedStateText?? "-");
+            Log.InfoFormat("Finished state text: {0}", updateResult.FinishedStateText?? "-");
         }
 
         private void UpdateCommandExecute()
@@ -471,7 +471,7 @@ namespace InverterConfig.UI.FirmwareUpdate
         {
             UpdateProgress = progress;
             updateProtocolLog.Log(String.Format("Firmware update progress: {0}%", progress));
-            ax.InfoFormat("Firmware update progress: {0}%", progress);
+            Log.InfoFormat("Firmware update progress: {0}%", progress);
         }
 
         private void UpdateService_UpdateStatusChanged(object sender, UpdateInfo updateInfo)
@@ -479,21 +479,21 @@ namespace InverterConfig.UI.FirmwareUpdate
             // Throws KeyNotFoundException for a step that is not in knownUpdateSteps.
             UpdateStatus = knownUpdateSteps[updateInfo.UpdateStep];
             updateProtocolLog.Log(string.Format("Firmware update step: {0}", updateInfo.UpdateStep));
-            ax.InfoFormat("Firmware update step: {0}", updateInfo.UpdateStep);
+            Log.InfoFormat("Firmware update step: {0}", updateInfo.UpdateStep);
             if (updateInfo.Exception != null)
             {
                 updateProtocolLog.Log(String.Format("Firmware update exception: {0}:{1}", updateInfo.Exception, updateInfo.Exception.Message));
-                ax.InfoFormat("Firmware update exception: {0}", updateInfo.Exception);
+                Log.InfoFormat("Firmware update exception: {0}", updateInfo.Exception);
             }
             if (!String.IsNullOrWhiteSpace(updateInfo.UpdateStatusXml))
             {
                 updateProtocolLog.Log(string.Format("Firmware update status xml response:{0}{1}", Environment.NewLine, updateInfo.UpdateStatusXml));
-                ax.InfoFormat("Firmware update status xml response:{0}{1}", Environment.NewLine, updateInfo.UpdateStatusXml);
+                Log.InfoFormat("Firmware update status xml response:{0}{1}", Environment.NewLine, updateInfo.UpdateStatusXml);
             }
             if (updateInfo.ErrorCodes != null && updateInfo.ErrorCodes.Count > 0)
             {
                 updateProtocolLog.Log(string.Format("Firmware update error codes: {0}", string.Join(", ", updateInfo.ErrorCodes.ToArray())));
-                ax.InfoFormat("Firmware update error codes: {0}", string.Join(", ", updateInfo.ErrorCodes.ToArray()));
+                Log.InfoFormat("Firmware update error codes: {0}", string.Join(", ", updateInfo.ErrorCodes.ToArray()));
             }
         }
 		#endregion

@@ -98,7 +98,7 @@ namespace InverterConfig.UI.SystemOfUnits
         /// <inheritdoc />
         protected override void OnSaveView(System.Action callback, bool showSuccessMessage = true)
         {
-            ax.Info("OnSaveView entered");
+            Log.Info("OnSaveView entered");
             // Without a pending change, saving just closes the window and skips the progress task.
             if (ApplySystemOfUnitsEnabled)
             {
@@ -109,7 +109,7 @@ namespace InverterConfig.UI.SystemOfUnits
                 CloseWindow();
             }
 
-            ax.Info("OnSavePressed exited");
+            Log.Info("OnSavePressed exited");
         }
 
         private void CloseWindow()
@@ -128,7 +128,7 @@ namespace InverterConfig.UI.SystemOfUnits
 
         private void ChangeSystemOfUnits()
         {
-            ax.Info("ChangeSystemOfUnits entered");
+            Log.Info("ChangeSystemOfUnits entered");
             // The four increments add up to 100 (30 + 20 + 30 + 20), so the progress bar ends
             // full.
             ProgressViewModel.ProgressValue += 30;
@@ -141,7 +141,7 @@ namespace InverterConfig.UI.SystemOfUnits
             }
             catch (System.Exception ex)
             {
-                ax.Error("Unable to save configuration", ex);
+                Log.Error("Unable to save configuration", ex);
             }
 
             ProgressViewModel.ProgressValue += 20;
@@ -151,7 +151,7 @@ namespace InverterConfig.UI.SystemOfUnits
             ProgressViewModel.ProgressValue += 30;
             ApplySystemOfUnitsEnabled = false;
             ProgressViewModel.ProgressValue += 20;
-            ax.Info("ChangeSystemOfUnits exited");
+            Log.Info("ChangeSystemOfUnits exited");
         }
     }
 }

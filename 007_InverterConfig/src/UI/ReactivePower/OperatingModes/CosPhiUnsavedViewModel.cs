@@ -82,7 +82,7 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
 
         private void UpdateActualData(Object state)
         {
-            ax.Info("UpdateActualData VariableCosPhiViewModel entered");
+            Log.Info("UpdateActualData VariableCosPhiViewModel entered");
             Timer currentTimer = timer;
             if (currentTimer != null)
             {
@@ -108,12 +108,12 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
                         // logged and not thrown.
                         if (dataReader.IsBusy)
                         {
-                            ax.Info("The background worker is busy and cannot start another task", ex);
+                            Log.Info("The background worker is busy and cannot start another task", ex);
                         }
                     }
                 }
             }
-            ax.Info("UpdateActualData VariableCosPhiViewModel exited");
+            Log.Info("UpdateActualData VariableCosPhiViewModel exited");
         }
 
         public void InitContinuousDataReader()
@@ -126,7 +126,7 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
 
         private void UpdateUIParameters(object sender, RunWorkerCompletedEventArgs e)
         {
-            ax.Info("UpdateUIParameters CosPhiUnsavedViewModel entered");
+            Log.Info("UpdateUIParameters CosPhiUnsavedViewModel entered");
             // Completion may run on a thread without the UI culture, so the culture is set before
             // any text is formatted.
             System.Threading.Thread.CurrentThread.CurrentCulture = CultureLanguage;
@@ -142,12 +142,12 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
                     timer.Change(1000, 1000);
                 }
             }
-            ax.Info("UpdateUIParameters CosPhiUnsavedViewModel exited");
+            Log.Info("UpdateUIParameters CosPhiUnsavedViewModel exited");
         }
 
         private void ReadData(object sender, DoWorkEventArgs e)
         {
-            ax.Info("ReadData CosPhiUnsavedViewModel entered");
+            Log.Info("ReadData CosPhiUnsavedViewModel entered");
             // The worker thread does not share the UI language, so it is set on every run.
             Helpers.LanguageManager.UseLanguage(Properties.Settings.Default.CurrentLanguage);
             if (dataReader.CancellationPending)
@@ -179,7 +179,7 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
                 {
                     // After any read error, polling stops permanently until a new timer is
                     // created.
-                    ax.Error("Error while reading cos phi data.", ex);
+                    Log.Error("Error while reading cos phi data.", ex);
                     if (timer != null)
                     {
                         timer.Dispose();
@@ -189,7 +189,7 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
                     e.Cancel = true;
                 }
             }
-            ax.Info("ReadData CosPhiUnsavedViewModel exited");
+            Log.Info("ReadData CosPhiUnsavedViewModel exited");
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
         /// </summary>
         public void StopTimer()
         {
-            ax.Info("StopTimer CosPhiUnsavedViewModel entered");
+            Log.Info("StopTimer CosPhiUnsavedViewModel entered");
             if (dataReader.WorkerSupportsCancellation)
             {
                 if (timer != null)
@@ -208,7 +208,7 @@ namespace InverterConfig.UI.ReactivePower.OperatingModes
                 }
                 dataReader.CancelAsync();
             }
-            ax.Info("StopTimer CosPhiUnsavedViewModel exited");
+            Log.Info("StopTimer CosPhiUnsavedViewModel exited");
         }
     }
 }
