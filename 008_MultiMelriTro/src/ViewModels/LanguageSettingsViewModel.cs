@@ -158,7 +158,7 @@ namespace MultiMelriTro.ViewModels
         /// </summary>
         private void OKCommandExecute()
         {
-            this.aw.Info("OKCommandExecute entered");
+            this.Logger.Info("OKCommandExecute entered");
 
             if (this.ApplyLanguageEnabled)
             {
@@ -173,7 +173,7 @@ namespace MultiMelriTro.ViewModels
                 this.OnCloseView();
             }
 
-            this.aw.Info("OKCommandExecute exited");
+            this.Logger.Info("OKCommandExecute exited");
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace MultiMelriTro.ViewModels
         /// </summary>
         private void OnLanguageChanged()
         {
-            this.aw.Info("OnLanguageChanged entered");
+            this.Logger.Info("OnLanguageChanged entered");
             // The handler is copied to a local first, so an unsubscribe between the null check and
             // the call cannot cause a null invocation.
             var languageChangedEvent = this.LanguageChanged;
@@ -190,7 +190,7 @@ namespace MultiMelriTro.ViewModels
                 languageChangedEvent(this, new EventArgs());
             }
 
-            this.aw.Info("OnLanguageChanged exited");
+            this.Logger.Info("OnLanguageChanged exited");
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace MultiMelriTro.ViewModels
         /// </summary>
         private void ChangeLanguage()
         {
-            this.aw.Info("ChangeLanguage entered");
+            this.Logger.Info("ChangeLanguage entered");
 
             // ElementAt relies on the dictionary keeping the order in which LoadLanguages inserted
             // entries, so that the index matches the combobox.
@@ -215,13 +215,13 @@ namespace MultiMelriTro.ViewModels
             }
             catch (Exception ex)
             {
-                this.aw.Error("Unable to save configuration", ex);
+                this.Logger.Error("Unable to save configuration", ex);
             }
 
             this.OnLanguageChanged();
             this.ApplyLanguageEnabled = false;
 
-            this.aw.Info("ChangeLanguage exited");
+            this.Logger.Info("ChangeLanguage exited");
         }
 
         #endregion

@@ -439,7 +439,7 @@ namespace MultiMelriTro.ViewModels
 
             StatusText = string.Empty;
 
-            aw.Info("Start application here !!!");
+            Logger.Info("Start application here !!!");
         }
 
         #endregion
@@ -611,7 +611,7 @@ namespace MultiMelriTro.ViewModels
                     SavingCancelling = false;
                     StatusText = Resources.MainWindow.SaveCancelled;
 
-                    aw.Debug("Saving process was cancelled.");
+                    Logger.Debug("Saving process was cancelled.");
 
                     OnRequestMessageBox(
                         new RequestMessageBoxEventArgs(
@@ -712,7 +712,7 @@ namespace MultiMelriTro.ViewModels
                         inverterVM.SaveStatus = SaveState.SAVE_CANCELLED;
                         inverterVM.DisplayError = Resources.Messages.SaveCancelled;
 
-                        aw.InfoFormat("ExecuteShortAsync: {0} at {1}", e.Message, DateTime.Now);
+                        Logger.InfoFormat("ExecuteShortAsync: {0} at {1}", e.Message, DateTime.Now);
                     }
                     catch (SavingException e)
                     {
@@ -750,7 +750,7 @@ namespace MultiMelriTro.ViewModels
                     {
                         inverterVM.SaveStatus = SaveState.NOT_SAVED_ERROR;
 
-                        aw.Error("Saving parameters to inverter failed.", e);
+                        Logger.Error("Saving parameters to inverter failed.", e);
                     }
                 },
                 cancelToken,
@@ -859,7 +859,7 @@ namespace MultiMelriTro.ViewModels
                     inverterVM.SaveStatus = SaveState.NOT_SAVED_NO_CONN;
                     inverterVM.DisplayError = Resources.Messages.InverterNotConnected;
 
-                    aw.InfoFormat("The connection could not be established for inverter with serial {0} and type {1}",
+                    Logger.InfoFormat("The connection could not be established for inverter with serial {0} and type {1}",
                                     inverterVM.Serial,
                                     inverterVM.Type);
                 }
@@ -869,7 +869,7 @@ namespace MultiMelriTro.ViewModels
                 inverterVM.SaveStatus = SaveState.NOT_SAVED_NOT_ACTIVATED;
                 inverterVM.DisplayError = Resources.Messages.InverterNotActivated;
 
-                aw.InfoFormat("The inverter with serial {0} and type {1} is not activated. Parameters could not be saved.",
+                Logger.InfoFormat("The inverter with serial {0} and type {1} is not activated. Parameters could not be saved.",
                                 inverterVM.Serial,
                                 inverterVM.Type);
             }
@@ -976,7 +976,7 @@ namespace MultiMelriTro.ViewModels
         /// </summary>
         public void RefreshLanguage()
         {
-            aw.Info("RefreshLanguage entered");
+            Logger.Info("RefreshLanguage entered");
             XmlLanguage = XmlLanguage.GetLanguage(Properties.Settings.Default.CurrentLanguage);
 
             CultureInfo language = CultureInfo.CreateSpecificCulture(Properties.Settings.Default.CurrentLanguage);
@@ -1044,7 +1044,7 @@ namespace MultiMelriTro.ViewModels
                     }
                 }
             }
-            aw.Info("RefreshLanguage exited");
+            Logger.Info("RefreshLanguage exited");
         }
 
         public void UpdateInvertersListIsActivatedProperty(List<DataTable> importedInverters)

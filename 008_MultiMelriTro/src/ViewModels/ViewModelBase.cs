@@ -18,7 +18,7 @@ namespace MultiMelriTro.ViewModels
     public abstract class ViewModelBase : INotifyPropertyChanged, IDataErrorInfo
     {
         /// <summary>
-        /// The logger of the base class, under the three names the view models use.
+        /// The logger of the base class, under the two names the view models use.
         /// </summary>
         protected static readonly ILog Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -30,14 +30,14 @@ namespace MultiMelriTro.ViewModels
         /// <summary>
         /// The logger of the concrete view model.
         /// </summary>
-        protected readonly ILog aw;
+        protected readonly ILog Logger;
 
         /// <summary>
         /// Initializes a new instance with a logger named after the concrete view model.
         /// </summary>
         protected ViewModelBase()
         {
-            aw = LogManager.GetLogger(GetType());
+            Logger = LogManager.GetLogger(GetType());
         }
 
         /// <summary>A request to a view (open or close a window, a change it must show).</summary>
