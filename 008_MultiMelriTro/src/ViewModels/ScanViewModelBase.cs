@@ -1,4 +1,5 @@
 using ALTEVEL.Data;
+using Business.Constants;
 using MultiMelriTro.Connect;
 using MultiMelriTro.EventArguments;
 using MultiMelriTro.Helpers;
@@ -52,8 +53,8 @@ namespace MultiMelriTro.ViewModels
             {
                 var itemsSource = new List<ushort>();
 
-                itemsSource.Add((ushort)21062);
-                itemsSource.Add((ushort)21063);
+                itemsSource.Add(21062);
+                itemsSource.Add(InverterConstants.RtpOnlyPort);
 
                 return itemsSource;
             }
