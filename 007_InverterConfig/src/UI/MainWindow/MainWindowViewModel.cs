@@ -938,7 +938,7 @@ namespace InverterConfig.UI.MainWindow
         /// </summary>
         protected void OnCheckForUpdates()
         {
-            bool isAppUpToDate = false;
+            bool isUpdateRequired = false;
             bool isSuccessfulInit = true;
             if (appUpdater.SparkleUpdater == null)
             {
@@ -947,10 +947,10 @@ namespace InverterConfig.UI.MainWindow
             if (isSuccessfulInit)
             {
                 appUpdater.ResetSkipVersionProperty();
-                isAppUpToDate = appUpdater.ShowUpdateIfRequired();
+                isUpdateRequired = appUpdater.ShowUpdateIfRequired();
             }
 
-            if (!isAppUpToDate)
+            if (!isUpdateRequired)
             {
                 requestService.RequestMessageBox(new RequestMessageBoxEventArgs(InverterConfig.Resources.MainWindow.ApplicationUpToDate, AssemblyInformation.ProductName, MessageBoxButton.OK, MessageBoxImage.Asterisk), this);
             }
