@@ -31,8 +31,7 @@ namespace Business.Managers
             double nominalVoltageValue = ParameterManager.ReadInverterParameter(nominalVoltageParam);
             // Parameter 601 is read as phase-to-neutral and multiplied by sqrt 3, rounded to 2
             // places; 230 becomes 398.37.
-            double value = VoltageManager.ConvertPhaseToNeutralToPhaseToPhase(nominalVoltageValue, 2);
-            return value;
+            return VoltageManager.ConvertPhaseToNeutralToPhaseToPhase(nominalVoltageValue, 2);
         }
 
         public static double GetNominalFrequency(Connection connection)
@@ -42,9 +41,8 @@ namespace Business.Managers
             // casts throw.
             var value = (Single)((SimpleParameterValue)nominalFrequencyParam).Value;
 
-            double result = Math.Round((value * nominalFrequencyParam.Parameter.DecimalFactor),
-                                       Math.Abs(nominalFrequencyParam.Parameter.DecimalFactorLevel));
-            return result;
+            return Math.Round((value * nominalFrequencyParam.Parameter.DecimalFactor),
+                              Math.Abs(nominalFrequencyParam.Parameter.DecimalFactorLevel));
         }
 
         /// <summary>

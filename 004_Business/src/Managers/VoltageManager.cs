@@ -38,16 +38,14 @@ namespace Business.Managers
         {
             // Decimal counts are passed through Math.Abs so negative factor levels work; a peak of
             // 325 at 1 place becomes 229.8.
-            double result = Math.Round(value/GlobalConfig.Sqrt2, Math.Abs(decimalPlaces));
-            return result;
+            return Math.Round(value/GlobalConfig.Sqrt2, Math.Abs(decimalPlaces));
         }
 
         //Value is phase to neutral
 
         public static double ConvertPhaseToNeutralPeakToPhaseToPhaseEffective(double phaseNeutralPeakValue, int decimals)
         {
-            double result = Math.Round((phaseNeutralPeakValue/GlobalConfig.Sqrt2)*GlobalConfig.Sqrt3, Math.Abs(decimals));
-            return result;
+            return Math.Round((phaseNeutralPeakValue/GlobalConfig.Sqrt2)*GlobalConfig.Sqrt3, Math.Abs(decimals));
         }
 
         //Value is phase to neutral
@@ -70,14 +68,12 @@ namespace Business.Managers
         public static double ConvertPhaseToNeutralPeakToPhaseToPhasePeak(double value, ushort decimalPlaces)
         {
             // Peak-to-peak-line scaling by sqrt 3 only; 325 becomes 562.9 at 1 place.
-            double result = Math.Round(value*GlobalConfig.Sqrt3, Math.Abs(decimalPlaces));
-            return result;
+            return Math.Round(value*GlobalConfig.Sqrt3, Math.Abs(decimalPlaces));
         }
 
         public static double ConvertPhaseToNeutralToPhaseToPhase(double phaseToNeutralEffectiveValue, int decimalPlaces)
         {
-            double result = Math.Round(phaseToNeutralEffectiveValue*GlobalConfig.Sqrt3, Math.Abs(decimalPlaces));
-            return result;
+            return Math.Round(phaseToNeutralEffectiveValue*GlobalConfig.Sqrt3, Math.Abs(decimalPlaces));
         }
 
         public static double ConvertPhaseToPhaseEffectiveToPhaseToNeutralPeak(double phaseToPhaseEffectiveValue,
@@ -85,25 +81,22 @@ namespace Business.Managers
         {
             // Rounded to the parameter's decimal level; 400 V line RMS becomes about 326.6 V phase
             // peak.
-            double result = Math.Round(((phaseToPhaseEffectiveValue*GlobalConfig.Sqrt2)/GlobalConfig.Sqrt3),
-                                       Math.Abs(parameter.Parameter.DecimalFactorLevel));
-            return result;
+            return Math.Round(((phaseToPhaseEffectiveValue*GlobalConfig.Sqrt2)/GlobalConfig.Sqrt3),
+                              Math.Abs(parameter.Parameter.DecimalFactorLevel));
         }
 
         public static double ConvertPhaseToPhaseEffectiveToPhaseToPhasePeak(double phaseToPhaseEffectiveValue,
                                                                             ParameterValue parameter)
         {
-            double result = Math.Round(phaseToPhaseEffectiveValue*GlobalConfig.Sqrt2,
-                                       Math.Abs(parameter.Parameter.DecimalFactorLevel));
-            return result;
+            return Math.Round(phaseToPhaseEffectiveValue*GlobalConfig.Sqrt2,
+                              Math.Abs(parameter.Parameter.DecimalFactorLevel));
         }
 
         public static double ConvertPhaseToPhasePeakToPhaseToPhaseEffective(double phaseToPhasePeakValue,
                                                                             ParameterValue parameter)
         {
-            double result = Math.Round(phaseToPhasePeakValue/GlobalConfig.Sqrt2,
-                                       Math.Abs(parameter.Parameter.DecimalFactorLevel));
-            return result;
+            return Math.Round(phaseToPhasePeakValue/GlobalConfig.Sqrt2,
+                              Math.Abs(parameter.Parameter.DecimalFactorLevel));
         }
 
         public static void ReadMaxPeakVoltagesFromInverter(Connection connection)

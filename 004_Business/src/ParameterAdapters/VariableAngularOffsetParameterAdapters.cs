@@ -28,8 +28,7 @@ namespace Business.ParameterAdapters
 
         protected override void Read()
         {
-            var temp = (ParameterManager.ReadInverterParameter(Parameter));
-            ControlValue = VoltageManager.ConvertPhaseToPhasePeakToPhaseToPhaseEffective(temp, Parameter);
+            ControlValue = VoltageManager.ConvertPhaseToPhasePeakToPhaseToPhaseEffective(ParameterManager.ReadInverterParameter(Parameter), Parameter);
         }
 
         /// <summary>

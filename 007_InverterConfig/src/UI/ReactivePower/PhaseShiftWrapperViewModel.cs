@@ -92,8 +92,7 @@ namespace InverterConfig.UI.ReactivePower
         {
             get
             {
-                double value = phaseShift.ControlValue;
-                return value;
+                return phaseShift.ControlValue;
             }
         }
 
