@@ -10,7 +10,7 @@ namespace Business.ErrorEvents
         public const string NEW_PREFIX = "New: ";
         public const string ACK_PREFIX = "Ack:";
         private static List<ulong> blacklistedErrorCodes = new List<ulong>
-            {(ulong) 1048578, 589825, 655616, 1048592, 1048593, 1048594, 1048595, 1048596, 1048580, 69638, 589905, 589904, 589920, 589874, 589922};
+            {1048578, 589825, 655616, 1048592, 1048593, 1048594, 1048595, 1048596, 1048580, 69638, 589905, 589904, 589920, 589874, 589922};
 
         /// <summary>
         /// Returns the shared list itself, so any change made through it is seen by every caller.

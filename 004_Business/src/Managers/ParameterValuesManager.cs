@@ -48,13 +48,13 @@ namespace Business.Managers
         {
             // Multiplies the largest raw uint by the rounded decimal factor to get the display
             // upper bound.
-            return (double)UInt32.MaxValue * Math.Round(parameter.Parameter.DecimalFactor, Math.Abs(parameter.Parameter.DecimalFactorLevel));
+            return UInt32.MaxValue * Math.Round(parameter.Parameter.DecimalFactor, Math.Abs(parameter.Parameter.DecimalFactorLevel));
         }
 
         public static double ComputeMaxFrequencyAllowed(ParameterValue parameter)
         {
             // Same as above, but based on the largest ushort. A factor of 0.01 gives 655.35.
-            return (double)UInt16.MaxValue * Math.Round(parameter.Parameter.DecimalFactor,
+            return UInt16.MaxValue * Math.Round(parameter.Parameter.DecimalFactor,
 Math.Abs(parameter.Parameter.DecimalFactorLevel));
         }
 

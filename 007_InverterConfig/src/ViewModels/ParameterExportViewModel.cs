@@ -317,7 +317,7 @@ namespace InverterConfig.ViewModels
                 // A default token can never be cancelled, so the export always runs to completion.
                 CancellationToken ct = new CancellationToken();
                 IExportParameters parameterImporterExporter;
-                parameterImporterExporter = new ParameterExporter((IDevice)this.Connection.Inverter);
+                parameterImporterExporter = new ParameterExporter(this.Connection.Inverter);
                 // Progress events go straight to ExportProgress, which the view binds to.
                 parameterImporterExporter.ProgressValueChanged += this.OnExportProgressChanged;
                 parameterImporterExporter.WriteToXml(true, Path.Combine(this.FileLocation, this.FileName + ".plst"), ct);
@@ -355,7 +355,7 @@ namespace InverterConfig.ViewModels
                 this.IsExportProgressVisible = true;
                 CancellationToken ct = new CancellationToken();
                 IExportParameters parameterImporterExporter;
-                parameterImporterExporter = new ParameterExporter((IDevice)this.Connection.Inverter);
+                parameterImporterExporter = new ParameterExporter(this.Connection.Inverter);
                 parameterImporterExporter.ProgressValueChanged += this.OnExportProgressChanged;
                 parameterImporterExporter.WriteToPdf(true, Path.Combine(this.FileLocation, this.FileName + ".pdf"), ct);
 

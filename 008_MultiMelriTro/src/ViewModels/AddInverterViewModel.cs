@@ -205,7 +205,7 @@ namespace MultiMelriTro.ViewModels
         {
             // The cast truncates silently if SelectedPort is outside 0 to 65535, so the stored
             // port may differ from the entered one.
-            Settings.Default.ScanPort = (ushort)this.SelectedPort;
+            Settings.Default.ScanPort = this.SelectedPort;
             Settings.Default.UseUrl = !this.UseIpAddress;
             Settings.Default.Save();
         }
@@ -219,12 +219,12 @@ namespace MultiMelriTro.ViewModels
             if (this.UseIpAddress)
             {
                 // Add inverter ip address
-                this.scanManager.ScanRange(this.IpViewModel.IpAddress, this.IpViewModel.IpAddress, (ushort)this.SelectedPort);
+                this.scanManager.ScanRange(this.IpViewModel.IpAddress, this.IpViewModel.IpAddress, this.SelectedPort);
             }
             else
             {
                 // Add inverter using url
-                this.scanManager.ScanUrl(this.UrlAddress, (ushort)this.SelectedPort);
+                this.scanManager.ScanUrl(this.UrlAddress, this.SelectedPort);
                 HistoryTextBoxHelper.AddUrlAddressToHistory(this.UrlAddress);
             }
         }

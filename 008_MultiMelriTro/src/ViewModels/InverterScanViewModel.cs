@@ -151,13 +151,13 @@ namespace MultiMelriTro.ViewModels
 
         protected override void SaveLastPort()
         {
-            Settings.Default.ScanInvertersPort = (ushort)this.SelectedPort;
+            Settings.Default.ScanInvertersPort = this.SelectedPort;
             Settings.Default.Save();
         }
 
         protected override void OnScanIpRangeRequested()
         {
-            this.scanManager.ScanRange(this.StartIp.IpAddress, this.EndIp.IpAddress, (ushort)this.SelectedPort);
+            this.scanManager.ScanRange(this.StartIp.IpAddress, this.EndIp.IpAddress, this.SelectedPort);
         }
 
         #endregion

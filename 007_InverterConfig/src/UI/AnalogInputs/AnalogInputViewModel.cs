@@ -92,7 +92,7 @@ namespace InverterConfig.UI.AnalogInputs
 
             //get selected AI
             this.ControlsList.Add
-                (new UintParameterAdapter((ushort)1190, this.SelectedSensorIndex));
+                (new UintParameterAdapter(1190, this.SelectedSensorIndex));
 
         }
 

@@ -188,21 +188,21 @@ namespace InverterConfig.UI.AnalogInputs
             {
                 case "°C":
                     this.MinValue = ParameterAdapterFactory.GetTemperatureParameterAdapter(
-                                            (ushort)1192,
+                                            1192,
                                             this.ChartSensorIndex, Properties.Settings.Default.SystemOfUnits);
 
                     this.MaxValue = ParameterAdapterFactory.GetTemperatureParameterAdapter(
-                                            (ushort)1194, 
+                                            1194, 
                                             this.ChartSensorIndex, Properties.Settings.Default.SystemOfUnits);
                     break;
 
                 case "W/m²":
                     this.MinValue = ParameterAdapterFactory.GetRadiationSensorParameterAdapter(
-                                            (ushort)1192,
+                                            1192,
                                             this.ChartSensorIndex, Properties.Settings.Default.SystemOfUnits);
 
                     this.MaxValue = ParameterAdapterFactory.GetRadiationSensorParameterAdapter(
-                                                 (ushort)1194,
+                                                 1194,
                                                  this.ChartSensorIndex, Properties.Settings.Default.SystemOfUnits);
                     break;
 

@@ -849,8 +849,8 @@ namespace InverterConfig.UI.MainWindow
                 SerialNumber = InverterDetailsVM.SerialNumber,
                 MacAddress = InverterDetailsVM.MacAddress,
                 CountryName = InverterDetailsVM.CountryName,
-                CountryCode = (ushort)((ReadingParameterAdapter)countryViewModel.CountryCodeAdapter).ControlValue,
-                GridCode = (ushort)((ReadingParameterAdapter)countryViewModel.GridCodeAdapter).ControlValue,
+                CountryCode = (ushort)countryViewModel.CountryCodeAdapter.ControlValue,
+                GridCode = (ushort)countryViewModel.GridCodeAdapter.ControlValue,
                 FirmwarePackageVersion = InverterDetailsVM.FirmwarePackageVersion,
             };
             requestService.LaunchRequest("OpenFirmwareUpdateWindow", updatedetails);

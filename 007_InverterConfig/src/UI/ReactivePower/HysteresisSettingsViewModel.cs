@@ -61,17 +61,17 @@ namespace InverterConfig.UI.ReactivePower
         protected override void OpenGraphWindow()
         {
             // The index order must match the fill order. Points 0, 1 and 2 are High, Neutral and
-            // Low. Thresholds 0 to 3 are low On, low Off, high On and high Off. The casts assume
-            // each adapter is a ReadingParameterAdapter and that ReadFill has already run.
+            // Low. Thresholds 0 to 3 are low On, low Off, high On and high Off. ReadFill must
+            // already have run.
             var hca = new HysteresisChartArguments
             {
-                HighValue = (int) ((ReadingParameterAdapter) FunctionPoints[0]).ControlValue,
-                NeutralValue = (int) ((ReadingParameterAdapter) FunctionPoints[1]).ControlValue,
-                LowValue = (int) ((ReadingParameterAdapter) FunctionPoints[2]).ControlValue,
-                LowValueOnTreshold = (uint) ((ReadingParameterAdapter) TresholdFunctionPoints[0]).ControlValue,
-                LowValueOffTreshold = (uint) ((ReadingParameterAdapter) TresholdFunctionPoints[1]).ControlValue,
-                HighValueOnTreshold = (uint) ((ReadingParameterAdapter) TresholdFunctionPoints[2]).ControlValue,
-                HighValueOffTreshold = (uint) ((ReadingParameterAdapter) TresholdFunctionPoints[3]).ControlValue
+                HighValue = (int) FunctionPoints[0].ControlValue,
+                NeutralValue = (int) FunctionPoints[1].ControlValue,
+                LowValue = (int) FunctionPoints[2].ControlValue,
+                LowValueOnTreshold = (uint) TresholdFunctionPoints[0].ControlValue,
+                LowValueOffTreshold = (uint) TresholdFunctionPoints[1].ControlValue,
+                HighValueOnTreshold = (uint) TresholdFunctionPoints[2].ControlValue,
+                HighValueOffTreshold = (uint) TresholdFunctionPoints[3].ControlValue
             };
              // The window is opened through the request service by its request name, not created
              // directly.

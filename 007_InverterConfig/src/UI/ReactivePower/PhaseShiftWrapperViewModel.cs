@@ -69,7 +69,7 @@ namespace InverterConfig.UI.ReactivePower
                 double minLimit = phaseShift.MinLimit;
                 // A limit equal to short.MinValue is treated as no lower limit, which offers the
                 // full range down to -1.
-                if (minLimit != (double)short.MinValue)
+                if (minLimit != short.MinValue)
                 {
                     return Formulas.CosDegrees(phaseShift.MinLimit);    
                 }
