@@ -154,8 +154,8 @@ namespace InverterConfig {
         public WindowBase CreateLanguageWindow()
         {
             WindowBase window = new LanguageWindow();
-            var ll = new LanguageWindowViewModel();
-            window.DataContext = ll;
+            var viewModel = new LanguageWindowViewModel();
+            window.DataContext = viewModel;
             return window;
         }
 
@@ -213,8 +213,8 @@ namespace InverterConfig {
         public WindowBase CreateHysteresisGraphWindow(HysteresisChartArguments hca) 
         {
             WindowBase window = new HysteresisChartWindow();
-            HysteresisChartWindowViewModel hcvm = new HysteresisChartWindowViewModel(hca);
-            window.DataContext = hcvm;
+            HysteresisChartWindowViewModel viewModel = new HysteresisChartWindowViewModel(hca);
+            window.DataContext = viewModel;
             return window;
         }
 
