@@ -61,6 +61,25 @@ namespace Tests.Business
         }
 
         [Fact]
+        public void PercentOfNominalVoltage_SavesThePeakPhaseToNeutralVoltageThatReadsBackAsTheSamePercent()
+        {
+            using (var inverter = new Inverter())
+            {
+                var connection = inverter.Connect();
+                connection.Inverter.SetPassword(1111);
+                var voltageLimit = new PercentOfNominalVoltageParameterAdapter(189, 0, 400);
+                voltageLimit.ReadValue();
+
+                voltageLimit.ControlValue = 110;
+                voltageLimit.Save(connection);
+
+                var reread = new PercentOfNominalVoltageParameterAdapter(189, 0, 400);
+                reread.ReadValue();
+                Assert.Equal(110.0, reread.ControlValue, 6);
+            }
+        }
+
+        [Fact]
         public void TemperatureAdapter_UnderImperialUnits_ShowsFahrenheit()
         {
             using (var inverter = new Inverter())

@@ -36,10 +36,10 @@ namespace Business.ParameterAdapters
 
 		public override void Save(Connection connection) 
 		{
-			// Saves volts, not a percent; note that this does not undo the peak/effective
-			// conversion Read applies.
+			// Saves volts, not a percent, converted back to the phase-to-neutral peak that Read
+			// started from.
 			var valueToSaveInVolt = ControlValue * nominalVoltage / 100;
-			ParameterManager.WriteParameterValue(connection, Parameter, valueToSaveInVolt);
+			ParameterManager.WriteParameterValue(connection, Parameter, VoltageManager.ConvertPhaseToPhaseEffectiveToPhaseToNeutralPeak(valueToSaveInVolt, Parameter));
 		}
 
 		public override string FormatString
