@@ -37,6 +37,8 @@ namespace InverterConfig.Helpers
             // Limits are compared as natural-sorted strings, so "9" counts as lower than "10", and
             // not by numeric parse.
             NaturalSortComparer<string> comparer = new NaturalSortComparer<string>(true);
+            // Separator text is stripped before both limit checks.
+            text = text.Replace(InverterConfig.Resources.Default.CommaText, string.Empty);
             if (Minimum != null)
             {
                 if (comparer.Compare(text, Minimum.Value.ToString()) < 0)
@@ -44,9 +46,6 @@ namespace InverterConfig.Helpers
                     text = Minimum.Value.ToString();
                 }
             }
-            // Separator text is stripped before the Maximum check. The Minimum check above still
-            // sees the raw text.
-            text = text.Replace(InverterConfig.Resources.Default.CommaText, string.Empty);
             if (Maximum != null)
             {
                 if (comparer.Compare(text, Maximum.Value.ToString()) > 0)
