@@ -97,7 +97,11 @@ namespace FirmwareUpdateCore
                 {
                     EthernetConnectionSettings ethConnectionSettings = ConnectionSettings as EthernetConnectionSettings;
                     if (ethConnectionSettings == null)
-                        throw new Exception("FTP not available on this connection.");
+                    {
+                        this.UpdateStatus = new UpdateInfo() { UpdateStep = UpdateStep.Failed, Exception = new Exception("FTP not available on this connection.") };
+                        taskUpload.SetResult(false);
+                        return;
+                    }
 
                     //The FTP file needs to be an .rfwp file for the BL to know what to do with it...
                     filenameWithoutPath = Path.GetFileNameWithoutExtension(this.Filename) + ".rfwp";
@@ -178,8 +182,8 @@ namespace FirmwareUpdateCore
                         {
                             // The device replies with the byte count it holds so far. It must
                             // equal offset plus chunk length, otherwise bytes were lost. A reply
-                            // smaller than chunkSize is taken as an error code and thrown as the
-                            // message.
+                            // smaller than the chunk just sent is taken as an error code and
+                            // thrown as the message.
                             result = device.ProtocolManager.RtpProtocol.CallSpecialFunction<int>("DORBETEC.Update_UploadFirmwarePackage {0},{1},<{2}>", copyPosition, totalContents.Length, chunkDataString);
                         }
                         catch (Exception ex)
@@ -215,7 +219,7 @@ namespace FirmwareUpdateCore
                         //Update status 
                         this.UpdateStatus = new UpdateInfo() { UpdateStep = UpdateStep.FirmwareUpload };
 
-                        if (result < chunkSize)
+                        if (result < dataToCopy)
                             throw new Exception(result.ToString());  //Report error
 
                         if (copyPosition + dataToCopy != result)

@@ -12,12 +12,14 @@ namespace Tests.FirmwareUpdateCore
 {
     public class RtpUpdateTest
     {
-        [Fact]
-        public async Task Update_UploadsThePackageInChunks_BurnsIt_AndEndsSuccessfulAt100()
+        [Theory]
+        [InlineData(80000)]
+        [InlineData(1000)]
+        public async Task Update_UploadsThePackageInChunks_BurnsIt_AndEndsSuccessfulAt100(int size)
         {
             using (var bench = new Bench())
             {
-                string package = bench.Package("fw.bin", 80000);
+                string package = bench.Package("fw.bin", size);
                 var service = bench.Service(package);
 
                 var result = await Bench.Finish(service.StartUpdate());
@@ -66,6 +68,20 @@ namespace Tests.FirmwareUpdateCore
                 Assert.False(result.Successful || result.Canceled);
                 Assert.Equal(UpdateStep.Failed, status.UpdateStep);
                 Assert.NotNull(status.Exception);
+            }
+        }
+
+        [Fact]
+        public async Task Update_OfAZipPackageOverASerialConnection_EndsFailed()
+        {
+            using (var bench = new Bench())
+            {
+                var service = bench.Service(bench.Package("AEFP_300-802-33-00-S.rfwps", 40000, "PK"));
+                service.ConnectionSettings = new SerialConnectionSettings { PortName = "ttyS0" };
+
+                var result = await Bench.Finish(service.StartUpdate());
+
+                Assert.False(result.Successful || result.Canceled);
             }
         }
 
