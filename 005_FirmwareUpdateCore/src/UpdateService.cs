@@ -713,11 +713,13 @@ namespace FirmwareUpdateCore
                     byte[] rxbuf = new byte[500];
 
                     ushort CRC;
+                    // As over RTP, 15 minutes from the burn command is the most an update may take.
+                    DateTime startGetStatus = DateTime.Now;
 
                     // This is Modbus function 0x10 (write multiple registers) to register 0x9D12:
                     // 1 register, 2 data bytes, value 42, then the CRC low byte first. It is
-                    // resent until at least 7 reply bytes arrive within the wait window, with no
-                    // retry limit.
+                    // resent until at least 7 reply bytes arrive within the wait window, or until
+                    // the update times out.
                     do
                     {
                         buffer[0] = address;
@@ -758,6 +760,8 @@ namespace FirmwareUpdateCore
 
                         if (timeout)
                         {
+                            if ((DateTime.Now - startGetStatus).TotalMinutes >= UPDATE_TIMEOUT_DURATION)
+                                throw new Exception("Update Timed out");
                             continue;
                         }
 
@@ -827,6 +831,8 @@ namespace FirmwareUpdateCore
                             }
                         }
 
+                        if ((DateTime.Now - startGetStatus).TotalMinutes >= UPDATE_TIMEOUT_DURATION)
+                            throw new Exception("Update Timed out");
                         Thread.Sleep(1000);
                     }
 
